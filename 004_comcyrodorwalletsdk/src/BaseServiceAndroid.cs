@@ -1,0 +1,22 @@
+using Android.Runtime;
+
+namespace com.cyrodor.wallet.sdk
+{
+    [Register("com.cyrodor.wallet.sdk.BaseServiceAndroid")]
+    public class BaseServiceAndroid : Java.Lang.Object {
+        /// <summary>
+        /// Default tag; the subclass constructor replaces it with its type name.
+        /// </summary>
+        internal string _jmTAG = "BaseServiceAndroid";
+
+        internal BaseServiceAndroid() {
+        }
+
+        /// <summary>
+        /// Logs at Info level under the current tag.
+        /// </summary>
+        internal void _jmLog(string message) {
+            SWDK.Shared.Session.Logger.Info(_jmTAG, message);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using System.Reflection;
+using Java.Interop;
+
+namespace com.cyrodor.wallet.sdk
+{
+    [Register("com.cyrodor.wallet.sdk.LeashingServiceAsyncAndroid")]
+    public class LeashingServiceAsyncAndroid
+    : BaseServiceAsyncAndroid
+    {
+        static LeashingServiceAsyncAndroid cInstance;
+
+        private LeashingServiceAsyncAndroid() {
+            tag = this.GetType().Name;
+        }
+
+        [Export("getInstance")]
+        public static LeashingServiceAsyncAndroid GetInstance() {
+            if (cInstance == null) {
+                cInstance = new LeashingServiceAsyncAndroid();
+            }
+            return cInstance;
+        }
+
+        [Export("registerAuthenticateEvent")]
+        public bool RegisterAuthenticateEvent(IJavaCallback onOpenDoor) {
+            string me = MethodBase.GetCurrentMethod().Name;
+            // The result of k() is returned to Java, but the listener below is installed whatever
+            // that result is.
+            bool result = rs.j().k();
+            Log($"======== {me} SWDK result: {result} =======");
+            
+            void onOpenDoorCaller(string id) {
+                onOpenDoor?.Send(id);
+            }
+
+            ((rq)rs.j()).b = onOpenDoorCaller;
+            return result;
+        }
+
+        [Export("unRegisterAuthenticateEvent")]
+        public bool UnRegisterAuthenticateEvent() {
+            string me = MethodBase.GetCurrentMethod().Name;
+            // Only calls l() and returns its result. The delegate set on rq.b is left in place.
+            bool result = rs.j().l();
+            Log($"======== {me} SWDK result: {result} =======");
+            return result;
+        }
+    }
+}
