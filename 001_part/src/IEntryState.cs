@@ -1,0 +1,6 @@
+/// <summary>
+/// One beacon the service has seen (Element).
+/// </summary>
+public interface IEntryState
+{
+}

@@ -1,0 +1,101 @@
+// Stand-in for Android.Runtime (Mono.Android): JNIEnv answers from the stand-in Java VM (Java.Interop.JavaVM).
+using System;
+using System.Runtime.InteropServices;
+using Java.Interop;
+
+namespace Android.Runtime
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Constructor | AttributeTargets.Field | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Property)]
+    public sealed class RegisterAttribute : Attribute
+    {
+        public RegisterAttribute(string name) { Name = name; }
+
+        public RegisterAttribute(string name, string signature, string connector)
+        {
+            Name = name;
+            Signature = signature;
+            Connector = connector;
+        }
+
+        public string Name { get; }
+        public string Signature { get; }
+        public string Connector { get; }
+        public bool DoNotGenerateAcw { get; set; }
+    }
+
+    public interface IJavaObject : IDisposable
+    {
+        IntPtr Handle { get; }
+    }
+
+    public enum JniHandleOwnership
+    {
+        DoNotTransfer = 0,
+        TransferLocalRef = 1,
+        TransferGlobalRef = 2,
+        DoNotRegister = 0x10,
+    }
+
+    [StructLayout(LayoutKind.Explicit)]
+    public struct JValue
+    {
+        [FieldOffset(0)] JniArgumentValue value;
+
+        public JValue(int value) { this.value = new JniArgumentValue(value); }
+        public JValue(double value) { this.value = new JniArgumentValue(value); }
+    }
+
+    public class XAPeerMembers : JniPeerMembers
+    {
+        public XAPeerMembers(string jniPeerTypeName, Type managedPeerType) : base(jniPeerTypeName, managedPeerType)
+        {
+        }
+    }
+
+    public static class JNINativeWrapper
+    {
+        public static Delegate CreateDelegate(Delegate dlg) => dlg;
+    }
+
+    public static class JNIEnv
+    {
+        public static bool IsInstanceOf(IntPtr obj, IntPtr clazz) => ((Type) JavaVM.Resolve(clazz)).IsInstanceOfType(JavaVM.Resolve(obj));
+
+        public static string GetClassNameFromInstance(IntPtr jobject)
+        {
+            var type = JavaVM.Resolve(jobject).GetType();
+            return (JavaVM.ClassName(type) ?? type.FullName).Replace('/', '.');
+        }
+
+        public static IntPtr GetObjectClass(IntPtr jobject) => JavaVM.NewRef(JavaVM.Resolve(jobject).GetType());
+
+        public static IntPtr NewGlobalRef(IntPtr jobject) => JavaVM.NewRef(JavaVM.Resolve(jobject));
+
+        public static void DeleteGlobalRef(IntPtr jobject) => JavaVM.DeleteRef(jobject);
+
+        public static void DeleteLocalRef(IntPtr jobject) => JavaVM.DeleteRef(jobject);
+
+        public static IntPtr NewString(string text) => JavaVM.NewRef(text);
+
+        public static IntPtr ToLocalJniHandle(IJavaObject value) => value == null ? IntPtr.Zero : JavaVM.ToHandle(value);
+
+        public static IntPtr GetMethodID(IntPtr kls, string name, string signature)
+        {
+            JavaVM.Resolve(kls);
+            return JavaVM.NewRef(new JavaMethod(name, signature));
+        }
+
+        public static unsafe double CallDoubleMethod(IntPtr jobject, IntPtr jmethod, JValue* parms)
+        {
+            var method = (JavaMethod) JavaVM.Resolve(jmethod);
+            return (double) JavaVM.Call(JavaVM.Resolve(jobject), method.Name, method.Signature, JavaVM.Unmarshal(method.Signature, parms));
+        }
+
+        sealed class JavaMethod
+        {
+            public JavaMethod(string name, string signature) { Name = name; Signature = signature; }
+            public string Name { get; }
+            public string Signature { get; }
+        }
+    }
+}
