@@ -163,14 +163,17 @@ namespace com.cyrodor.Access.Models
             {
                 // SENSOR_TYPE comes as a string and needs converting into the enum.
                 SensorType = SensorTypeConverter.From(jObj.GetString(SENSOR_TYPE_API));
+                result = true;
             }
             else if (string.Equals(serverKey, READER_LOCATION_LATITUDE_API))
             {
                 ReaderLocationLongitude = LocationStrToDouble(jObj.GetString(READER_LOCATION_LATITUDE_API));
+                result = true;
             }
             else if (string.Equals(serverKey, READER_LOCATION_LONGITUDE_API))
             {
                 ReaderLocationLatitude = LocationStrToDouble(jObj.GetString(READER_LOCATION_LONGITUDE_API));
+                result = true;
             }
             return result;
         }

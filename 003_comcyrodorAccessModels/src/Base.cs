@@ -629,7 +629,7 @@ namespace com.cyrodor.Access.Models
                 // A converter that returns null falls back to the raw value, so a converter cannot
                 // set null.
                 customValue = customValue == null ? propertyValue : customValue;
-                destinationType.GetProperty(map.Value.PropertyName).SetValue(destinationData, customValue);
+                destinationType.GetProperty(map.Value.PropertyName ?? map.Key).SetValue(destinationData, customValue);
             }
             return destinationData;
         }

@@ -54,7 +54,7 @@ namespace com.cyrodor.Access.Models
                 /// Builds the model straight from a server JSON token through the inherited field
                 /// mapping.
                 /// </summary>
-                public Captcha(JToken json) : base()
+                public Captcha(jl json) : base()
                 {
                         Parse(json);
                 }
@@ -77,12 +77,12 @@ namespace com.cyrodor.Access.Models
                 /// Captcha is only read from the server, so building a post or put body always
                 /// throws.
                 /// </summary>
-                protected override JToken toPost()
+                protected override jl toPost()
                 {
                         throw new NotSupportedException("Captcha is a special entity. Don't support ToPost in model.");
                 }
 
-                protected override JToken toPut()
+                protected override jl toPut()
                 {
                         throw new NotSupportedException("Captcha is a special entity. Don't support ToPut in model.");
                 }

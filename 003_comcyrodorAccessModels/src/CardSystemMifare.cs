@@ -50,7 +50,7 @@ namespace com.cyrodor.Access.Models
                     string embeddedData = valueRaw as string;
                     if (StringUtils.Empty(embeddedData))
                         return true;
-                    jsonArray = new JSONArray(embeddedData);
+                    jsonArray = JSONArray.Parse(embeddedData);
                 }
                 if (null == jsonArray)
                     return true;

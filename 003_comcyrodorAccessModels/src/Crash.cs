@@ -47,7 +47,7 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return new jl(this.JsonText);
+				return jl.Parse(this.JsonText);
 			}
 		}
 

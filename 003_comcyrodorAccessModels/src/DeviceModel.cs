@@ -111,7 +111,7 @@ namespace com.cyrodor.Access.Models
         {
             if (iMatchScore == -1)
             {
-                this.iMatchScore = MatchScore(DeviceInfo.Instance());
+                this.iMatchScore = MatchScore(CoreUtils.DeviceInfo.Instance());
             }
 
             return this.iMatchScore;
@@ -121,7 +121,7 @@ namespace com.cyrodor.Access.Models
         /// Scores run 0 to 4, and each level counts only when every earlier one matched: a phone
         /// whose maker matches but whose system does not still scores 0.
         /// </summary>
-        public int MatchScore(DeviceInfo deviceInfo)
+        public int MatchScore(CoreUtils.DeviceInfo deviceInfo)
         {
             var matchScore = 0;
 

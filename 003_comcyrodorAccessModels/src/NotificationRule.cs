@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using com.cyrodor.Access.Utils;
 using Newtonsoft.Json;
 
 namespace com.cyrodor.Access.Models

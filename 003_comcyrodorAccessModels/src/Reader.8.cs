@@ -98,17 +98,17 @@ namespace com.cyrodor.Access.Models
 
 		private int iKey = -1;
 
-		private Cyrodor.SafeAccess.CardSimLib.Proto.ResponseUIType iRssiResponseType =
+		private Cyrodor.SafeAccess.CardSimLib.Proto.ResponseUIType aab =
 			Cyrodor.SafeAccess.CardSimLib.Proto.ResponseUIType.ISecureAuthenticationResult;
 
 		private string iFriendlyName = string.Empty;
 		private DateTime iLastChange = DateTime.MinValue;
 		private long iLocationKey = -1;
-		private DateTime iReadNameTime = DateTime.MinValue;
+		private DateTime aau = DateTime.MinValue;
 
-		private List<RssiInfo> iRssiInfo = new List<RssiInfo>();
+		private List<RssiInfo> aaw = new List<RssiInfo>();
 
-		private List<RssiInfo> iSensorRssiList =
+		private List<RssiInfo> aav =
 			new List<RssiInfo>();
 
 		private string iRSSIImage = "RSSI1.png";
@@ -119,10 +119,10 @@ namespace com.cyrodor.Access.Models
 		private string iWiegand26HexString = string.Empty;
 		private string iWhereLastSee = string.Empty;
 		private string iLastSeeByWhichMobile = string.Empty;
-		private int iDeviceNumber = -1;
+		private long aeh = -1;
 		private int baudrate = 115200;
 		private int iHidRModuleOutput = 2;
-		private WiegandOutput wiegandOutput = WiegandOutput.READER_WIEGAND_LINES;
+		private WiegandOutput abp = WiegandOutput.READER_WIEGAND_LINES;
 		private bool wiegandOutputStatusForCASI = true;
 		/// <summary>
 		/// int.MinValue marks that no Wiegand 26 value has been set.
@@ -137,7 +137,7 @@ namespace com.cyrodor.Access.Models
 		private int radiusToSkipJitterFilterRange = 1;
 		private string otpPin = string.Empty;
 
-		private StmChipType secondChipVersion = StmChipType.UNKNOWN_STM_CHIP;
+		private StmChipType acj = StmChipType.UNKNOWN_STM_CHIP;
 
 		private int secondChipBootLoaderVersion = -1;
 		private string otpSerial = string.Empty;
@@ -147,12 +147,16 @@ namespace com.cyrodor.Access.Models
 		private long updateFirmwareStartTime = -1;
 		private string deviceName = string.Empty;
 		private long updateFirmwareEndTime = -1;
-		private Configuration oneConfig = new Configuration();
-		private WifiAppConfig wifiOneConfig = new WifiAppConfig();
+		private Configuration aea = new Configuration();
+		private WifiAppConfig aec = new WifiAppConfig();
 		private Ver communicationVersion = new Ver();
 		private bool isSupportStf = true;
 		private long lastPollingTime = -1;
 		private int delayTime = 30;
+		private string rootCertString;
+		private string serialPath;
+		private int serialDeviceId;
+		private bool isOldSensor;
 
 		public Reader()
 		{
@@ -216,7 +220,7 @@ namespace com.cyrodor.Access.Models
 			field[LOCATION_API] = CUSTOM_FIELD_API;
 			field[LOCATION_INSTALLED_API] = CUSTOM_FIELD_API;
 			field[LOCATION_ALTITUDE_API] = "LocationAltitude";
-			field[LOCATION_INSTALLED_ALTITUDE_API] = "LocationInstalledAltitude";
+			field[INSTALLED_LOCATION_ALTITUDE_API] = "LocationInstalledAltitude";
 			field[LAST_SEE_LOCATION_ALTITUDE_API] = "LastSeeAltitude";
 			field[TX_POWER_API] = CUSTOM_FIELD_API;
 

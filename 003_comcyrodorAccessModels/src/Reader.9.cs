@@ -70,11 +70,11 @@ namespace com.cyrodor.Access.Models
 			};
 
 			var beaconRssi = RecentBeaconRssi
-				.Where(x => x.Date >= range.t1 && x.Date <= range.t2)
+				.Where(x => x.DateUpdate >= range.t1 && x.DateUpdate <= range.t2)
 				.Select(x => x.Rssi);
 
 			var bleRssi = RecentBleRssi
-				.Where(x => x.Date >= range.t1 && x.Date <= range.t2)
+				.Where(x => x.DateUpdate >= range.t1 && x.DateUpdate <= range.t2)
 				.Select(x => x.Rssi);
 			// -200 marks "no beacon samples"; returned as is when neither source has samples in
 			// the window.

@@ -93,15 +93,12 @@ namespace com.cyrodor.Access.Models {
 		public const string UNKNOW_DEVICE_NAME				= 	"N/A";
 		public const string UPDATED_API 					= 	"UPDATED";
 		/// <summary>
-		/// These anti-passback constants are subnormal doubles, all far below 0.5. The AntiPassBack
-		/// setter rejects them because their fractional part is neither 0 nor 0.5, so assigning one
-		/// directly stores 65280. They must be handled through another path before reaching the
-		/// setter.
+		/// 65280 is the value the AntiPassBack setter stores for anything it rejects.
 		/// </summary>
-		public const double USER_MANAGE_ANTI_PASS_BACK	    =   3.22526e-319;
-		public const double ONE_MINUTES_ANTI_PASS_BACK      =   2.96E-322;
-		public const double FIVE_MINUTES_ANTI_PASS_BACK     =   1.48E-321;
-		public const double TEN_MINUTES_ANTI_PASS_BACK      =   2.964E-321;
+		public const double USER_MANAGE_ANTI_PASS_BACK	    =   65280d;
+		public const double ONE_MINUTES_ANTI_PASS_BACK      =   60d;
+		public const double FIVE_MINUTES_ANTI_PASS_BACK     =   300d;
+		public const double TEN_MINUTES_ANTI_PASS_BACK      =   600d;
 		/// <summary>
 		/// The step size and step count describe a range of 60 half-unit steps, which matches the
 		/// whole-or-half rule enforced by the AntiPassBack setter.
@@ -284,10 +281,9 @@ namespace com.cyrodor.Access.Models {
 			if (flag)
 			{
 				SerialParser serialParser = new SerialParser(iSerial);
-				// The major and minor values are narrowed to int before packing. Any value above
-				// int.MaxValue turns negative and takes the sign-extension path described for the
-				// two-argument overload.
-				result = generateReaderID((int)serialParser.BeaconMajor, (int)serialParser.BeaconMinor);
+				// The major and minor are hex text, read as the Serial setter reads them; text that
+				// is not hex gives -1 and takes the sign-extension path described above.
+				result = generateReaderID(Utility.TryParseInt(serialParser.BeaconMajor), Utility.TryParseInt(serialParser.BeaconMinor));
 			}
 			else
 			{
@@ -473,7 +469,7 @@ namespace com.cyrodor.Access.Models {
 		private bool abg;
 		private byte[] abh;
 		private Pkcs12Store abi;
-		private IList<x> abm;
+		private IList<WifiSSID> abm;
 		private long abn;
 		private bool abo;
 		private TxPowerUnit abt;
@@ -532,7 +528,7 @@ namespace com.cyrodor.Access.Models {
 		private long aee;
 		private long aef;
 		private string aei;
-		private cf aej;
+		private HardwareInfoResponse aej;
 		private string aek;
 		private SensorVersion ael;
 		private SamDetail aem;
@@ -548,6 +544,35 @@ namespace com.cyrodor.Access.Models {
         private string aew;
         private int aey;
         private bool aez;
+        private string zw;
+        private long zz;
+        private int aaa;
+        private DateTime aaq;
+        private long aat;
+        private string aaz;
+        private long aba;
+        private bool abd;
+        private string abf;
+        private string abj;
+        private string abk;
+        private int abl;
+        private bool abq;
+        private int abr = TX_POWER_NO_VALUE;
+        private sbyte abs = DEFAULT_AUTO_DISCONNECT;
+        private bool abu;
+        private long aby;
+        private int abz;
+        private string acb;
+        private int ack;
+        private string acp;
+        private string acq;
+        private string acr;
+        private long acs;
+        private string acv;
+        private string acw;
+        private long acx;
+        private DecodedWifiInfo aed;
+        private bool aeg;
 
     }
 }

@@ -42,7 +42,7 @@ namespace com.cyrodor.Access.Models
 
         }
 
-        public ReaderCommandCheckResponse(SimpleJSON.JSONClass json)
+        public ReaderCommandCheckResponse(JSONClass json)
         {
             this.Parse(json);
         }
@@ -67,12 +67,12 @@ namespace com.cyrodor.Access.Models
         /// These three keys hold arrays and are built by hand here. The result of the base call is
         /// returned for every key, handled here or not.
         /// </summary>
-        protected override bool parseCustom(string serverKey, SimpleJSON.JSONClass jObj)
+        protected override bool parseCustom(string serverKey, JSONClass jObj)
         {
             if (serverKey == DATA_API)
             {
                 // Each data entry is kept as its JSON text form.
-                SimpleJSON.JSONArray arr = jObj[serverKey] as SimpleJSON.JSONArray;
+                JSONArray arr = jObj[serverKey] as JSONArray;
                 this.Datas = new List<string>();
                 for (int i = 0; i < arr.Count; i++)
                 {
@@ -84,7 +84,7 @@ namespace com.cyrodor.Access.Models
                 // The list is replaced on each parse, so warnings never build up across calls. An
                 // empty array gives an empty list.
                 CheckConfigWarnings = new List<CHECK_CONFIG_WARNING>();
-                SimpleJSON.JSONArray warningCodeArr = jObj[serverKey] as SimpleJSON.JSONArray;
+                JSONArray warningCodeArr = jObj[serverKey] as JSONArray;
                 for (int i = 0; i < warningCodeArr.Count; i++)
                 {
                     string key = warningCodeArr[i].ToString();
@@ -97,12 +97,12 @@ namespace com.cyrodor.Access.Models
             else if (serverKey == EXTENSION_CONFIGS_API)
             {
                 Extensions = new List<ReaderExtensionConfig>();
-                var arr = jObj[serverKey] as SimpleJSON.JSONArray;
+                var arr = jObj[serverKey] as JSONArray;
                 for (int i = 0; i < arr.Count; i++)
                 {
                     // Each element is taken as a JSON object and given to the
                     // ReaderExtensionConfig constructor.
-                    var extension = new ReaderExtensionConfig(arr[i] as SimpleJSON.JSONClass);
+                    var extension = new ReaderExtensionConfig(arr[i] as JSONClass);
                     Extensions.Add(extension);
                 }
             }

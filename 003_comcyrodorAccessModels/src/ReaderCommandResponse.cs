@@ -28,14 +28,13 @@ namespace com.cyrodor.Access.Models
         }
 
         /// <summary>
-        /// Parse runs first and may set ResultCode from DATA_ENC, but the next line always
-        /// overwrites it with Success.
+        /// ResultCode starts as Success; Parse then sets it from DATA_ENC when that key is present.
         /// </summary>
         public ReaderCommandResponse(jl json)
         {
 
-            this.Parse(json);
             this.ResultCode = ConfigResultCode.Success;
+            this.Parse(json);
         }
 
         protected override IDictionary<string, string> fieldMap()

@@ -50,7 +50,7 @@ namespace com.cyrodor.Access.Models
     /// <summary>
     /// The result is read-only and is filled only from a server JSON object.
     /// </summary>
-    public RequestCallResult(Cyteno.Core.JSON.JsonObject json)
+    public RequestCallResult(JsonObject json)
     {
       Parse(json);
     }
@@ -76,12 +76,12 @@ namespace com.cyrodor.Access.Models
     /// <summary>
     /// This model cannot be sent to the server, so both post and put throw.
     /// </summary>
-    protected override Cyteno.Core.JSON.JsonObject toPost()
+    protected override JsonObject toPost()
     {
       throw new System.NotSupportedException("RequestCallResult is a special entity. Don't support ToPost in model.");
     }
 
-    protected override Cyteno.Core.JSON.JsonObject toPut()
+    protected override JsonObject toPut()
     {
       throw new System.NotSupportedException("RequestCallResult is a special entity. Don't support ToPut in model.");
     }

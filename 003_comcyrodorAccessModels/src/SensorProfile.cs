@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using com.cyrodor.Access.CoreUtils;
 using Newtonsoft.Json;
+using ProtoBuf;
 
 namespace com.cyrodor.Access.Models
 {
@@ -218,14 +219,14 @@ namespace com.cyrodor.Access.Models
             // assignment.
             if (key.Equals(SENSOR_TYPE_API))
             {
-                SensorType = SensorTypeConverter.From(json.GetValue(SENSOR_TYPE_API));
+                SensorType = SensorTypeConverter.From((string)json.GetValue(SENSOR_TYPE_API));
                 return true;
             }
             if(key.Equals(CONFIGURATIONS_API))
             {
                 // A null value becomes empty here, so both null and empty skip decoding and keep
                 // the existing OneConfigData rather than setting it to null.
-                string value = json.GetValue(CONFIGURATIONS_API) ?? string.Empty;
+                string value = (string)json.GetValue(CONFIGURATIONS_API) ?? string.Empty;
                 if (!string.IsNullOrEmpty(value))
                 {
                     // The API sends the card configuration as hex text. The decoded bytes are read
@@ -245,7 +246,7 @@ namespace com.cyrodor.Access.Models
                 
                 // The '@' marker is stripped before splitting on commas. For example,
                 // "@12.5,-3.25,0" gives three parts, so latitude is 12.5 and longitude is -3.25.
-                String[] coordinates = json.GetValue(LOCATION_CONFIGURATION_API).Replace("@", "").Split(',');
+                String[] coordinates = ((string)json.GetValue(LOCATION_CONFIGURATION_API)).Replace("@", "").Split(',');
                 // Latitude and longitude are set only when there are more than two parts;
                 // otherwise both keep their previous values.
                 if (coordinates.Length > 2)
@@ -268,13 +269,13 @@ namespace com.cyrodor.Access.Models
                     // Each nested key is checked on its own, so a partial object overwrites only
                     // the fields it contains and leaves the rest as they were.
                     if (buildingSystem.ContainsKey(DOMAIN_API))
-                        this.Domain = buildingSystem.GetValue(DOMAIN_API);
+                        this.Domain = (string)buildingSystem.GetValue(DOMAIN_API);
 
                     if (buildingSystem.ContainsKey(BUILDING_SYSTEM_KEY_API))
-                        this.BuildingSystemKey = buildingSystem.GetValue(BUILDING_SYSTEM_KEY_API, 0L);
+                        this.BuildingSystemKey = (long)buildingSystem.GetValue(BUILDING_SYSTEM_KEY_API);
 
                     if (buildingSystem.ContainsKey(CARD_SYSTEM_KEY_API))
-                        this.CardSystemKey = buildingSystem.GetValue(CARD_SYSTEM_KEY_API, 0L);
+                        this.CardSystemKey = (long)buildingSystem.GetValue(CARD_SYSTEM_KEY_API);
 
                     // SDKConfigurations stays null unless SDK_CONFIG is present in the nested
                     // object.

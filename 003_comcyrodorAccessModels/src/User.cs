@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using com.cyrodor.ComponentModel;
 using com.cyrodor.Access;
 using com.cyrodor.Access.CoreUtils;
-using com.cyrodor.Cyteno;
 
 namespace com.cyrodor.Access.Models
 {
@@ -615,7 +614,7 @@ namespace com.cyrodor.Access.Models
         }
 
         #region JsonModel parser
-        protected override bool parseCustom(string serverKey, JsonLib.JsonObject jObj)
+        protected override bool parseCustom(string serverKey, JsonObject jObj)
         {
             switch (serverKey)
             {
@@ -708,7 +707,7 @@ namespace com.cyrodor.Access.Models
             }
             return base.parseCustom(serverKey, jObj);
         }
-        protected override void parseList(string serverKey, JsonLib.JsonArray array)
+        protected override void parseList(string serverKey, JsonArray array)
         {
             // The base parser runs first for every key, so the assignments below replace whatever
             // it may have set for these keys.
@@ -736,13 +735,13 @@ namespace com.cyrodor.Access.Models
                     break;
             }
         }
-        protected override JsonLib.JsonArray toJsonArray(string key)
+        protected override JsonArray toJsonArray(string key)
         {
             // Tags are written as a plain array of strings; a null Tags list falls back to the
             // base serialisation.
             if (Tags != null && string.Equals(key, TAGS_API))
             {
-                var array = new JsonLib.JsonArray();
+                var array = new JsonArray();
                 using (var tagIt = Tags.GetEnumerator())
                 {
                     while (tagIt.MoveNext())
@@ -755,7 +754,7 @@ namespace com.cyrodor.Access.Models
             }
             return base.toJsonArray(key);
         }
-        protected override bool toJsonCustom(string key, JsonLib.JsonObject jObj)
+        protected override bool toJsonCustom(string key, JsonObject jObj)
         {
             switch (key)
             {
@@ -769,7 +768,7 @@ namespace com.cyrodor.Access.Models
                 // the value true; unset roles are omitted rather than sent as false.
                 case ROLE_API:
                     {
-                        JsonLib.JsonObject roles = new JsonLib.JsonObject();
+                        JsonObject roles = new JsonObject();
                         // General is tested like the other bits, so with a General value of zero
                         // this check always passes and General is always written.
                         if ((Role & UserRole.General) == UserRole.General)
@@ -820,7 +819,7 @@ namespace com.cyrodor.Access.Models
                     // empty array.
                     if (HashTags == null) return true;
 
-                    var hashTags = new JsonLib.JsonArray();
+                    var hashTags = new JsonArray();
                     using (var it = HashTags.GetEnumerator())
                     {
                         while (it.MoveNext())

@@ -52,6 +52,14 @@ namespace Android.Runtime
         }
     }
 
+    /// <summary>The app's resource ids are fixed when it is built: nothing to update at run time.</summary>
+    public static class ResourceIdManager
+    {
+        public static void UpdateIdValues()
+        {
+        }
+    }
+
     public static class JNINativeWrapper
     {
         public static Delegate CreateDelegate(Delegate dlg) => dlg;

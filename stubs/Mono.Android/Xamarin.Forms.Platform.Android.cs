@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms.Platform.Android, which has no net10 build: Forms.Init keeps the
-// context and gives the real Xamarin.Forms its platform services, so that DependencyService works.
+// context and gives the real Xamarin.Forms its platform services, so that DependencyService works;
+// a renderer made for an element is a view (ViewGroup) that receives the host's touches.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -78,6 +79,45 @@ namespace Xamarin.Forms
             protected override void EnableTimer() => timer = new Timer(_ => SendSignals(), null, 0, 16);
 
             protected override void DisableTimer() => timer?.Dispose();
+        }
+    }
+}
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public class FormsApplicationActivity : global::Android.App.Activity
+    {
+    }
+
+    public interface IVisualElementRenderer
+    {
+        VisualElement Element { get; }
+
+        global::Android.Views.ViewGroup ViewGroup { get; }
+    }
+
+    public static class Platform
+    {
+        static readonly BindableProperty RendererProperty = BindableProperty.CreateAttached("Renderer", typeof(IVisualElementRenderer), typeof(Platform), null);
+
+        public static IVisualElementRenderer GetRenderer(VisualElement bindable) => (IVisualElementRenderer) bindable.GetValue(RendererProperty);
+
+        public static void SetRenderer(VisualElement bindable, IVisualElementRenderer value) => bindable.SetValue(RendererProperty, value);
+
+        public static IVisualElementRenderer CreateRendererWithContext(VisualElement element, Context context)
+        {
+            var renderer = new ViewRenderer(element);
+            SetRenderer(element, renderer);
+            return renderer;
+        }
+
+        sealed class ViewRenderer : global::Android.Views.ViewGroup, IVisualElementRenderer
+        {
+            public ViewRenderer(VisualElement element) { Element = element; }
+
+            public VisualElement Element { get; }
+
+            public global::Android.Views.ViewGroup ViewGroup => this;
         }
     }
 }

@@ -11,9 +11,9 @@ namespace com.cyrodor.Access.Models.ModelsExtension
         /// Builds the firmware Credential; Convert.ToUInt32 throws OverflowException for a negative
         /// or too large ID, distance or building system ID.
         /// </summary>
-        public static Credential ToFirmwareModel(this BuildingAccess buildingAccess)
+        public static Cyrodor.SafeAccess.CardSimLib.Proto.Wallet.Credential ToFirmwareModel(this BuildingAccess buildingAccess)
         {
-            return new Credential
+            return new Cyrodor.SafeAccess.CardSimLib.Proto.Wallet.Credential
             {
                 Id = Convert.ToUInt32(buildingAccess.ID),
                 activationRange = Convert.ToUInt32(buildingAccess.ActivationDistance),

@@ -24,7 +24,7 @@ namespace com.cyrodor.Access.Models.ModelsExtension
         /// </summary>
         public static object ToFirmwareModel(this BuildingSystem buildingSystem)
         {
-            return buildingSystem.MappingTo(typeof(object), mapping);
+            return buildingSystem.MappingTo(typeof(SimpleModels.BuildingSystem), mapping);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace com.cyrodor.Access.Models.ModelsExtension
 
         public static object ToFirmwareModel(this CardFormat cardFormat)
         {
-            return cardFormat.MappingTo(typeof(object), mapping);
+            return cardFormat.MappingTo(typeof(SimpleModels.CardFormat), mapping);
         }
 
         public static bool SupportEmbeddedWiegand(this CardFormat cardFormat)

@@ -17,7 +17,7 @@ namespace com.cyrodor.Access.Models.ModelsExtension {
         };
 
         public static object ToFirmwareModel (this CardType cardType) {
-            return cardType.MappingTo(typeof(object), cardTypeObjectMapping);
+            return cardType.MappingTo(typeof(SimpleModels.CardType), cardTypeObjectMapping);
         }
     }
 }

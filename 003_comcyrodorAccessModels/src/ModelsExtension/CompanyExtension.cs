@@ -17,7 +17,7 @@ namespace com.cyrodor.Access.Models.ModelsExtension {
         };
 
         public static object ToFirmwareModel (this Company company) {
-            return company.MappingTo(typeof(object), companyObjectMapping);
+            return company.MappingTo(typeof(SimpleModels.Company), companyObjectMapping);
         }
     }
 }

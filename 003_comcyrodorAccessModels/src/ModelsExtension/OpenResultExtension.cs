@@ -1,4 +1,3 @@
-using com.cyrodor.Access.Models.Firmware.Key;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -133,6 +133,7 @@ namespace com.cyrodor.Access.Models
     public enum BuildingAccessType
     {
         None,
+        Default = None,
         HID,
         PKI,
         Farpointe,
@@ -197,7 +198,8 @@ namespace com.cyrodor.Access.Models
         ErrorFromServer,
         Cancel,
         BuildDataFailed,
-        ReadInforFailed
+        ReadInforFailed,
+        BlueDidNotRespond
     }
     public enum ConfigState
     {
@@ -591,7 +593,8 @@ namespace com.cyrodor.Access.Models
         InvalidCredential,
         Bio,
         InvalidBleService,
-        LeashingV3Failed
+        LeashingV3Failed,
+        None = Success
     }
 
     public enum PasswordValidationResult
@@ -677,7 +680,8 @@ namespace com.cyrodor.Access.Models
         ELEVATOR,
         WORKSTATION,
         VIRTUAL_WALLETS,
-        MEETING_SPACE
+        MEETING_SPACE,
+        ALL_TYPE_READERS
     }
     public enum SsoProvider
     {

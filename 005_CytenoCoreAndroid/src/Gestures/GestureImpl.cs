@@ -128,7 +128,7 @@ public class GestureImpl : GestureRecognizerCreator
 
             // Removal matches on a newly created recognizer, so the listener's matching decides
             // what is removed.
-            gl.RemoveRecognizer(ar.CreateGestureRecognizer());
+            gl.RemoveRecognizer(ar.CreateGestureRecognizer().NumberOfTapsRequired);
             // The detector and handler stay until the last tap recognizer is gone, so the
             // remaining ones keep working.
             if (gl.CountRecognizers() == 0)

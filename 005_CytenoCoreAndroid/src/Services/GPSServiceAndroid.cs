@@ -10,6 +10,9 @@ using Xamarin.Forms;
 
 namespace Cyteno.Core.Android.Services
 {
+    using Device = Xamarin.Forms.Device;
+    using Location = global::Android.Locations.Location;
+
     /// <summary>
     /// Android location backend: checks that location is switched on, requests updates from every
     /// enabled provider and passes each fix to the updater registered with the base service.

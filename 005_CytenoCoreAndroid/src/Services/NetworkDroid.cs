@@ -12,6 +12,8 @@ using Android.Net.Wifi;
 
 namespace Cyteno.Core.Android.Services
 {
+    using Log = global::Android.Util.Log;
+
     public class NetworkDroid : NetworkBase
     {
         #region Class Members
@@ -98,7 +100,7 @@ namespace Cyteno.Core.Android.Services
                     // connection made.
                     using (var socket = new System.Net.Sockets.Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
                     {
-                        return socket.BeginConnect(host, port, null, null).AsyncWaitHandle.WaitOne(msTimeout, true);
+                        return socket.BeginConnect(host, port, null, null).AsyncWaitHandle.WaitOne(msTimeout, true) && socket.Connected;
                     }
                 }
                 catch (Exception ex)

@@ -1,0 +1,36 @@
+// The one JSON object and array (Newtonsoft, as Model fixes them) under every name the models use.
+global using jl = Newtonsoft.Json.Linq.JObject;
+global using JSONObject = Newtonsoft.Json.Linq.JObject;
+global using JsonObject = Newtonsoft.Json.Linq.JObject;
+global using JsonHelper = Newtonsoft.Json.Linq.JObject;
+global using JSON = Newtonsoft.Json.Linq.JObject;
+global using JsonBaseObject = Newtonsoft.Json.Linq.JObject;
+global using JSONClass = Newtonsoft.Json.Linq.JObject;
+global using ojReader = Newtonsoft.Json.Linq.JObject;
+global using jk = Newtonsoft.Json.Linq.JArray;
+global using JSONArray = Newtonsoft.Json.Linq.JArray;
+global using JsonArray = Newtonsoft.Json.Linq.JArray;
+global using JsonBaseArray = Newtonsoft.Json.Linq.JArray;
+// One logger behind every logger name.
+global using Log = com.cyrodor.Access.Logger;
+global using Logging = com.cyrodor.Access.Logger;
+global using ConsoleLogger = com.cyrodor.Access.AppLogger;
+// One null-or-empty test.
+global using TextUtility = com.cyrodor.Access.StringUtils;
+global using Utils = com.cyrodor.Access.StringUtils;
+
+// Namespaces the models import that hold nothing they use.
+namespace com.cyrodor.Access.Sessions { }
+namespace com.cyrodor.Access.Core { }
+namespace com.cyrodor.Access.Sdk { }
+namespace com.cyrodor.Access.Models.Maps { }
+namespace com.cyrodor.Network { }
+namespace com.cyrodor.ComponentModel { }
+namespace com.cyteno.Access.Models { }
+namespace com.cyteno.CardSimLib.CoreUtils { }
+namespace Cyteno.Core.iOS { }
+namespace Cyteno.Core.Android { }
+namespace Cyteno.JsonApi.Core { }
+namespace Cyteno.CoreHttp { }
+namespace Cyteno.CoreJsonParser { }
+namespace Serialization.Proto { }

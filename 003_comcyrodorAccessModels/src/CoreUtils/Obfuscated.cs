@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+
+/// <summary>
+/// Text tests used by Base: empty, numeric, and the "T"/"F" booleans it writes.
+/// </summary>
+public static class j7
+{
+    public static bool q(string s) => string.IsNullOrEmpty(s);
+
+    public static bool n(string s) => !string.IsNullOrEmpty(s) && s.All(char.IsDigit);
+
+    public static bool i(string s) => s != null && (s.Equals("T", StringComparison.OrdinalIgnoreCase) || s.Equals("true", StringComparison.OrdinalIgnoreCase) || s == "1");
+}
+
+/// <summary>
+/// Server dates: epoch milliseconds, UTC; 0 is the unset DateTime.MinValue.
+/// </summary>
+public static class jz
+{
+    public static DateTime a(long ms) => ms == 0 ? DateTime.MinValue : DateTimeOffset.FromUnixTimeMilliseconds(ms).UtcDateTime;
+
+    public static long a(DateTime d) => new DateTimeOffset(d.Kind == DateTimeKind.Local ? d.ToUniversalTime() : DateTime.SpecifyKind(d, DateTimeKind.Utc)).ToUnixTimeMilliseconds();
+}
+
+/// <summary>
+/// True for the collection types (lists, arrays) that Base writes only through toJsonArray.
+/// </summary>
+public static class j9
+{
+    public static bool a(TypeInfo t) => t.ImplementedInterfaces.Any(p => p.IsGenericType && p.GetGenericTypeDefinition() == typeof(ICollection<>));
+}
+
+public static class L
+{
+    public static void g(string tag, string msg) => com.cyrodor.Access.Logger.Instance.Info(tag, msg);
+}
+
+/// <summary>
+/// A reader's Wi-Fi firmware; no member of it is read.
+/// </summary>
+public class ag { }

@@ -1,0 +1,79 @@
+// Stand-in for Android.App (Mono.Android): one application runs per process; an activity is started
+// by the host through Instrumentation; the system's only answered request is the Bluetooth enable prompt.
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Android.Bluetooth;
+using Android.Content;
+using Android.OS;
+
+namespace Android.App
+{
+    public enum Result
+    {
+        Canceled = 0,
+        Ok = -1,
+        FirstUser = 1,
+    }
+
+    public class Application : Context
+    {
+        static global::Android.Content.Context context;
+
+        /// <summary>The running app's context, made when the process first asks for it.</summary>
+        public static global::Android.Content.Context Context => LazyInitializer.EnsureInitialized(ref context, () => new Application());
+    }
+
+    public class Activity : Context
+    {
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+        }
+
+        /// <summary>The stand-in user accepts the Bluetooth enable prompt; any other request finds no activity to answer it.</summary>
+        public virtual void StartActivityForResult(Intent intent, int requestCode)
+        {
+            var accepted = intent.Action == BluetoothAdapter.ActionRequestEnable && BluetoothAdapter.DefaultAdapter.Enable();
+            OnActivityResult(requestCode, accepted ? Result.Ok : Result.Canceled, null);
+        }
+
+        internal void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
+    }
+
+    public class Instrumentation : Java.Lang.Object
+    {
+        public void CallActivityOnCreate(Activity activity, Bundle icicle) => activity.PerformCreate(icicle);
+    }
+
+    /// <summary>Memory figures of the machine (/proc/meminfo).</summary>
+    public class ActivityManager : Java.Lang.Object
+    {
+        public void GetMemoryInfo(MemoryInfo outInfo)
+        {
+            long Read(string key) => File.ReadLines("/proc/meminfo").Where(l => l.StartsWith(key + ":"))
+                .Select(l => long.Parse(l.Split(' ', StringSplitOptions.RemoveEmptyEntries)[1]) * 1024).FirstOrDefault();
+            outInfo.TotalMem = Read("MemTotal");
+            outInfo.AvailMem = Read("MemAvailable");
+        }
+
+        public class MemoryInfo : Java.Lang.Object
+        {
+            public long TotalMem { get; set; }
+
+            public long AvailMem { get; set; }
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) { Actions = actions; }
+
+        public string[] Actions { get; }
+    }
+}

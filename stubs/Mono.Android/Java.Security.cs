@@ -1,0 +1,136 @@
+// Stand-in for Java.Security (Mono.Android): a KeyStore holds its entries in memory and is stored to a
+// stream encrypted for real (AES-GCM under a PBKDF2 key from the store password); a wrong password fails the load.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using Java.Util;
+using Javax.Crypto;
+using Javax.Crypto.Spec;
+
+namespace Java.Security
+{
+    public interface IKey : Android.Runtime.IJavaObject
+    {
+        string Algorithm { get; }
+
+        string Format { get; }
+
+        byte[] GetEncoded();
+    }
+
+    public class KeyStore : Java.Lang.Object
+    {
+        readonly Dictionary<string, IEntry> entries = new Dictionary<string, IEntry>();
+
+        KeyStore() { }
+
+        public static string DefaultType => "BKS";
+
+        public static KeyStore GetInstance(string type) => new KeyStore();
+
+        /// <summary>A null stream makes an empty store.</summary>
+        public void Load(Stream stream, char[] password)
+        {
+            entries.Clear();
+            if (stream == null)
+                return;
+            var file = new MemoryStream();
+            stream.CopyTo(file);
+            var bytes = file.ToArray();
+            if (bytes.Length < 44)
+                throw new Java.IO.IOException("Keystore format error");
+            var plain = new byte[bytes.Length - 44];
+            try {
+                using var aes = new AesGcm(Key(password, bytes[..16]), 16);
+                aes.Decrypt(bytes[16..28], bytes[44..], bytes[28..44], plain);
+            } catch (Exception e) when (e is CryptographicException || e is ArgumentException) {
+                throw new Java.IO.IOException("Keystore was tampered with, or password was incorrect");
+            }
+            using var reader = new BinaryReader(new MemoryStream(plain));
+            for (int n = reader.ReadInt32(); n > 0; n--) {
+                var alias = reader.ReadString();
+                var algorithm = reader.ReadString();
+                entries[alias] = new SecretKeyEntry(new SecretKeySpec(reader.ReadBytes(reader.ReadInt32()), algorithm));
+            }
+        }
+
+        public void Store(Stream stream, char[] password)
+        {
+            var plain = new MemoryStream();
+            using (var writer = new BinaryWriter(plain, Encoding.UTF8, true)) {
+                var keys = entries.Where(e => e.Value is SecretKeyEntry).ToList();
+                writer.Write(keys.Count);
+                foreach (var (alias, entry) in keys) {
+                    var key = ((SecretKeyEntry) entry).SecretKey;
+                    writer.Write(alias);
+                    writer.Write(key.Algorithm);
+                    writer.Write(key.GetEncoded().Length);
+                    writer.Write(key.GetEncoded());
+                }
+            }
+            var salt = RandomNumberGenerator.GetBytes(16);
+            var nonce = RandomNumberGenerator.GetBytes(12);
+            var tag = new byte[16];
+            var cipher = new byte[plain.Length];
+            using (var aes = new AesGcm(Key(password, salt), 16))
+                aes.Encrypt(nonce, plain.ToArray(), cipher, tag);
+            foreach (var part in new[] { salt, nonce, tag, cipher })
+                stream.Write(part);
+        }
+
+        public IEnumeration Aliases() => new Enumeration(entries.Keys.ToList());
+
+        public IEntry GetEntry(string alias, IProtectionParameter protParam) => entries.TryGetValue(alias, out var entry) ? entry : null;
+
+        public void SetEntry(string alias, IEntry entry, IProtectionParameter protParam) => entries[alias] = entry;
+
+        static byte[] Key(char[] password, byte[] salt) => Rfc2898DeriveBytes.Pbkdf2(Encoding.UTF8.GetBytes(password), salt, 10000, HashAlgorithmName.SHA256, 32);
+
+        public interface IEntry : Android.Runtime.IJavaObject
+        {
+        }
+
+        public interface IProtectionParameter : Android.Runtime.IJavaObject
+        {
+        }
+
+        public class PasswordProtection : Java.Lang.Object, IProtectionParameter
+        {
+            readonly char[] password;
+
+            public PasswordProtection(char[] password) { this.password = password; }
+
+            public char[] GetPassword() => password;
+        }
+
+        public sealed class SecretKeyEntry : Java.Lang.Object, IEntry
+        {
+            public SecretKeyEntry(ISecretKey secretKey) { SecretKey = secretKey; }
+
+            public ISecretKey SecretKey { get; }
+        }
+
+        sealed class Enumeration : Java.Lang.Object, IEnumeration
+        {
+            readonly Queue<string> aliases;
+
+            public Enumeration(IEnumerable<string> aliases) { this.aliases = new Queue<string>(aliases); }
+
+            public bool HasMoreElements => aliases.Count > 0;
+
+            public Java.Lang.Object NextElement() => new Alias(aliases.Dequeue());
+        }
+
+        sealed class Alias : Java.Lang.Object
+        {
+            readonly string name;
+
+            public Alias(string name) { this.name = name; }
+
+            public override string ToString() => name;
+        }
+    }
+}
