@@ -9,6 +9,10 @@ namespace com.cyrodor.wallet.sdk
         /// </summary>
         internal string _jmTAG = "BaseServiceAndroid";
 
+        // The names the subclasses give the tag.
+        internal string TAG { get => _jmTAG; set => _jmTAG = value; }
+        internal string CurrentClass { get => _jmTAG; set => _jmTAG = value; }
+
         internal BaseServiceAndroid() {
         }
 

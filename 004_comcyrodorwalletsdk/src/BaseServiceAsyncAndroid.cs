@@ -9,6 +9,14 @@ namespace com.cyrodor.wallet.sdk
         /// </summary>
         internal string _jmTAG = "SWDK";
 
+        // The names the subclasses give the tag and the log.
+        internal string TAG { get => _jmTAG; set => _jmTAG = value; }
+        internal string tag { get => _jmTAG; set => _jmTAG = value; }
+        internal string MName { get => _jmTAG; set => _jmTAG = value; }
+        internal void Log(string message) => _jmLog(message);
+        internal void log(string message) => _jmLog(message);
+        internal void LOG(string message) => _jmLog(message);
+
         internal BaseServiceAsyncAndroid() {
         }
 

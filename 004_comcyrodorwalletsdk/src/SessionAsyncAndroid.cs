@@ -79,7 +79,6 @@ namespace com.cyrodor.wallet.sdk
         int _jmInitializeSQLiteProvider()
         {
             Batteries_V2.Init();
-            lib.embedded.Init();
 
             raw.SetProvider(new SQLite3Provider_e_sqlite3());
 
@@ -117,9 +116,13 @@ namespace com.cyrodor.wallet.sdk
             DependencyService.Get<Cyteno.Core.Http.IHttp>().SetLogLevel(Cyteno.Core.Http.HttpLogLevel.Basic);
             Cyteno.Core.Android.Assembly.Init();
 
+            DependencyService.Register<IDeviceServiceAndroid, DeviceExtensionAndroid>();
             DependencyService.Register<Cyteno.Core.Device.IDeviceService, DeviceServiceAndroid>();
+            DependencyService.Register<Cyteno.Core.IApp, DimensionService>();
+            DependencyService.Register<Cyteno.Core.Shared.Services.IWindowService, DimensionService>();
+            Cyteno.Core.Shared.Services.SecurityBase.SecureStorage = new SecureStorage();
             DependencyService.Register<Cyteno.Core.Security.ISecurity, SecurityDroid>();
-            DependencyService.Register<Cyteno.Core.Log.ILogService, LogServiceAndroid>();
+            DependencyService.RegisterSingleton<Cyteno.Core.Log.ILogService>(new Cyteno.Core.Native.Share.NLog.NLogManager().GetLogger());
 
             //Init SDK
             SWDK.Shared.Assembly.Init();
@@ -256,7 +259,6 @@ namespace com.cyrodor.wallet.sdk
             if (currentContext != null) {
                 currentContext.UnregisterReceiver(_bluetoothReceiver);
                 currentContext.UnregisterReceiver(_beaconReceiver);
-                currentContext.Dispose();
             }
             this.context.SetTarget(context);
             if (context == null) {

@@ -18,6 +18,17 @@ namespace Java.Interop
         JniPeerMembers JniPeerMembers { get; }
     }
 
+    /// <summary>Makes a managed method callable from Java under the name given (its own name when none).</summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
+    public sealed class ExportAttribute : Attribute
+    {
+        public ExportAttribute() { }
+
+        public ExportAttribute(string name) { Name = name; }
+
+        public string Name { get; }
+    }
+
     /// <summary>Names the Java class that a stand-in type plays.</summary>
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
     public sealed class JavaClassAttribute : Attribute

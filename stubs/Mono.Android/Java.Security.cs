@@ -1,5 +1,6 @@
 // Stand-in for Java.Security (Mono.Android): a KeyStore holds its entries in memory and is stored to a
 // stream encrypted for real (AES-GCM under a PBKDF2 key from the store password); a wrong password fails the load.
+// The device's "AndroidKeyStore" is one store kept in the device folder, sealed with the device's own secret.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,18 +24,26 @@ namespace Java.Security
 
     public class KeyStore : Java.Lang.Object
     {
+        static readonly KeyStore android = new KeyStore { path = System.IO.Path.Combine(Android.Content.Context.Root, "keystore") };
+        static readonly char[] deviceSecret = Android.OS.Build.Model.ToCharArray();
         readonly Dictionary<string, IEntry> entries = new Dictionary<string, IEntry>();
+        string path;
 
         KeyStore() { }
 
         public static string DefaultType => "BKS";
 
-        public static KeyStore GetInstance(string type) => new KeyStore();
+        public static KeyStore GetInstance(string type) => type == "AndroidKeyStore" ? android : new KeyStore();
 
-        /// <summary>A null stream makes an empty store.</summary>
+        /// <summary>A null stream makes an empty store, or loads the device's keys.</summary>
         public void Load(Stream stream, char[] password)
         {
             entries.Clear();
+            if (stream == null && path != null && File.Exists(path)) {
+                using var stored = File.OpenRead(path);
+                Load(stored, deviceSecret);
+                return;
+            }
             if (stream == null)
                 return;
             var file = new MemoryStream();
@@ -87,6 +96,18 @@ namespace Java.Security
 
         public void SetEntry(string alias, IEntry entry, IProtectionParameter protParam) => entries[alias] = entry;
 
+        public IKey GetKey(string alias, char[] password) => (GetEntry(alias, null) as SecretKeyEntry)?.SecretKey;
+
+        /// <summary>A key the device made: kept in the device's store.</summary>
+        internal static void Keep(string alias, ISecretKey key)
+        {
+            android.Load(null, null);
+            android.SetEntry(alias, new SecretKeyEntry(key), null);
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(android.path));
+            using var file = File.Create(android.path);
+            android.Store(file, deviceSecret);
+        }
+
         static byte[] Key(char[] password, byte[] salt) => Rfc2898DeriveBytes.Pbkdf2(Encoding.UTF8.GetBytes(password), salt, 10000, HashAlgorithmName.SHA256, 32);
 
         public interface IEntry : Android.Runtime.IJavaObject
@@ -132,5 +153,12 @@ namespace Java.Security
 
             public override string ToString() => name;
         }
+    }
+}
+
+namespace Java.Security.Spec
+{
+    public interface IAlgorithmParameterSpec : Android.Runtime.IJavaObject
+    {
     }
 }

@@ -1,0 +1,6 @@
+namespace com.cyrodor.wallet.sdk.enums
+{
+    public enum ValidatePasswordStatus
+    {
+    }
+}

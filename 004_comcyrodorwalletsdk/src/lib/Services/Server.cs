@@ -1,0 +1,55 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using com.cyrodor.wallet.sdk.enums;
+using com.cyrodor.wallet.sdk.lib.Models;
+using Cyrodor.Access.Leashing;
+using Cyteno.Core.Http;
+using Newtonsoft.Json.Linq;
+using Xamarin.Forms;
+
+namespace com.cyrodor.wallet.sdk.lib.Services
+{
+    /// <summary>
+    /// The access-control server given to initialize, reached through the registered IHttp handler.
+    /// Every answer is the server's envelope; a refused session or sign-in ends the session.
+    /// </summary>
+    internal static class Server
+    {
+        public static DataBody Send(HttpMethod method, string path, JObject body = null)
+        {
+            var plugin = JavaModulePlugin.Instance();
+            if (plugin.Host == null)
+                return Fail(SWDKErrorCode.NotInitialized, "The SDK is not initialized.");
+            var request = new HttpRequestMessage(method, new Uri(new Uri(plugin.Host), path));
+            request.Headers.Add("APPLICATION_UUID", plugin.ApplicationUUID);
+            var session = Store.Get(SessionService.SessionKey);
+            if (session != null)
+                request.Headers.Add(SessionService.SessionKey, session);
+            if (body != null)
+                request.Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json");
+            HttpResponseMessage response;
+            string text;
+            try {
+                response = DependencyService.Get<IHttp>().SendAsync(request).Result;
+                text = response.Content.ReadAsStringAsync().Result;
+            } catch (Exception e) {
+                return Fail(SWDKErrorCode.NetworkError, (e.InnerException ?? e).Message);
+            }
+            JObject answer;
+            try {
+                answer = JObject.Parse(text);
+            } catch (Exception) {
+                return Fail(SWDKErrorCode.ServerError, $"{(int) response.StatusCode} {response.ReasonPhrase}");
+            }
+            var result = new DataBody { Data = answer["Data"], Error = answer["Error"]?.Type == JTokenType.Null ? null : answer["Error"] };
+            if (response.StatusCode == HttpStatusCode.Unauthorized && session != null)
+                plugin.EndSession(result.toJson());
+            return result;
+        }
+
+        public static DataBody Fail(SWDKErrorCode code, string message)
+            => new DataBody { Error = new JObject { ["Code"] = (int) code, ["Message"] = message } };
+    }
+}

@@ -1,0 +1,107 @@
+// The host's part of a Java app on this machine: it starts the server stand-in on a free loopback
+// port, creates the application context through the Android stand-in, and runs scripts of calls,
+// one a line: a Java class name, an exported method name and its arguments ("quoted" text, the
+// word context for the application context, callback for a callback that prints what it is sent,
+// null, or $HOST for the server's address). A line "host ..." makes the host act instead:
+// "host bluetooth on|off". Each result and each callback payload is printed.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Android.Runtime;
+using com.cyrodor.wallet.sdk;
+using Java.Interop;
+
+static class Program
+{
+    static int Main(string[] scripts)
+    {
+        var server = AccessServer.Create(new[] { "--urls", "http://127.0.0.1:0" });
+        server.StartAsync().Wait();
+        var host = server.Urls.First();
+        Console.WriteLine($"server stand-in at {host}");
+        typeof(SessionAsyncAndroid).Assembly.GetTypes();
+        foreach (var line in scripts.SelectMany(File.ReadLines).Select(l => l.Trim()))
+            if (line.Length > 0 && !line.StartsWith("#"))
+                Run(line.Replace("$HOST", host));
+        server.StopAsync().Wait();
+        return 0;
+    }
+
+    static void Run(string line)
+    {
+        Console.WriteLine($"> {line}");
+        var words = Regex.Matches(line, "\"((?:[^\"\\\\]|\\\\.)*)\"|\\S+").Select(m => m.Groups[1].Success ? Regex.Unescape(m.Groups[1].Value) : m.Value).ToList();
+        try {
+            if (words[0] == "host")
+                Host(words.Skip(1).ToList());
+            else
+                Call(words[0], words[1], words.Skip(2).ToList());
+        } catch (Exception e) {
+            e = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+            Console.WriteLine($"  ! {e.GetType().Name}: {e.Message}");
+        }
+    }
+
+    static void Host(List<string> words)
+    {
+        var adapter = Android.Bluetooth.BluetoothAdapter.DefaultAdapter;
+        switch (string.Join(" ", words)) {
+            case "bluetooth on": adapter.Enable(); break;
+            case "bluetooth off": adapter.Disable(); break;
+            default: throw new ArgumentException("unknown host action");
+        }
+        Console.WriteLine($"  bluetooth is {adapter.State}");
+    }
+
+    static void Call(string javaClass, string javaMethod, List<string> words)
+    {
+        var type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+            .First(t => t.GetCustomAttribute<RegisterAttribute>(false)?.Name == javaClass);
+        var exported = type.GetMethods().Where(m => m.GetCustomAttribute<ExportAttribute>() != null).ToList();
+        var instance = exported.Single(m => m.GetCustomAttribute<ExportAttribute>().Name == "getInstance").Invoke(null, null);
+        var method = exported.Single(m => m.GetCustomAttribute<ExportAttribute>().Name == javaMethod && m.GetParameters().Length == words.Count);
+        var callback = new PrintingCallback(javaMethod);
+        var args = method.GetParameters().Select((p, i) => Argument(words[i], p.ParameterType, callback)).ToArray();
+        var result = method.Invoke(instance, args);
+        if (method.ReturnType != typeof(void))
+            Console.WriteLine($"  = {result ?? "null"}");
+        if (args.Contains(callback) && !javaMethod.StartsWith("register", StringComparison.OrdinalIgnoreCase))
+            callback.WaitForFirst();
+    }
+
+    static object Argument(string word, Type type, PrintingCallback callback)
+    {
+        if (word == "null")
+            return null;
+        if (word == "callback" && type == typeof(IJavaCallback))
+            return callback;
+        if (word == "context" && type == typeof(Android.Content.Context))
+            return Android.App.Application.Context;
+        return Convert.ChangeType(word, type, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>A Java callback: prints each payload it is sent.</summary>
+    sealed class PrintingCallback : Java.Lang.Object, IJavaCallback
+    {
+        readonly ManualResetEventSlim sent = new ManualResetEventSlim();
+        readonly string method;
+
+        public PrintingCallback(string method) { this.method = method; }
+
+        public void Send(string text)
+        {
+            Console.WriteLine($"  <- {method}: {text}");
+            sent.Set();
+        }
+
+        public void WaitForFirst()
+        {
+            if (!sent.Wait(TimeSpan.FromSeconds(30)))
+                Console.WriteLine("  (no callback within 30 s)");
+        }
+    }
+}
