@@ -3,7 +3,8 @@
 // one a line: a Java class name, an exported method name and its arguments ("quoted" text, the
 // word context for the application context, callback for a callback that prints what it is sent,
 // null, or $HOST for the server's address). A line "host ..." makes the host act instead:
-// "host bluetooth on|off". Each result and each callback payload is printed.
+// "host bluetooth on|off", "host beacon <name> in|out" (a beacon of stubs/Devices/devices.json). Each
+// result and each callback payload is printed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,6 +49,11 @@ static class Program
 
     static void Host(List<string> words)
     {
+        if (words[0] == "beacon") {
+            Android.Bluetooth.Devices.Beacon(words[1]).InRange = words[2] switch { "in" => true, "out" => false, _ => throw new ArgumentException("unknown host action") };
+            Console.WriteLine($"  beacons in range: {string.Join(", ", Android.Bluetooth.Devices.Beacons.Where(b => b.InRange).Select(b => b.Name))}");
+            return;
+        }
         var adapter = Android.Bluetooth.BluetoothAdapter.DefaultAdapter;
         switch (string.Join(" ", words)) {
             case "bluetooth on": adapter.Enable(); break;

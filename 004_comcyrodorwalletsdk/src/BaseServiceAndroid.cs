@@ -13,6 +13,8 @@ namespace com.cyrodor.wallet.sdk
         internal string TAG { get => _jmTAG; set => _jmTAG = value; }
         internal string CurrentClass { get => _jmTAG; set => _jmTAG = value; }
 
+        internal Cyrodor.Mobility.VteFactory GetVteFactory() => Cyrodor.Mobility.VteFactory.Instance;
+
         internal BaseServiceAndroid() {
         }
 

@@ -129,7 +129,9 @@ namespace com.cyrodor.wallet.sdk
             SWDK.Shared.Droid.Assembly.Init();
             DependencyService.Register<Cyteno.Core.Timers.ITimer, Cyteno.Core.Android.Services.Timer>();
             DependencyService.Register<SWDK.Shared.Device.IBLEService, SWDK.Shared.Droid.Device.BLEService>();
+            DependencyService.RegisterSingleton<ICacheService>(BeaconService.Instance());
             Cyteno.Core.Log.Logger.SetLogLevel(Cyteno.Core.Log.LogLevel.Information);
+            lib.Services.LogService.Configure();
             _jmIncludeStandardEncodings();
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for Android.App (Mono.Android): one application runs per process; an activity is started
-// by the host through Instrumentation; the system's only answered request is the Bluetooth enable prompt.
+// by the host through Instrumentation; the system's only answered request is the Bluetooth enable prompt;
+// the dialog on screen is Dialog.Showing, for the host to touch its views.
 using System;
 using System.IO;
 using System.Linq;
@@ -69,11 +70,51 @@ namespace Android.App
         }
     }
 
+    public class Dialog : Java.Lang.Object
+    {
+        bool canceledOnTouchOutside = true;
+
+        public Dialog(Context context, int themeResId) { }
+
+        /// <summary>The dialog on screen, if one is.</summary>
+        public static Dialog Showing { get; private set; }
+
+        public Android.Views.Window Window { get; } = new Android.Views.Window();
+
+        public void SetCanceledOnTouchOutside(bool cancel) => canceledOnTouchOutside = cancel;
+
+        public void AddContentView(Android.Views.View view, Android.Views.ViewGroup.LayoutParams @params)
+            => ((Android.Views.ViewGroup) Window.DecorView).AddView(view, @params);
+
+        public void Show()
+        {
+            Showing = this;
+            Window.DecorView.AttachToWindow();
+        }
+
+        public void Dismiss()
+        {
+            if (Showing == this)
+                Showing = null;
+        }
+    }
+
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class IntentFilterAttribute : Attribute
     {
         public IntentFilterAttribute(string[] actions) { Actions = actions; }
 
         public string[] Actions { get; }
+    }
+}
+
+namespace Android
+{
+    public static class Resource
+    {
+        public static class Style
+        {
+            public const int ThemeBlackNoTitleBarFullscreen = 16973831;
+        }
     }
 }

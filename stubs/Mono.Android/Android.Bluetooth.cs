@@ -1,8 +1,13 @@
 // Stand-in for Android.Bluetooth (Mono.Android): the stand-in device has one adapter, on at start;
-// switching it on or off sends the state-changed broadcasts to the registered receivers.
+// switching it on or off sends the state-changed broadcasts to the registered receivers. The
+// devices around it come from Devices/devices.json beside the program (stubs/Devices).
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using Android.Content;
 
 namespace Android.Bluetooth
@@ -66,5 +71,34 @@ namespace Android.Bluetooth
             State = next;
             Android.App.Application.Context.SendBroadcast(new Intent(ActionStateChanged).PutExtra(ExtraState, (int) next).PutExtra(ExtraPreviousState, (int) previous));
         }
+    }
+
+    /// <summary>The devices around the stand-in phone; the host brings a beacon into range or takes it out.</summary>
+    public static class Devices
+    {
+        static readonly Lazy<DeviceList> list = new Lazy<DeviceList>(() => JsonSerializer.Deserialize<DeviceList>(
+            File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Devices", "devices.json")), new JsonSerializerOptions(JsonSerializerDefaults.Web)));
+
+        public static IReadOnlyList<BeaconDevice> Beacons => list.Value.Beacons;
+
+        public static BeaconDevice Beacon(string name)
+            => Beacons.FirstOrDefault(b => b.Name == name) ?? throw new ArgumentException($"No beacon '{name}' in devices.json.");
+
+        sealed class DeviceList
+        {
+            public List<BeaconDevice> Beacons { get; set; }
+        }
+    }
+
+    /// <summary>An iBeacon-style advertiser: its identity, its power at one metre, and the signal the phone gets.</summary>
+    public sealed class BeaconDevice
+    {
+        public string Name { get; set; }
+        public string Uuid { get; set; }
+        public int Major { get; set; }
+        public int Minor { get; set; }
+        public int TxPower { get; set; }
+        public int Rssi { get; set; }
+        public bool InRange { get; set; }
     }
 }

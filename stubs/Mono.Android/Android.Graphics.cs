@@ -75,4 +75,16 @@ namespace Android.Graphics
             public static Config Argb8888 { get; } = new Config();
         }
     }
+
+    /// <summary>A colour as its ARGB value.</summary>
+    public struct Color
+    {
+        readonly int argb;
+
+        public Color(int argb) { this.argb = argb; }
+
+        public static Color Transparent => new Color(0);
+
+        public int ToArgb() => argb;
+    }
 }

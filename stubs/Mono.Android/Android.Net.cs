@@ -27,3 +27,11 @@ namespace Android.Net.Wifi
     {
     }
 }
+
+namespace Android.Net
+{
+    // Only named by the code so far (IWebResourceRequest.Url).
+    public abstract class Uri : Java.Lang.Object
+    {
+    }
+}

@@ -60,6 +60,28 @@ namespace Android.Runtime
         }
     }
 
+    /// <summary>A java.util.HashMap seen as an IDictionary; the stand-in keeps its entries in the order they were put.</summary>
+    public class JavaDictionary : Java.Lang.Object, System.Collections.IDictionary
+    {
+        readonly System.Collections.Specialized.OrderedDictionary entries = new System.Collections.Specialized.OrderedDictionary();
+
+        public object this[object key] { get => entries[key]; set => entries[key] = value; }
+        public System.Collections.ICollection Keys => entries.Keys;
+        public System.Collections.ICollection Values => entries.Values;
+        public bool IsReadOnly => false;
+        public bool IsFixedSize => false;
+        public int Count => entries.Count;
+        public object SyncRoot => this;
+        public bool IsSynchronized => false;
+        public void Add(object key, object value) => entries.Add(key, value);
+        public void Clear() => entries.Clear();
+        public bool Contains(object key) => entries.Contains(key);
+        public void Remove(object key) => entries.Remove(key);
+        public void CopyTo(Array array, int index) => entries.CopyTo(array, index);
+        public System.Collections.IDictionaryEnumerator GetEnumerator() => entries.GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => entries.GetEnumerator();
+    }
+
     public static class JNINativeWrapper
     {
         public static Delegate CreateDelegate(Delegate dlg) => dlg;

@@ -1,6 +1,7 @@
 // Stand-in for Android.Views (Mono.Android): a touch that the host dispatches to a view reaches its
-// Touch listeners; a gesture detector tells taps, double taps and long presses apart by the events'
-// times (long press 500 ms, double tap within 300 ms).
+// Touch listeners, a click its Click listeners; views learn when their window is shown; a gesture
+// detector tells taps, double taps and long presses apart by the events' times (long press 500 ms,
+// double tap within 300 ms).
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -50,7 +51,42 @@ namespace Android.Views
 
     public class View : Java.Lang.Object
     {
+        public View() { }
+
+        public View(Context context) { }
+
         public event EventHandler<TouchEventArgs> Touch;
+
+        public event EventHandler Click;
+
+        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+
+        public bool Clickable { get; set; }
+
+        public bool IsAttachedToWindow { get; private set; }
+
+        /// <summary>Nothing is drawn here, so the colour is not kept.</summary>
+        public void SetBackgroundColor(Android.Graphics.Color color)
+        {
+        }
+
+        public virtual bool PerformClick()
+        {
+            var click = Click;
+            click?.Invoke(this, EventArgs.Empty);
+            return click != null;
+        }
+
+        protected virtual void OnAttachedToWindow()
+        {
+        }
+
+        /// <summary>The window that holds the view is shown.</summary>
+        internal virtual void AttachToWindow()
+        {
+            IsAttachedToWindow = true;
+            OnAttachedToWindow();
+        }
 
         public virtual bool DispatchTouchEvent(MotionEvent e)
         {
@@ -78,6 +114,48 @@ namespace Android.Views
 
     public class ViewGroup : View
     {
+        readonly System.Collections.Generic.List<View> children = new System.Collections.Generic.List<View>();
+
+        public ViewGroup() { }
+
+        public ViewGroup(Context context) : base(context) { }
+
+        public int ChildCount => children.Count;
+
+        public View GetChildAt(int index) => children[index];
+
+        public void AddView(View child, LayoutParams @params)
+        {
+            child.LayoutParameters = @params;
+            children.Add(child);
+            if (IsAttachedToWindow)
+                child.AttachToWindow();
+        }
+
+        internal override void AttachToWindow()
+        {
+            base.AttachToWindow();
+            children.ForEach(child => child.AttachToWindow());
+        }
+
+        public class LayoutParams : Java.Lang.Object
+        {
+            public LayoutParams(int width, int height)
+            {
+                Width = width;
+                Height = height;
+            }
+
+            public int Width { get; set; }
+
+            public int Height { get; set; }
+        }
+    }
+
+    /// <summary>A dialog's window: its decor view holds the content.</summary>
+    public class Window : Java.Lang.Object
+    {
+        public View DecorView { get; } = new ViewGroup();
     }
 
     public class GestureDetector : Java.Lang.Object

@@ -18,6 +18,10 @@ public static class AccessServer
         var app = builder.Build();
         var data = new ServerData(dataFolder ?? Path.Combine(AppContext.BaseDirectory, "data"));
         app.MapSessions(data);
+        app.MapAuth(data);
+        app.MapUsers(data);
+        app.MapOrganizations(data);
+        app.MapConfiguration(data);
         return app;
     }
 

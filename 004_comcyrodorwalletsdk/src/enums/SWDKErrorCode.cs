@@ -12,5 +12,6 @@ namespace com.cyrodor.wallet.sdk.enums
         ServerError = 4,
         Unauthorized = 5,
         NoSession = 6,
+        WrongPasscode = 7,
     }
 }

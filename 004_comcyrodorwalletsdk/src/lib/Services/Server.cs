@@ -22,11 +22,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             var plugin = JavaModulePlugin.Instance();
             if (plugin.Host == null)
                 return Fail(SWDKErrorCode.NotInitialized, "The SDK is not initialized.");
-            var request = new HttpRequestMessage(method, new Uri(new Uri(plugin.Host), path));
-            request.Headers.Add("APPLICATION_UUID", plugin.ApplicationUUID);
-            var session = Store.Get(SessionService.SessionKey);
-            if (session != null)
-                request.Headers.Add(SessionService.SessionKey, session);
+            var request = Request(method, path, out var session);
             if (body != null)
                 request.Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json");
             HttpResponseMessage response;
@@ -47,6 +43,28 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             if (response.StatusCode == HttpStatusCode.Unauthorized && session != null)
                 plugin.EndSession(result.toJson());
             return result;
+        }
+
+        /// <summary>A file the server keeps (an avatar, a logo); null when it cannot be had.</summary>
+        public static byte[] Download(string path)
+        {
+            try {
+                var response = DependencyService.Get<IHttp>().SendAsync(Request(HttpMethod.Get, path, out _)).Result;
+                return response.IsSuccessStatusCode ? response.Content.ReadAsByteArrayAsync().Result : null;
+            } catch (Exception) {
+                return null;
+            }
+        }
+
+        static HttpRequestMessage Request(HttpMethod method, string path, out string session)
+        {
+            var plugin = JavaModulePlugin.Instance();
+            var request = new HttpRequestMessage(method, new Uri(new Uri(plugin.Host), path));
+            request.Headers.Add("APPLICATION_UUID", plugin.ApplicationUUID);
+            session = Store.Get(SessionService.SessionKey);
+            if (session != null)
+                request.Headers.Add(SessionService.SessionKey, session);
+            return request;
         }
 
         public static DataBody Fail(SWDKErrorCode code, string message)

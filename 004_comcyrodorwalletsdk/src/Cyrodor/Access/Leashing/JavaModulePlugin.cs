@@ -48,10 +48,11 @@ namespace Cyrodor.Access.Leashing
 
         public void TerminateSession(Action<string> onResult) => Task.Run(() => onResult(SessionService.Instance.Terminate()));
 
-        /// <summary>Forgets the session and tells the app why.</summary>
+        /// <summary>Forgets the session and its user, and tells the app why.</summary>
         internal void EndSession(string message)
         {
             Store.Remove(SessionService.SessionKey);
+            Store.Remove(Net.Cyrodor.Wallet.Sdk.UserSideWallet.ActiveUserKey);
             LogoutCallBack?.Invoke(message);
         }
     }

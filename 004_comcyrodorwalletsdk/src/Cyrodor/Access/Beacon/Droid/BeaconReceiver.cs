@@ -4,7 +4,8 @@ using Android.Content;
 namespace Cyrodor.Access.Beacon.Droid
 {
     /// <summary>
-    /// Hears the Bluetooth adapter's state changes for the beacon service.
+    /// Hears the Bluetooth adapter's state changes for the beacon service: beacon scanning stops with the
+    /// adapter, so the service restarts when Bluetooth comes back on.
     /// </summary>
     public class BeaconReceiver : BroadcastReceiver
     {
@@ -14,6 +15,8 @@ namespace Cyrodor.Access.Beacon.Droid
         {
             var state = (State) intent.GetIntExtra(BluetoothAdapter.ExtraState, (int) State.Off);
             ServiceLocator.LogService?.Info(TAG, $"Bluetooth {state}");
+            if (state == State.On)
+                BeaconService.Instance().FlushAsync(true);
         }
     }
 }
