@@ -2,14 +2,17 @@
 // port, creates the application context through the Android stand-in, and runs scripts of calls,
 // one a line: a Java class name, an exported method name and its arguments ("quoted" text, the
 // word context for the application context, callback for a callback that prints what it is sent,
-// null, or $HOST for the server's address). A line "host ..." makes the host act instead:
-// "host bluetooth on|off", "host beacon <name> in|out" (a beacon of stubs/Devices/devices.json). Each
-// result and each callback payload is printed.
+// null, $HOST for the server's address, $CODE and $LINK for what the person last read). A line
+// "host ..." makes the host act instead: "host bluetooth on|off", "host beacon <name> in|out" (a beacon
+// of stubs/Devices/devices.json), "host read <phone or e-mail>" (the person reads the last SMS or mail
+// the server sent there: its code and link), "host read captcha" (the person reads the captcha image
+// last shown). Each result and each callback payload is printed.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Android.Runtime;
@@ -27,10 +30,12 @@ static class Program
         typeof(SessionAsyncAndroid).Assembly.GetTypes();
         foreach (var line in scripts.SelectMany(File.ReadLines).Select(l => l.Trim()))
             if (line.Length > 0 && !line.StartsWith("#"))
-                Run(line.Replace("$HOST", host));
+                Run(line.Replace("$HOST", host).Replace("$CODE", code).Replace("$LINK", link));
         server.StopAsync().Wait();
         return 0;
     }
+
+    static string code = "", link = "", shown = "";
 
     static void Run(string line)
     {
@@ -49,6 +54,15 @@ static class Program
 
     static void Host(List<string> words)
     {
+        if (words[0] == "read") {
+            var text = words[1] == "captcha"
+                ? Regex.Match(Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Match(shown, "\"base64Image\":\"([^\"]+)\"").Groups[1].Value)), "<text[^>]*>([^<]*)<").Groups[1].Value
+                : Outbox.Last(words[1]);
+            code = Regex.Match(text ?? "", "\\b(\\d{4,}|[0-9A-F]{5})\\b").Value;
+            link = Regex.Match(text ?? "", "link=(\\w+)").Groups[1].Value;
+            Console.WriteLine($"  read: {text ?? "nothing"}");
+            return;
+        }
         if (words[0] == "beacon") {
             Android.Bluetooth.Devices.Beacon(words[1]).InRange = words[2] switch { "in" => true, "out" => false, _ => throw new ArgumentException("unknown host action") };
             Console.WriteLine($"  beacons in range: {string.Join(", ", Android.Bluetooth.Devices.Beacons.Where(b => b.InRange).Select(b => b.Name))}");
@@ -74,8 +88,8 @@ static class Program
         var args = method.GetParameters().Select((p, i) => Argument(words[i], p.ParameterType, callback)).ToArray();
         var result = method.Invoke(instance, args);
         if (method.ReturnType != typeof(void))
-            Console.WriteLine($"  = {result ?? "null"}");
-        if (args.Contains(callback) && !javaMethod.StartsWith("register", StringComparison.OrdinalIgnoreCase))
+            Console.WriteLine($"  = {shown = result?.ToString() ?? "null"}");
+        if (args.Contains(callback) && !Regex.IsMatch(javaMethod, "^regist.*(Event|Passcode|Biometric)$"))
             callback.WaitForFirst();
     }
 
@@ -100,7 +114,7 @@ static class Program
 
         public void Send(string text)
         {
-            Console.WriteLine($"  <- {method}: {text}");
+            Console.WriteLine($"  <- {method}: {shown = text}");
             sent.Set();
         }
 

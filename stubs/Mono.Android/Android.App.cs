@@ -24,6 +24,12 @@ namespace Android.App
 
         /// <summary>The running app's context, made when the process first asks for it.</summary>
         public static global::Android.Content.Context Context => LazyInitializer.EnsureInitialized(ref context, () => new Application());
+
+        Application()
+        {
+            // As on Android, the process's local application data is the app's files folder.
+            System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", FilesDir.AbsolutePath);
+        }
     }
 
     public class Activity : Context
