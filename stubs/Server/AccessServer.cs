@@ -22,6 +22,7 @@ public static class AccessServer
         app.MapUsers(data);
         app.MapOrganizations(data);
         app.MapConfiguration(data);
+        app.MapCredentials(data);
         return app;
     }
 

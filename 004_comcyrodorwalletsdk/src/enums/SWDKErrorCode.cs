@@ -13,5 +13,7 @@ namespace com.cyrodor.wallet.sdk.enums
         Unauthorized = 5,
         NoSession = 6,
         WrongPasscode = 7,
+        NotPermitted = 8,
+        InvalidCredential = 9,
     }
 }
