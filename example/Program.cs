@@ -3,10 +3,11 @@
 // one a line: a Java class name, an exported method name and its arguments ("quoted" text, the
 // word context for the application context, callback for a callback that prints what it is sent,
 // null, $HOST for the server's address, $CODE and $LINK for what the person last read). A line
-// "host ..." makes the host act instead: "host bluetooth on|off", "host beacon <name> in|out" (a beacon
-// of stubs/Devices/devices.json), "host read <phone or e-mail>" (the person reads the last SMS or mail
-// the server sent there: its code and link), "host read captcha" (the person reads the captcha image
-// last shown). Each result and each callback payload is printed.
+// "host ..." makes the host act instead: "host bluetooth on|off", "host beacon <name> in|out|<rssi>" (a
+// beacon of stubs/Devices/devices.json, with the reader that advertises with it, comes into range, leaves
+// it, or is received at that signal strength; the phone scans at once), "host read <phone or e-mail>" (the
+// person reads the last SMS or mail the server sent there: its code and link), "host read captcha" (the
+// person reads the captcha image last shown). Each result and each callback payload is printed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,7 +65,12 @@ static class Program
             return;
         }
         if (words[0] == "beacon") {
-            Android.Bluetooth.Devices.Beacon(words[1]).InRange = words[2] switch { "in" => true, "out" => false, _ => throw new ArgumentException("unknown host action") };
+            var beacon = Android.Bluetooth.Devices.Beacon(words[1]);
+            if (int.TryParse(words[2], out var rssi))
+                beacon.Rssi = rssi;
+            else
+                beacon.InRange = words[2] switch { "in" => true, "out" => false, _ => throw new ArgumentException("unknown host action") };
+            Org.Altbeacon.Beacon.BeaconManager.GetInstanceForApplication(Android.App.Application.Context).Scan();
             Console.WriteLine($"  beacons in range: {string.Join(", ", Android.Bluetooth.Devices.Beacons.Where(b => b.InRange).Select(b => b.Name))}");
             return;
         }

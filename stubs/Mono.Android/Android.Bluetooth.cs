@@ -1,6 +1,7 @@
 // Stand-in for Android.Bluetooth (Mono.Android): the stand-in device has one adapter, on at start;
 // switching it on or off sends the state-changed broadcasts to the registered receivers. The
-// devices around it come from Devices/devices.json beside the program (stubs/Devices).
+// devices around it come from Devices/devices.json beside the program (stubs/Devices): beacons, and
+// door readers reached through a GATT-like link (connect, write a command, read the answer).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +27,42 @@ namespace Android.Bluetooth
 
     public sealed class BluetoothDevice : Java.Lang.Object
     {
+        internal BluetoothDevice(string address)
+        {
+            Address = address;
+        }
+
+        public string Address { get; }
+
+        /// <summary>A link to the reader of this address while Bluetooth is on and the reader is in range, else null.</summary>
+        public BluetoothGatt ConnectGatt(Context context, bool autoConnect)
+        {
+            var reader = Devices.Readers.FirstOrDefault(r => r.Address == Address);
+            return reader != null && reader.Reachable ? new BluetoothGatt(reader) : null;
+        }
+    }
+
+    /// <summary>The link to a reader: the command written to it is answered, and the answer is then read.</summary>
+    public sealed class BluetoothGatt : Java.Lang.Object
+    {
+        readonly ReaderDevice reader;
+        byte[] answer;
+
+        internal BluetoothGatt(ReaderDevice reader)
+        {
+            this.reader = reader;
+        }
+
+        public bool WriteCharacteristic(byte[] value)
+        {
+            if (!reader.Reachable)
+                return false;
+            answer = reader.Answer(value);
+            return true;
+        }
+
+        /// <summary>The reader's answer to the last command; null once the reader is out of reach.</summary>
+        public byte[] ReadCharacteristic() => reader.Reachable ? answer : null;
     }
 
     public sealed class BluetoothAdapter : Java.Lang.Object
@@ -52,6 +89,8 @@ namespace Android.Bluetooth
 
         public bool IsEnabled => State == State.On;
 
+        public BluetoothDevice GetRemoteDevice(string address) => new BluetoothDevice(address);
+
         public bool Enable() => Change(State.TurningOn, State.On);
 
         public bool Disable() => Change(State.TurningOff, State.Off);
@@ -73,7 +112,7 @@ namespace Android.Bluetooth
         }
     }
 
-    /// <summary>The devices around the stand-in phone; the host brings a beacon into range or takes it out.</summary>
+    /// <summary>The devices around the stand-in phone; the host brings a beacon (and a reader with it) into range or takes it out.</summary>
     public static class Devices
     {
         static readonly Lazy<DeviceList> list = new Lazy<DeviceList>(() => JsonSerializer.Deserialize<DeviceList>(
@@ -81,12 +120,44 @@ namespace Android.Bluetooth
 
         public static IReadOnlyList<BeaconDevice> Beacons => list.Value.Beacons;
 
+        public static IReadOnlyList<ReaderDevice> Readers => list.Value.Readers;
+
         public static BeaconDevice Beacon(string name)
             => Beacons.FirstOrDefault(b => b.Name == name) ?? throw new ArgumentException($"No beacon '{name}' in devices.json.");
 
         sealed class DeviceList
         {
             public List<BeaconDevice> Beacons { get; set; }
+            public List<ReaderDevice> Readers { get; set; }
+        }
+    }
+
+    /// <summary>
+    /// A BLE door reader: it is in range with the beacon it advertises, and opens for the card numbers it
+    /// holds per card system. To a credential {"CARD_SYSTEM_KEY", "CARD_NUMBER"} it answers its serial and,
+    /// as DATA_ENC, the door-open result code: 0 opened, 608 a credential it does not accept, 607 unreadable.
+    /// </summary>
+    public sealed class ReaderDevice
+    {
+        public string Name { get; set; }
+        public string Address { get; set; }
+        public string Serial { get; set; }
+        public string Beacon { get; set; }
+        public Dictionary<string, List<long>> Accepts { get; set; }
+
+        internal bool Reachable => BluetoothAdapter.DefaultAdapter.IsEnabled && Devices.Beacon(Beacon).InRange;
+
+        internal byte[] Answer(byte[] command)
+        {
+            string result;
+            try {
+                var credential = JsonDocument.Parse(command).RootElement;
+                result = Accepts.TryGetValue(credential.GetProperty("CARD_SYSTEM_KEY").ToString(), out var cards)
+                    && cards.Contains(credential.GetProperty("CARD_NUMBER").GetInt64()) ? "0" : "608";
+            } catch (Exception e) when (e is JsonException || e is KeyNotFoundException || e is InvalidOperationException || e is FormatException) {
+                result = "607";
+            }
+            return JsonSerializer.SerializeToUtf8Bytes(new Dictionary<string, string> { ["DATA_ENC"] = result, ["MANUFACTURE_DATA_ID"] = Serial });
         }
     }
 

@@ -23,6 +23,7 @@ public static class AccessServer
         app.MapOrganizations(data);
         app.MapConfiguration(data);
         app.MapCredentials(data);
+        app.MapReaders(data);
         return app;
     }
 

@@ -15,5 +15,6 @@ namespace com.cyrodor.wallet.sdk.enums
         WrongPasscode = 7,
         NotPermitted = 8,
         InvalidCredential = 9,
+        DoorNotOpened = 10,
     }
 }

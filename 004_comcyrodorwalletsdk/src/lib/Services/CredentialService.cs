@@ -50,11 +50,21 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             return user == null ? null : Read<User>(JObject.Parse(user));
         }
 
-        /// <summary>The user's building accesses as last kept, or null when none are.</summary>
+        /// <summary>The user's building accesses as last kept, with the user's auto-authentication choices; null when none are.</summary>
         internal List<BuildingAccess> Kept(User user)
         {
             var accesses = user == null ? null : Store.Get(CredentialsKey(user));
-            return accesses == null ? null : JArray.Parse(accesses).Select(Read<BuildingAccess>).ToList();
+            return accesses == null ? null : JArray.Parse(accesses).Select(Read<BuildingAccess>).Select(Chosen).ToList();
+        }
+
+        /// <summary>The access with the user's choice where its organization lets the user choose.</summary>
+        static BuildingAccess Chosen(BuildingAccess access)
+        {
+            var custom = access.Custom ??= new BuildingAccessCustom();
+            var choice = custom.EnabledChangeStatus ? Store.Get(AutoAuthenticateKey(access.ID)) : null;
+            if (choice != null)
+                custom.AutoStatus = bool.Parse(choice) ? AutoAuthenticateStatus.On : AutoAuthenticateStatus.Off;
+            return access;
         }
 
         public string GetAll(bool isRefresh)
@@ -88,8 +98,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
 
         static Credential ToJava(User user, BuildingAccess access)
         {
-            var custom = access.Custom ?? new BuildingAccessCustom();
-            var choice = custom.EnabledChangeStatus ? Store.Get(AutoAuthenticateKey(access.ID)) : null;
+            var custom = access.Custom;
             var buildingSystem = access.CardSystem?.BuildingSystem;
             string front = ImagePath(access.ID, "front"), back = ImagePath(access.ID, "back");
             return new Credential {
@@ -105,7 +114,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
                 LastUseDate = access.LastUsed,
                 ExpireDate = access.Expiry,
                 EffectiveDate = access.EffectDate,
-                AutoAuthenticate = (choice == null ? custom.AutoStatus : bool.Parse(choice) ? AutoAuthenticateStatus.On : AutoAuthenticateStatus.Off).ToString(),
+                AutoAuthenticate = custom.AutoStatus.ToString(),
                 AutoAuthenticateChangeable = custom.EnabledChangeStatus,
                 FrontImagePath = Device.FileExists(front) ? front : null,
                 BackImagePath = Device.FileExists(back) ? back : null,
