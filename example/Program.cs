@@ -7,7 +7,8 @@
 // beacon of stubs/Devices/devices.json, with the reader that advertises with it, comes into range, leaves
 // it, or is received at that signal strength; the phone scans at once), "host read <phone or e-mail>" (the
 // person reads the last SMS or mail the server sent there: its code and link), "host read captcha" (the
-// person reads the captcha image last shown). Each result and each callback payload is printed.
+// person reads the captcha image last shown), "host close" (the person will press Close on the next
+// dialog shown). Each result and each callback payload is printed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,7 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Android.Runtime;
 using com.cyrodor.wallet.sdk;
 using Java.Interop;
@@ -55,6 +57,16 @@ static class Program
 
     static void Host(List<string> words)
     {
+        if (words[0] == "close") {
+            Task.Run(() => {
+                for (int i = 0; Android.App.Dialog.Showing == null && i < 1500; i++)
+                    Thread.Sleep(20);
+                var layout = (Android.Views.ViewGroup) ((Android.Views.ViewGroup) Android.App.Dialog.Showing?.Window.DecorView)?.GetChildAt(0);
+                Enumerable.Range(0, layout?.ChildCount ?? 0).Select(layout.GetChildAt).OfType<Android.Widget.Button>().SingleOrDefault(b => b.Text == "Close")?.PerformClick();
+            });
+            Console.WriteLine("  the person will press Close on the next dialog");
+            return;
+        }
         if (words[0] == "read") {
             var text = words[1] == "captcha"
                 ? Regex.Match(Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Match(shown, "\"base64Image\":\"([^\"]+)\"").Groups[1].Value)), "<text[^>]*>([^<]*)<").Groups[1].Value

@@ -1,3 +1,4 @@
+// Stand-in for the access-control server (see AccessServer.cs): sign-in: logins, OTP codes, captchas, calls and SSO.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+// Stand-in for the access-control server (see AccessServer.cs): the public configuration.
 using Microsoft.AspNetCore.Builder;
 
 public static class ConfigurationRoutes

@@ -1,3 +1,4 @@
+// Stand-in for the access-control server (see AccessServer.cs): the building accesses, card images, card and building systems and trusted issuers.
 using System;
 using System.Collections.Generic;
 using System.Linq;

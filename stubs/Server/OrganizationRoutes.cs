@@ -1,3 +1,4 @@
+// Stand-in for the access-control server (see AccessServer.cs): organizations, invitations and logos.
 using System;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;

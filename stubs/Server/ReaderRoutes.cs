@@ -1,3 +1,4 @@
+// Stand-in for the access-control server (see AccessServer.cs): the readers and the access reports.
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;

@@ -1,3 +1,4 @@
+// Stand-in for the access-control server (see AccessServer.cs): the SDK's sessions.
 using System;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;

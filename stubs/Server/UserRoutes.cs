@@ -1,3 +1,4 @@
+// Stand-in for the access-control server (see AccessServer.cs): registration, activation, devices and the user's profile.
 using System;
 using System.Collections.Generic;
 using System.Linq;
