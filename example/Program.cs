@@ -8,7 +8,8 @@
 // it, or is received at that signal strength; the phone scans at once), "host read <phone or e-mail>" (the
 // person reads the last SMS or mail the server sent there: its code and link), "host read captcha" (the
 // person reads the captcha image last shown), "host close" (the person will press Close on the next
-// dialog shown). Each result and each callback payload is printed.
+// dialog shown). A line "CacheFacade <method> <arguments>" is an app's call of the beacon service's
+// facade ($PAGE: the region FindPage gave last). Each result and each callback payload is printed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,6 +48,8 @@ static class Program
         try {
             if (words[0] == "host")
                 Host(words.Skip(1).ToList());
+            else if (words[0] == nameof(CacheFacade))
+                Facade(words[1], words.Skip(2).ToList());
             else
                 Call(words[0], words[1], words.Skip(2).ToList());
         } catch (Exception e) {
@@ -109,6 +112,30 @@ static class Program
             Console.WriteLine($"  = {shown = result?.ToString() ?? "null"}");
         if (args.Contains(callback) && !Regex.IsMatch(javaMethod, "^regist.*(Event|Passcode|Biometric)$"))
             callback.WaitForFirst();
+    }
+
+    static IItem page;
+
+    /// <summary>An app's call of the beacon service's facade: $PAGE is the region FindPage gave last.</summary>
+    static void Facade(string name, List<string> words)
+    {
+        var method = typeof(CacheFacade).GetMethods().First(m => m.Name == name && m.GetParameters().Length == words.Count);
+        var args = method.GetParameters().Select((p, i) => words[i] == "$PAGE" ? page : words[i] == "null" ? null
+            : (Nullable.GetUnderlyingType(p.ParameterType) ?? p.ParameterType) switch {
+                var t when t == typeof(Guid) => Guid.Parse(words[i]),
+                var t when t == typeof(TimeSpan) => TimeSpan.Parse(words[i]),
+                var t when t == typeof(string[]) => words[i].Split(','),
+                var t => Convert.ChangeType(words[i], t, System.Globalization.CultureInfo.InvariantCulture),
+            }).ToArray();
+        var result = method.Invoke(null, args);
+        if (result is Task task) {
+            task.Wait();
+            result = task.GetType().GetProperty("Result")?.GetValue(task);
+        }
+        if (result is IItem item)
+            page = item;
+        if (method.ReturnType != typeof(void) && method.ReturnType != typeof(Task))
+            Console.WriteLine($"  = {Newtonsoft.Json.JsonConvert.SerializeObject(result)}");
     }
 
     static object Argument(string word, Type type, PrintingCallback callback)
