@@ -44,9 +44,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         {
             if (answer.Error != null)
                 return answer.toJson();
-            var model = new T();
-            model.Parse((JObject) answer.Data);
-            return new DataBody { Data = JObject.FromObject(model) }.toJson();
+            return new DataBody { Data = JObject.FromObject(Server.Read<T>(answer.Data as JToken)) }.toJson();
         }
 
         static string AccountId(DataBody answer)

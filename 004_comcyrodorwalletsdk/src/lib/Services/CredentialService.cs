@@ -36,25 +36,17 @@ namespace com.cyrodor.wallet.sdk.lib.Services
 
         static string AutoAuthenticateKey(long cardId) => "AUTO_AUTHENTICATE_" + cardId;
 
-        /// <summary>The server's JSON read into the model.</summary>
-        internal static T Read<T>(JToken json) where T : Base, new()
-        {
-            var model = new T();
-            model.Parse((JObject) json);
-            return model;
-        }
-
         internal static User ActiveUser()
         {
             var user = Store.Get(UserSideWallet.ActiveUserKey);
-            return user == null ? null : Read<User>(JObject.Parse(user));
+            return user == null ? null : Server.Read<User>(JObject.Parse(user));
         }
 
         /// <summary>The user's building accesses as last kept, with the user's auto-authentication choices; null when none are.</summary>
         internal List<BuildingAccess> Kept(User user)
         {
             var accesses = user == null ? null : Store.Get(CredentialsKey(user));
-            return accesses == null ? null : JArray.Parse(accesses).Select(Read<BuildingAccess>).Select(Chosen).ToList();
+            return accesses == null ? null : JArray.Parse(accesses).Select(Server.Read<BuildingAccess>).Select(Chosen).ToList();
         }
 
         /// <summary>The access with the user's choice where its organization lets the user choose.</summary>

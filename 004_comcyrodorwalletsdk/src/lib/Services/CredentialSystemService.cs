@@ -14,7 +14,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         public string GetAll()
         {
             var answer = Server.Send(HttpMethod.Get, "api/card-systems");
-            return answer.Error != null ? answer.toJson() : new DataBody { Data = new JArray(((JArray) answer.Data).Select(CredentialService.Read<CardSystem>).Select(system => new JObject {
+            return answer.Error != null ? answer.toJson() : new DataBody { Data = new JArray(((JArray) answer.Data).Select(Server.Read<CardSystem>).Select(system => new JObject {
                 ["Id"] = system.ID.ToString(),
                 ["Name"] = system.DisplayName,
                 ["IdentitySystemId"] = system.BuildingSystemID.ToString(),

@@ -14,7 +14,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         public string GetAll()
         {
             var answer = Server.Send(HttpMethod.Get, "api/building-systems");
-            return answer.Error != null ? answer.toJson() : new DataBody { Data = new JArray(((JArray) answer.Data).Select(CredentialService.Read<BuildingSystem>).Select(system => new JObject {
+            return answer.Error != null ? answer.toJson() : new DataBody { Data = new JArray(((JArray) answer.Data).Select(Server.Read<BuildingSystem>).Select(system => new JObject {
                 ["Id"] = system.ID.ToString(),
                 ["Name"] = system.DisplayName,
                 ["Type"] = IdentitySystemTypeConverter.To(system.SystemType),

@@ -30,7 +30,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             var answer = Server.Send(HttpMethod.Get, $"api/accounts/{accountId}/organizations");
             if (answer.Error != null)
                 return answer.toJson();
-            var organizations = ((JArray) answer.Data).Select(o => Read((JObject) o)).ToList();
+            var organizations = ((JArray) answer.Data).Select(Server.Read<Company>).ToList();
             Task.Run(() => organizations.ForEach(DownloadLogo));
             return new DataBody { Data = new JArray(organizations.Select(ToJava)) }.toJson();
         }
@@ -40,14 +40,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         {
             var answer = Server.Send(HttpMethod.Put, $"api/accounts/{accountId}/organizations/{orgId}",
                 new JObject { [Company.USER_STATUS_API] = isAccept ? Company.ACCEPTED_STATUS : Company.REJECTED_STATUS });
-            return answer.Error == null ? new DataBody { Data = ToJava(Read((JObject) answer.Data)) }.toJson() : answer.toJson();
-        }
-
-        static Company Read(JObject json)
-        {
-            var organization = new Company();
-            organization.Parse(json);
-            return organization;
+            return answer.Error == null ? new DataBody { Data = ToJava(Server.Read<Company>((JObject) answer.Data)) }.toJson() : answer.toJson();
         }
 
         static JObject ToJava(Company organization)

@@ -64,7 +64,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
                     return found.toJson();
                 lock (gate) {
                     uuid = new SDKConfig((JObject) configuration.Data).LeashingConfigs[0].LeashingUUID;
-                    readers = ((JArray) found.Data).Select(CredentialService.Read<Reader>).ToList();
+                    readers = ((JArray) found.Data).Select(Server.Read<Reader>).ToList();
                 }
                 CacheFacade.SavePage(CacheFacade.FindPage(Guid.Parse(uuid), "readers"));
                 CacheFacade.Purge();
@@ -189,7 +189,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
                 Cyteno.Core.Logger.Error(TAG, $"Access report not sent: {sent.toJson()}");
                 return;
             }
-            var kept = CredentialService.Read<AccessReport>((JToken) sent.Data);
+            var kept = Server.Read<AccessReport>((JToken) sent.Data);
             Cyteno.Core.Logger.Info(TAG, $"Access report {kept.ID}: {kept.ErrorDetails} at {kept.ReaderName}");
         }
     }

@@ -67,6 +67,14 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             return request;
         }
 
+        /// <summary>The server's JSON read into the model.</summary>
+        public static T Read<T>(JToken json) where T : com.cyrodor.Access.Models.Base, new()
+        {
+            var model = new T();
+            model.Parse((JObject) json);
+            return model;
+        }
+
         public static DataBody Fail(SWDKErrorCode code, string message)
             => new DataBody { Error = new JObject { ["Code"] = (int) code, ["Message"] = message } };
     }

@@ -32,7 +32,7 @@ namespace Net.Cyrodor.Wallet.Sdk
         public string getActiveUser()
         {
             var user = Store.Get(ActiveUserKey);
-            return new DataBody { Data = user == null ? null : ToJava(Read(JObject.Parse(user))) }.toJson();
+            return new DataBody { Data = user == null ? null : ToJava(Server.Read<User>(JObject.Parse(user))) }.toJson();
         }
 
         public string changePassword(string user, string oldPassword, string newPassword)
@@ -46,7 +46,7 @@ namespace Net.Cyrodor.Wallet.Sdk
             var answer = Server.Send(HttpMethod.Put, $"api/users/{userId}/avatar", new JObject { ["AVATAR"] = Convert.ToBase64String(Device.FileReadBytes(avatarFullPath)) });
             if (answer.Error != null)
                 return answer.toJson();
-            Task.Run(() => DownloadAvatar(Read((JObject) answer.Data)));
+            Task.Run(() => DownloadAvatar(Server.Read<User>((JObject) answer.Data)));
             return new DataBody { Data = true }.toJson();
         }
 
@@ -64,14 +64,7 @@ namespace Net.Cyrodor.Wallet.Sdk
         internal string SignedIn(JObject user)
         {
             Store.Set(ActiveUserKey, user.ToString(Newtonsoft.Json.Formatting.None));
-            return new DataBody { Data = ToJava(Read(user)) }.toJson();
-        }
-
-        static User Read(JObject json)
-        {
-            var user = new User();
-            user.Parse(json);
-            return user;
+            return new DataBody { Data = ToJava(Server.Read<User>(user)) }.toJson();
         }
 
         static JObject ToJava(User user)
