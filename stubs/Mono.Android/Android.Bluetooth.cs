@@ -1,7 +1,8 @@
 // Stand-in for Android.Bluetooth (Mono.Android): the stand-in device has one adapter, on at start;
 // switching it on or off sends the state-changed broadcasts to the registered receivers. The
 // devices around it come from Devices/devices.json beside the program (stubs/Devices): beacons, and
-// door readers reached through a GATT-like link (connect, write a command, read the answer).
+// door readers reached over GATT (connect, discover the services, write a command to the reader's
+// characteristic, read its answer), each step answered later through the BluetoothGattCallback.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,9 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using System.Threading.Tasks;
 using Android.Content;
+using Java.Util;
 
 namespace Android.Bluetooth
 {
@@ -25,6 +28,20 @@ namespace Android.Bluetooth
         TurningOff = 13,
     }
 
+    public enum GattStatus
+    {
+        Success = 0,
+        Failure = 257,
+    }
+
+    public enum ProfileState
+    {
+        Disconnected = 0,
+        Connecting = 1,
+        Connected = 2,
+        Disconnecting = 3,
+    }
+
     public sealed class BluetoothDevice : Java.Lang.Object
     {
         internal BluetoothDevice(string address)
@@ -34,35 +51,107 @@ namespace Android.Bluetooth
 
         public string Address { get; }
 
-        /// <summary>A link to the reader of this address while Bluetooth is on and the reader is in range, else null.</summary>
-        public BluetoothGatt ConnectGatt(Context context, bool autoConnect)
+        /// <summary>Connects to the reader of this address: the callback hears Connected while Bluetooth is on and the reader is in range.</summary>
+        public BluetoothGatt ConnectGatt(Context context, bool autoConnect, BluetoothGattCallback callback)
         {
-            var reader = Devices.Readers.FirstOrDefault(r => r.Address == Address);
-            return reader != null && reader.Reachable ? new BluetoothGatt(reader) : null;
+            var gatt = new BluetoothGatt(Devices.Readers.FirstOrDefault(r => r.Address == Address), callback);
+            gatt.Later(() => callback.OnConnectionStateChange(gatt, gatt.Reachable ? GattStatus.Success : GattStatus.Failure,
+                gatt.Reachable ? ProfileState.Connected : ProfileState.Disconnected));
+            return gatt;
         }
     }
 
-    /// <summary>The link to a reader: the command written to it is answered, and the answer is then read.</summary>
+    public abstract class BluetoothGattCallback : Java.Lang.Object
+    {
+        public virtual void OnConnectionStateChange(BluetoothGatt gatt, GattStatus status, ProfileState newState)
+        {
+        }
+
+        public virtual void OnServicesDiscovered(BluetoothGatt gatt, GattStatus status)
+        {
+        }
+
+        public virtual void OnCharacteristicWrite(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic, GattStatus status)
+        {
+        }
+
+        public virtual void OnCharacteristicRead(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic, GattStatus status)
+        {
+        }
+    }
+
+    /// <summary>The link to a reader: each request starts at once and is answered later through the callback, until the link is closed.</summary>
     public sealed class BluetoothGatt : Java.Lang.Object
     {
         readonly ReaderDevice reader;
+        readonly BluetoothGattCallback callback;
         byte[] answer;
+        bool closed;
 
-        internal BluetoothGatt(ReaderDevice reader)
+        internal BluetoothGatt(ReaderDevice reader, BluetoothGattCallback callback)
+        {
+            this.reader = reader;
+            this.callback = callback;
+        }
+
+        internal bool Reachable => reader != null && reader.Reachable;
+
+        internal bool Later(Action step)
+        {
+            Task.Run(() => { if (!closed) step(); });
+            return !closed;
+        }
+
+        GattStatus Status => Reachable ? GattStatus.Success : GattStatus.Failure;
+
+        public bool DiscoverServices() => Later(() => callback.OnServicesDiscovered(this, Status));
+
+        public BluetoothGattService GetService(UUID uuid) => Reachable && string.Equals(reader.Service, uuid.ToString(), StringComparison.OrdinalIgnoreCase) ? new BluetoothGattService(reader) : null;
+
+        /// <summary>The reader takes the command written and makes its answer the characteristic's value.</summary>
+        public bool WriteCharacteristic(BluetoothGattCharacteristic characteristic) => Later(() => {
+            var status = Status;
+            if (status == GattStatus.Success)
+                answer = reader.Answer(characteristic.GetValue());
+            callback.OnCharacteristicWrite(this, characteristic, status);
+        });
+
+        public bool ReadCharacteristic(BluetoothGattCharacteristic characteristic) => Later(() => {
+            var status = Status;
+            if (status == GattStatus.Success)
+                characteristic.SetValue(answer);
+            callback.OnCharacteristicRead(this, characteristic, status);
+        });
+
+        public void Disconnect() => Later(() => callback.OnConnectionStateChange(this, GattStatus.Success, ProfileState.Disconnected));
+
+        public void Close() => closed = true;
+    }
+
+    public sealed class BluetoothGattService : Java.Lang.Object
+    {
+        readonly ReaderDevice reader;
+
+        internal BluetoothGattService(ReaderDevice reader)
         {
             this.reader = reader;
         }
 
-        public bool WriteCharacteristic(byte[] value)
+        public BluetoothGattCharacteristic GetCharacteristic(UUID uuid)
+            => string.Equals(reader.Characteristic, uuid.ToString(), StringComparison.OrdinalIgnoreCase) ? new BluetoothGattCharacteristic() : null;
+    }
+
+    public sealed class BluetoothGattCharacteristic : Java.Lang.Object
+    {
+        byte[] value;
+
+        public byte[] GetValue() => value;
+
+        public bool SetValue(byte[] value)
         {
-            if (!reader.Reachable)
-                return false;
-            answer = reader.Answer(value);
+            this.value = value;
             return true;
         }
-
-        /// <summary>The reader's answer to the last command; null once the reader is out of reach.</summary>
-        public byte[] ReadCharacteristic() => reader.Reachable ? answer : null;
     }
 
     public sealed class BluetoothAdapter : Java.Lang.Object
@@ -133,16 +222,18 @@ namespace Android.Bluetooth
     }
 
     /// <summary>
-    /// A BLE door reader: it is in range with the beacon it advertises, and opens for the card numbers it
-    /// holds per card system. To a credential {"CARD_SYSTEM_KEY", "CARD_NUMBER"} it answers its serial and,
-    /// as DATA_ENC, the door-open result code: 0 opened, 608 a credential it does not accept, 607 unreadable.
+    /// A BLE door reader: it is in range with the beacon it advertises, has one GATT service with one
+    /// characteristic, and opens for the card numbers it holds per card system. To a credential
+    /// {"CARD_SYSTEM_KEY", "CARD_NUMBER"} it answers, as DATA_ENC, the door-open result code: 0 opened,
+    /// 608 a credential it does not accept, 607 unreadable.
     /// </summary>
     public sealed class ReaderDevice
     {
         public string Name { get; set; }
         public string Address { get; set; }
-        public string Serial { get; set; }
         public string Beacon { get; set; }
+        public string Service { get; set; }
+        public string Characteristic { get; set; }
         public Dictionary<string, List<long>> Accepts { get; set; }
 
         internal bool Reachable => BluetoothAdapter.DefaultAdapter.IsEnabled && Devices.Beacon(Beacon).InRange;
@@ -157,7 +248,7 @@ namespace Android.Bluetooth
             } catch (Exception e) when (e is JsonException || e is KeyNotFoundException || e is InvalidOperationException || e is FormatException) {
                 result = "607";
             }
-            return JsonSerializer.SerializeToUtf8Bytes(new Dictionary<string, string> { ["DATA_ENC"] = result, ["MANUFACTURE_DATA_ID"] = Serial });
+            return JsonSerializer.SerializeToUtf8Bytes(new Dictionary<string, string> { ["DATA_ENC"] = result });
         }
     }
 

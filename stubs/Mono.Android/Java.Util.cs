@@ -8,6 +8,20 @@ namespace Java.Util
         Java.Lang.Object NextElement();
     }
 
+    public sealed class UUID : Java.Lang.Object
+    {
+        readonly System.Guid value;
+
+        UUID(System.Guid value)
+        {
+            this.value = value;
+        }
+
+        public static UUID FromString(string name) => new UUID(System.Guid.Parse(name));
+
+        public override string ToString() => value.ToString();
+    }
+
     public sealed class Locale : Java.Lang.Object
     {
         public Locale(string language, string country)

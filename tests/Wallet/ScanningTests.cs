@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using Android.App;
 using Android.Bluetooth;
+using com.cyrodor.Access.Models;
 using com.cyrodor.wallet.sdk;
 using Newtonsoft.Json.Linq;
 using Org.Altbeacon.Beacon;
+using SWDK.Shared.Device;
 using Xunit;
 
 namespace WalletTests
@@ -172,6 +175,86 @@ namespace WalletTests
             Door.Rssi = -62;
             Manager.Scan();
             Assert.Equal(opened, string.Join(",", heard.Sent));
+        }
+
+        [Fact]
+        public void AnAppsOwnRegion_LeavesTheReadersInRange()
+        {
+            var ranging = new Heard();
+            Async.RegistedRangingChangedEvent(ranging);
+            Scan.EnableScanning(true);
+            Door.Rssi = -62;
+            InRange("door");
+
+            CacheFacade.SavePage(CacheFacade.FindPage(Guid.Parse(Devices.Beacon("garage").Uuid), "garage-zone", 7, 3));
+            InRange("garage");
+            Manager.Scan();
+
+            Assert.Equal(new[] { "7001:0", "7002:0" }, ranging.Sent.Select(JObject.Parse).Select(e => $"{e["CredentialId"]}:{e["CredentialProximity"]}"));
+            Assert.Equal(0, (int) Result(Scan.AuthenticateManual(7001)));
+        }
+
+        [Fact]
+        public void LeashingSetting_TurnsOpeningByItselfOnAndOff_AndHoldsAfterInitialize()
+        {
+            var settings = ConfigurationServiceAndroid.GetInstance();
+            Assert.Equal(0, CredentialServiceAndroid.GetInstance().AutoAuthentication(7001, true));
+            var opened = new Heard();
+            Async.RegisterAuthenticateEvent(opened);
+            Scan.EnableScanning(true);
+            void WalkUp() { Door.Rssi = -72; InRange("door"); Door.Rssi = -62; Manager.Scan(); }
+
+            settings.Leashing(true);
+            WalkUp();
+            settings.Leashing(false);
+            WalkUp();
+            settings.Leashing(true);
+            Leash.UnRegisterAuthenticateEvent();
+            Wallet.Start();
+            WalkUp();
+            settings.Leashing(false);
+
+            Assert.Equal(new[] { "7001", "7001" }, opened.Sent);
+        }
+
+        [Fact]
+        public void LeashingListener_IsNotToldOfManualOpens()
+        {
+            var heard = new Heard();
+            Leash.RegisterAuthenticateEvent(heard);
+            Scan.EnableScanning(true);
+            InRange("door");
+
+            Assert.Equal(0, (int) Result(Scan.AuthenticateManual(7001)));
+            Assert.Empty(heard.Sent);
+        }
+
+        [Fact]
+        public void ExpiredCard_IsRefusedBeforeTheReader_AndReported()
+        {
+            SignIn.Session();
+            SignIn.Auth.OAuthLogin("ben@example.test", "ben-oauth-token");
+            CredentialServiceAndroid.GetInstance().GetAll(true);
+            Scan.EnableScanning(true);
+            InRange("door");
+            Wallet.Log.Logs.Clear();
+
+            var answer = Scan.AuthenticateManual(7005);
+
+            Assert.Equal((4, 10), ((int) Result(answer), SignIn.Error(answer)));
+            Assert.Contains(Wallet.Log.Logs, l => l.StartsWith("ScanningService: Access report") && l.EndsWith(": BAExpiry at Front door"));
+        }
+
+        [Theory]
+        [InlineData(true, OpenResult.Success, "0")]
+        [InlineData(false, OpenResult.Connect, null)]
+        public void BleLink_WritesTheCommandAndReadsTheReadersAnswer_OverTheGattCallback(bool inRange, OpenResult result, string code)
+        {
+            Door.InRange = inRange;
+            var command = Encoding.UTF8.GetBytes("{\"CARD_SYSTEM_KEY\":6001,\"CARD_NUMBER\":10234}");
+
+            Assert.Equal(result, Xamarin.Forms.DependencyService.Get<IBLEService>().Send(Devices.Readers[0].Address, command, TimeSpan.FromSeconds(5), out var answer));
+            Assert.Equal(code, answer == null ? null : (string) JObject.Parse(Encoding.UTF8.GetString(answer))["DATA_ENC"]);
         }
     }
 }

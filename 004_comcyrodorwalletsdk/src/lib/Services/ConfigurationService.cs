@@ -22,17 +22,19 @@ namespace com.cyrodor.wallet.sdk.lib.Services
     public class ConfigurationService
     {
         internal const string DebugLogKey = "DEBUG_LOG";
+        const string LeashingKey = "LEASHING_MODE";
+        const string BleConnectionTimeoutKey = "BLE_CONNECTION_TIMEOUT";
         const string PasscodeKey = "PASSCODE";
         static readonly TimeSpan PromptTimeout = TimeSpan.FromMinutes(1);
 
         /// <summary>Every setting with the value it has until it is set (the keys as DeviceSettings names them, where it does).</summary>
         static readonly JObject Defaults = new JObject {
-            ["LEASHING_MODE"] = false,
+            [LeashingKey] = false,
             ["LEASHING_MODE_POWER"] = 0L,
             ["SHAKE_BACKGROUND"] = false,
             ["BACKGROUND_ACESS_FEEDBACK"] = 0,
             [Reader.ANTI_PASSBACK_API] = 0d,
-            ["BLE_CONNECTION_TIMEOUT"] = 0,
+            [BleConnectionTimeoutKey] = 10, // seconds
             ["SHOW_NOTIFICATION_FOR_HELPER"] = false,
             ["SHOW_NOTIFICATION_WHEN_WAKEUP_FROM_BEACON"] = false,
             [DebugLogKey] = false,
@@ -56,7 +58,17 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             return new DataBody { Data = settings, Error = answer.Error }.toJson();
         }
 
-        public string Leashing(bool isTurnOn) => Answer(Save("LEASHING_MODE", isTurnOn));
+        /// <summary>Turns opening by itself on or off in the scanning core, and keeps the setting.</summary>
+        public string Leashing(bool isTurnOn)
+        {
+            var code = Save(LeashingKey, isTurnOn);
+            if (code == SWDKErrorCode.Success)
+                ScanningService.Instance.Leash(isTurnOn);
+            return Answer(code);
+        }
+
+        /// <summary>Puts the kept leashing setting in force again, once initialize has handed the wallet its store.</summary>
+        internal static void ApplyLeashing() => ScanningService.Instance.Leash(Store.Get(LeashingKey) == "true");
 
         public int Shake(bool isTurnOn) => (int) Save("SHAKE_BACKGROUND", isTurnOn);
 
@@ -70,7 +82,10 @@ namespace com.cyrodor.wallet.sdk.lib.Services
 
         public int ChangeLeashingPower(long val) => (int) Save("LEASHING_MODE_POWER", val);
 
-        public int SetBleConnectionTimeout(int seconds) => (int) (seconds > 0 ? Save("BLE_CONNECTION_TIMEOUT", seconds) : SWDKErrorCode.InvalidParameter);
+        public int SetBleConnectionTimeout(int seconds) => (int) (seconds > 0 ? Save(BleConnectionTimeoutKey, seconds) : SWDKErrorCode.InvalidParameter);
+
+        /// <summary>How long the BLE link waits for each step of the reader: the seconds set, else the default.</summary>
+        internal TimeSpan BleConnectionTimeout() => TimeSpan.FromSeconds(Store.Get(BleConnectionTimeoutKey) is string value ? int.Parse(value) : (int) Defaults[BleConnectionTimeoutKey]);
 
         public string SetShowNotificationForHelper(bool isEnable) => Answer(Save("SHOW_NOTIFICATION_FOR_HELPER", isEnable));
 

@@ -18,6 +18,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
     /// the readers' beacons (the leashing UUID of the SDK's configuration), a reader is the one whose serial
     /// gives the beacon's major and minor, and each of the user's credentials is in the authentication zone of
     /// a reader of its card system within its activation distance, else in the device zone of one in range.
+    /// Only the ranging of the readers' region changes the readers in range; an app's own regions leave them.
     /// A door opens when the reader that the credential is sent to accepts it; each attempt is reported.
     /// </summary>
     public class ScanningService
@@ -29,8 +30,13 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         List<Reader> readers = new List<Reader>();
         List<Reader> online = new List<Reader>();
         string uuid;
+        IItem region;
         bool watching;
         bool leashing;
+
+        /// <summary>The region whose ranging this thread is raising: the beacon service raises its SizeChanged just before the changed list.</summary>
+        [ThreadStatic]
+        static IItem rangedRegion;
 
         public static ScanningService Instance { get; } = new ScanningService();
 
@@ -42,9 +48,10 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         /// <summary>Told each change of a credential's proximity (JSON of CredentialRangingEvent) while watching.</summary>
         internal Action<string> RangingChanged { get; set; }
 
-        /// <summary>Told the credential's id of each door opened (the scanning and the leashing listener).</summary>
+        /// <summary>Told the credential's id of each door opened.</summary>
         internal Action<string> Opened { get; set; }
 
+        /// <summary>Told the credential's id of each door opened by itself.</summary>
         internal Action<string> LeashingOpened { get; set; }
 
         static IBLEService Ble => DependencyService.Get<IBLEService>();
@@ -66,12 +73,17 @@ namespace com.cyrodor.wallet.sdk.lib.Services
                     uuid = new SDKConfig((JObject) configuration.Data).LeashingConfigs[0].LeashingUUID;
                     readers = ((JArray) found.Data).Select(Server.Read<Reader>).ToList();
                 }
-                CacheFacade.SavePage(CacheFacade.FindPage(Guid.Parse(uuid), "readers"));
+                var page = CacheFacade.FindPage(Guid.Parse(uuid), "readers");
+                lock (gate)
+                    region = page;
+                CacheFacade.RemoveConnectivityChanged(RegionRanged);
+                CacheFacade.AddConnectivityChanged(RegionRanged);
+                CacheFacade.SavePage(page);
                 CacheFacade.Purge();
             }
             CacheFacade.Activate(isTurnOn);
             if (!isTurnOn)
-                Ranged(new List<Measurement>());
+                InRange(new List<Measurement>());
             return new DataBody { Data = GetCurrentStatus() }.toJson();
         }
 
@@ -111,8 +123,19 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             return accesses;
         }
 
-        /// <summary>A ranging of the beacon service: the readers in range, and the proximities that changed.</summary>
+        static void RegionRanged(object sender, ItemsChangedArgs ranging) => rangedRegion = ranging.Owner;
+
+        /// <summary>A ranging of the beacon service; only one of the readers' region counts.</summary>
         void Ranged(IList<Measurement> beacons)
+        {
+            lock (gate)
+                if (rangedRegion != region)
+                    return;
+            InRange(beacons);
+        }
+
+        /// <summary>The readers in range, and the proximities that changed.</summary>
+        void InRange(IList<Measurement> beacons)
         {
             lock (gate) {
                 if (uuid == null)
@@ -148,7 +171,8 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         {
             var reader = access.ActivationOnlineReaders(type)?.OrderBy(r => r.Distance).FirstOrDefault();
             string answer = null;
-            var result = !Ble.IsEnabled ? OpenResult.NeedBluetooth : reader == null ? OpenResult.NoSensorFound : Send(reader, access, out answer);
+            var result = access.IsExpired() ? OpenResult.BAExpiry : !access.IsInEffective() ? OpenResult.CredentialNotEffect
+                : !Ble.IsEnabled ? OpenResult.NeedBluetooth : reader == null ? OpenResult.NoSensorFound : Send(reader, access, out answer);
             if (reader != null)
                 Report(new AccessReport {
                     UserID = user.ID, BuildingAccessID = access.ID, ReaderID = reader.ID, ReaderName = reader.Name, SerialNumber = reader.Serial,
@@ -157,7 +181,8 @@ namespace com.cyrodor.wallet.sdk.lib.Services
                 });
             if (result == OpenResult.Success) {
                 Opened?.Invoke(access.ID.ToString());
-                LeashingOpened?.Invoke(access.ID.ToString());
+                if (type == OpenDoorType.Auto)
+                    LeashingOpened?.Invoke(access.ID.ToString());
             }
             return new DataBody {
                 Data = new OpenDoorResult(result, reader?.Name),
@@ -165,20 +190,15 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             }.toJson();
         }
 
-        /// <summary>The credential over BLE, and the reader's answer: its door-open result, from the reader meant.</summary>
+        /// <summary>The credential over BLE to the reader's address, and the reader's answer: its door-open result.</summary>
         static OpenResult Send(Reader reader, BuildingAccess access, out string answer)
         {
             var credential = new JObject { [BuildingAccess.CARD_SYSTEM_KEY_API] = access.CardSystemID, [BuildingAccess.CARD_NUMBER_API] = access.CardNumber };
-            var result = Ble.Send(reader.BLEMacAddress, Encoding.UTF8.GetBytes(credential.ToString(Formatting.None)), out var bytes);
+            var result = Ble.Send(reader.BLEMacAddress, Encoding.UTF8.GetBytes(credential.ToString(Formatting.None)), ConfigurationService.Instance.BleConnectionTimeout(), out var bytes);
             answer = bytes == null ? null : Encoding.UTF8.GetString(bytes);
             if (result != OpenResult.Success)
                 return result;
-            var json = JObject.Parse(answer);
-            var response = new ReaderCommandResponse(json);
-            var identity = new SerialParser();
-            identity.Parse(json);
-            if (identity.ManufactureDataID != reader.Serial)
-                return OpenResult.InvalidBleService;
+            var response = new ReaderCommandResponse(JObject.Parse(answer));
             return response.ResultCode == ConfigResultCode.Success ? (OpenResult) int.Parse(response.DataEncrypted) : OpenResult.Read;
         }
 

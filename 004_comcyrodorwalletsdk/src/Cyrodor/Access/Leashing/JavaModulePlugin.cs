@@ -42,6 +42,7 @@ namespace Cyrodor.Access.Leashing
             Host = uri.AbsoluteUri.TrimEnd('/') + "/";
             ApplicationUUID = Guid.Parse(applicationUUID).ToString();
             Storage = new AsyncSideWalletExtended();
+            ConfigurationService.ApplyLeashing();
         }
 
         public void StartSession(Action<string> onResult) => Task.Run(() => onResult(SessionService.Instance.Start()));
