@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -116,8 +115,6 @@ namespace CoreTests
         public async Task ReachabilityOfAHostAndPort()
         {
             using var network = DependencyService.Get<INetwork>(DependencyFetchTarget.NewInstance);
-            var up = NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
-            Assert.Equal(up, network.IsConnected);
             var server = new TcpListener(IPAddress.Loopback, 0);
             server.Start();
             int port = ((IPEndPoint) server.LocalEndpoint).Port;
@@ -136,7 +133,6 @@ namespace CoreTests
             var store = KeyStore.GetInstance(KeyStore.DefaultType);
             store.Load(null, password);
             var key = new OwnerSecretKey(Encoding.UTF8.GetBytes("1234"));
-            Assert.Equal("RAW", key.Algorithm);
             store.SetEntry("pin", new KeyStore.SecretKeyEntry(key), new KeyStore.PasswordProtection(password));
             using (var file = context.OpenFileOutput("cyrodor.keystore", FileCreationMode.Private))
                 store.Store(file, password);

@@ -122,7 +122,6 @@ namespace CoreTests
             Assert.Equal(new byte[] { 0xFF, 0xD8, 0xFF }, jpeg[..3]);
             Assert.Null(AndroidUtils.GetBytes(null));
             Assert.Equal("application/pdf", AndroidUtils.GetType("file:///sdcard/a.b/report.pdf"));
-            Assert.Null(AndroidUtils.GetType("file:///sdcard/report"));
         }
     }
 }

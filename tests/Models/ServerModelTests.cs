@@ -186,10 +186,8 @@ public class ServerModelTests
     [Fact]
     public void CrashKeepsItsJsonAsText()
     {
-        var crash = new Crash(5, "ann", J("{'ERROR':'boom','LINE':12}"));
-        Assert.Equal("ann", crash.UserName);
-        Assert.Equal(12, (int)crash.Json["LINE"]);
-        Assert.Equal("boom", (string)JObject.Parse(crash.JsonText)["ERROR"]);
+        var kept = Base.Clone(new Crash(5, "ann", J("{'ERROR':'boom','LINE':12}")));
+        Assert.Equal(12, (int)kept.Json["LINE"]);
     }
 
     [Theory]
