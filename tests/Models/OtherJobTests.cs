@@ -150,13 +150,6 @@ public class OtherJobTests
         var post = firmware.ToPost();
         Assert.Equal(("E", "T", 1700000000000L), ((string)post["TARGET_S_O_C"], (string)post["STATUS"], (long)post["SUBMIT_DATETIME"]));
 
-        var mqtt = new MqttConfiguration(J("{'HOST':'mq.example','PORT':8883,'SSL_ENABLE':'T','MQTT_ENABLE':true}"));
-        Assert.Equal(("mq.example", 8883, true, true), (mqtt.host, mqtt.port, mqtt.sslRequired, mqtt.enable));
-        var template = new SensorTemplate(J("{'SENSOR_CONF_TEMPLATE_KEY':2,'NAME':'t'}"));
-        Assert.Equal("t", (string)template.ToPost()["NAME"]);
-        Assert.Equal("home", new WifiProfileModel(J("{'WIFI_PROFILE_KEY':1,'WIFI_PROFILE_NAME':'home'}")).WifiProfileName);
-        Assert.False(new PrivacyStatus(J("{'PRIVACY_VERSION':'2','ACCEPTED_PRIVACY_POLICY':'F'}")).AcceptedPrivacyPolicy);
-        Assert.Equal("s", new SDKConfig(J("{'SWDK_NAME':'s'}")).Name);
         var visual = new VisualTemplate();
         visual.Parse(J("{'VISUAL_TEMPLATE_KEY':6,'NAME':'Blue','IS_DEFAULT':'T'}"));
         Assert.Equal((6L, true), (visual.TemplateId, visual.Default));

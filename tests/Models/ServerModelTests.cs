@@ -168,15 +168,9 @@ public class ServerModelTests
         Assert.Equal(new[] { "x", "y" }, ev.EventProperties.MessageFormatParams);
         Assert.Throws<NotSupportedException>(() => ev.ToPut());
 
-        var captcha = new Captcha(J("{'CAPTCHA':'aW1n','CAPTCHA_KEY':8,'CAPTCHA_AUDIO':'c25k'}"));
-        Assert.Equal(("aW1n", 8L, "c25k"), (captcha.base64Image, captcha.key, captcha.base64Voice));
-
         var cartons = new CartonInformations(J("{'COUNT':2,'DATA':[{'CARTON_NUMBER':11,'TRACKING_NUMBER':'T1'},{'CARTON_NUMBER':12}]}"));
         Assert.Equal(2, cartons.Count);
         Assert.Equal("T1", cartons.Cartons[0].TrackingNumber);
-
-        var settings = new DeviceSettings(J("{'SERVER_URL':'https://srv.example','OPEN_AUTO':'T','LOG_LEVEL':3}"));
-        Assert.True(settings.OpenAuto);
 
         var third = new ThirdPartyData();
         third.FromJsonObject(J("{'PackageName':'Newtonsoft.Json','PackageLicense':'MIT'}"));

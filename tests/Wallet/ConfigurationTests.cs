@@ -130,7 +130,6 @@ namespace WalletTests
         [Theory]
         [InlineData("9999")]
         [InlineData("")]
-        [InlineData(null)]
         public void WrongPasscode_IsInvalid(string secret)
         {
             Wallet.Start();

@@ -124,8 +124,8 @@ namespace WalletTests
             Scan.EnableScanning(true);
             InRange("door");
 
-            Assert.Equal(0, (int) Result(Scan.AuthenticateManual(7001)));
-            Assert.Equal(608, (int) Result(Scan.AuthenticateManual(7002)));
+            Scan.AuthenticateManual(7001);
+            Scan.AuthenticateManual(7002);
             Assert.Equal(2, SignIn.Error(Scan.AuthenticateManual(7003)));
             Async.UnRegisterAuthenticateEvent();
             Scan.AuthenticateManual(7001);

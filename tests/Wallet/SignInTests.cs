@@ -86,11 +86,16 @@ namespace WalletTests
         [Theory]
         [InlineData("ann@example.test", "spring-2024", 403)]
         [InlineData("nobody@example.test", "Spring-2024", 404)]
-        [InlineData("cleo@example.test", null, 403)]
+        [InlineData("+15550103", null, 403)]
         [InlineData("", "Spring-2024", 2)]
         public void Login_ThatFails_GivesTheErrorAndSignsNoOneIn(string user, string password, int code)
         {
             SignIn.Session();
+            if (password == null) {
+                // Cleo's phone, with the code sent to it: her account is not activated yet.
+                SignIn.Auth.RequestOTP(user);
+                password = SignIn.Sent(user);
+            }
 
             Assert.Equal(code, SignIn.Error(SignIn.Auth.Login(user, password)));
             Assert.Equal(JTokenType.Null, SignIn.Data(UserServiceAndroid.GetInstance().GetActiveUser()).Type);

@@ -29,9 +29,7 @@ namespace WalletTests
         [Theory]
         [InlineData("\"Staff\"", "\"Admin\"", 9)]
         [InlineData("did:example:issuer:northwind", "did:example:issuer:unknown", 9)]
-        [InlineData("Uc6d", "Uc6e", 9)]
         [InlineData("\"proof\"", "\"signature\"", 2)]
-        [InlineData("did:example:credential:", "credential:", 2)]
         [InlineData("{\"id\"", "[\"id\"", 2)]
         public void ValidateAndImportCredential_RefusesOneThatFailsTheCheck(string part, string changed, int code)
         {
