@@ -84,7 +84,5 @@ namespace Android.Graphics
         public Color(int argb) { this.argb = argb; }
 
         public static Color Transparent => new Color(0);
-
-        public int ToArgb() => argb;
     }
 }

@@ -28,35 +28,24 @@ namespace Android.Security.Keystore
         KeyGenParameterSpec(Builder builder)
         {
             KeystoreAlias = builder.alias;
-            Purposes = builder.purposes;
-            IsStrongBoxBacked = builder.strongBox;
         }
 
         public string KeystoreAlias { get; }
-        public KeyStorePurpose Purposes { get; }
-        public bool IsStrongBoxBacked { get; }
 
         public sealed class Builder : Java.Lang.Object
         {
             internal readonly string alias;
-            internal readonly KeyStorePurpose purposes;
-            internal bool strongBox;
 
             public Builder(string keystoreAlias, KeyStorePurpose purposes)
             {
                 alias = keystoreAlias;
-                this.purposes = purposes;
             }
 
             public Builder SetBlockModes(params string[] blockModes) => this;
 
             public Builder SetEncryptionPaddings(params string[] paddings) => this;
 
-            public Builder SetIsStrongBoxBacked(bool isStrongBoxBacked)
-            {
-                strongBox = isStrongBoxBacked;
-                return this;
-            }
+            public Builder SetIsStrongBoxBacked(bool isStrongBoxBacked) => this;
 
             public KeyGenParameterSpec Build() => new KeyGenParameterSpec(this);
         }

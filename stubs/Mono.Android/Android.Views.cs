@@ -26,9 +26,8 @@ namespace Android.Views
     {
         readonly float x, y;
 
-        MotionEvent(long downTime, long eventTime, MotionEventActions action, float x, float y)
+        MotionEvent(long eventTime, MotionEventActions action, float x, float y)
         {
-            DownTime = downTime;
             EventTime = eventTime;
             Action = action;
             this.x = x;
@@ -36,9 +35,7 @@ namespace Android.Views
         }
 
         public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, MetaKeyStates metaState)
-            => new MotionEvent(downTime, eventTime, action, x, y);
-
-        public long DownTime { get; }
+            => new MotionEvent(eventTime, action, x, y);
 
         public long EventTime { get; }
 

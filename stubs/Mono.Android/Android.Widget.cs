@@ -5,10 +5,6 @@ using Android.Content;
 
 namespace Android.Widget
 {
-    public class FrameLayout : Android.Views.ViewGroup
-    {
-    }
-
     public enum LayoutRules
     {
         AlignParentTop = 10,

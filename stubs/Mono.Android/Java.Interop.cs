@@ -52,17 +52,11 @@ namespace Java.Interop
     [StructLayout(LayoutKind.Explicit)]
     public struct JniArgumentValue
     {
-        [FieldOffset(0)] internal bool z;
         [FieldOffset(0)] internal int i;
-        [FieldOffset(0)] internal long j;
-        [FieldOffset(0)] internal float f;
         [FieldOffset(0)] internal double d;
         [FieldOffset(0)] internal IntPtr l;
 
-        public JniArgumentValue(bool value) : this() { z = value; }
         public JniArgumentValue(int value) : this() { i = value; }
-        public JniArgumentValue(long value) : this() { j = value; }
-        public JniArgumentValue(float value) : this() { f = value; }
         public JniArgumentValue(double value) : this() { d = value; }
         public JniArgumentValue(IntPtr value) : this() { l = value; }
     }
@@ -199,10 +193,7 @@ namespace Java.Interop
             for (int p = 1; signature[p] != ')'; p++) {
                 var value = parameters[args.Count];
                 switch (signature[p]) {
-                    case 'Z': args.Add(value.z); break;
                     case 'I': args.Add(value.i); break;
-                    case 'J': args.Add(value.j); break;
-                    case 'F': args.Add(value.f); break;
                     case 'D': args.Add(value.d); break;
                     default:
                         while (signature[p] == '[') p++;

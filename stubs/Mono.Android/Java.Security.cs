@@ -120,11 +120,7 @@ namespace Java.Security
 
         public class PasswordProtection : Java.Lang.Object, IProtectionParameter
         {
-            readonly char[] password;
-
-            public PasswordProtection(char[] password) { this.password = password; }
-
-            public char[] GetPassword() => password;
+            public PasswordProtection(char[] password) { }
         }
 
         public sealed class SecretKeyEntry : Java.Lang.Object, IEntry

@@ -19,13 +19,10 @@ namespace Xamarin.Forms
     {
         public static Context Context { get; private set; }
 
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(Context activity, Bundle bundle)
         {
             Context = activity;
             Device.PlatformServices = new AndroidPlatformServices();
-            IsInitialized = true;
         }
 
         sealed class AndroidPlatformServices : IPlatformServices
