@@ -84,11 +84,11 @@ namespace WalletTests
         }
 
         [Theory]
-        [InlineData("ann@example.test", "spring-2024", 403)]
-        [InlineData("nobody@example.test", "Spring-2024", 404)]
-        [InlineData("+15550103", null, 403)]
-        [InlineData("", "Spring-2024", 2)]
-        public void Login_ThatFails_GivesTheErrorAndSignsNoOneIn(string user, string password, int code)
+        [InlineData("ann@example.test", "spring-2024", 403, "The password is wrong.")]
+        [InlineData("nobody@example.test", "Spring-2024", 404, "No account is known")]
+        [InlineData("+15550103", null, 403, "The account is not activated.")]
+        [InlineData("", "Spring-2024", 2, "Value cannot be null.")]
+        public void Login_ThatFails_GivesTheErrorAndSignsNoOneIn(string user, string password, int code, string message)
         {
             SignIn.Session();
             if (password == null) {
@@ -97,7 +97,9 @@ namespace WalletTests
                 password = SignIn.Sent(user);
             }
 
-            Assert.Equal(code, SignIn.Error(SignIn.Auth.Login(user, password)));
+            var error = JObject.Parse(SignIn.Auth.Login(user, password))["Error"];
+            Assert.Equal(code, (int) error["Code"]);
+            Assert.StartsWith(message, (string) error["Message"]);
             Assert.Equal(JTokenType.Null, SignIn.Data(UserServiceAndroid.GetInstance().GetActiveUser()).Type);
         }
 
