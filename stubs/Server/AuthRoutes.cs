@@ -76,7 +76,10 @@ static class People
         return key == null ? null : Users(data).FirstOrDefault(u => (string) u["USER_KEY"] == key);
     }
 
-    public static IResult NotSignedIn() => Answer.Error(StatusCodes.Status401Unauthorized, "No user is signed in.");
+    /// <summary>Why the request has no user: its session is gone (401), or no one is signed in on it (403).</summary>
+    public static IResult NotSignedIn(ServerData data, HttpRequest request) => data.Session(request) == null
+        ? Answer.Error(StatusCodes.Status401Unauthorized, "The session is not open.")
+        : Answer.Error(StatusCodes.Status403Forbidden, "No user is signed in.");
 
     public static IResult Unknown(string name) => Answer.Error(StatusCodes.Status404NotFound, $"No account is known as '{name}'.");
 
@@ -142,7 +145,7 @@ public static class AuthRoutes
                 var body = Answer.Body(request);
                 var user = People.SignedIn(data, request);
                 if (user == null)
-                    return People.NotSignedIn();
+                    return People.NotSignedIn(data, request);
                 if ((string) user["ACCOUNT_KEY"] != (string) body["ACCOUNT_KEY"])
                     return Answer.Error(StatusCodes.Status403Forbidden, "The account is not the one signed in.");
                 return People.SignIn(data, data.Session(request), People.Account(data, (string) user["ACCOUNT_KEY"]), (string) body["COMPANY_KEY"]);

@@ -53,7 +53,7 @@ public static class CredentialRoutes
         IResult ForUser(HttpRequest request, Func<JObject, IResult> answer)
         {
             var user = People.SignedIn(data, request);
-            return user == null ? People.NotSignedIn() : answer(user);
+            return user == null ? People.NotSignedIn(data, request) : answer(user);
         }
 
         app.MapGet("/api/building-accesses", (HttpRequest request) => {

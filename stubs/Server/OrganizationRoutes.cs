@@ -26,7 +26,7 @@ public static class OrganizationRoutes
         {
             var user = People.SignedIn(data, request);
             if (user == null)
-                return People.NotSignedIn();
+                return People.NotSignedIn(data, request);
             if ((string) user["ACCOUNT_KEY"] != account)
                 return Answer.Error(StatusCodes.Status403Forbidden, "The account is not the one signed in.");
             return answer(People.Users(data).Where(u => (string) u["ACCOUNT_KEY"] == account).ToArray());

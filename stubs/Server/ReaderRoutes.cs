@@ -13,7 +13,7 @@ public static class ReaderRoutes
             lock (data) {
                 var user = People.SignedIn(data, request);
                 if (user == null)
-                    return People.NotSignedIn();
+                    return People.NotSignedIn(data, request);
                 var systems = data.Records["BUILDING_SYSTEMS"].Where(s => (string) s["COMPANY_KEY"] == (string) user["COMPANY_KEY"]).Select(s => (string) s["BUILDING_SYSTEM_KEY"]).ToList();
                 return Answer.Ok(new JArray(data.Records["READERS"].Where(r => systems.Contains((string) r["BUILDING_SYSTEM_KEY"]))));
             }
@@ -24,7 +24,7 @@ public static class ReaderRoutes
             lock (data) {
                 var user = People.SignedIn(data, request);
                 if (user == null)
-                    return People.NotSignedIn();
+                    return People.NotSignedIn(data, request);
                 var report = Answer.Body(request);
                 var reports = (JArray) data.Records["ACCESS_REPORTS"];
                 report["ACCESS_REPORT_KEY"] = 9001 + reports.Count;

@@ -127,7 +127,7 @@ public static class UserRoutes
         app.MapGet("/api/users/me", (HttpRequest request) => {
             lock (data) {
                 var user = People.SignedIn(data, request);
-                return user == null ? People.NotSignedIn() : Answer.Ok(People.UserJson(data, user));
+                return user == null ? People.NotSignedIn(data, request) : Answer.Ok(People.UserJson(data, user));
             }
         });
 
@@ -136,7 +136,7 @@ public static class UserRoutes
                 var body = Answer.Body(request);
                 var user = People.SignedIn(data, request);
                 if (user == null)
-                    return People.NotSignedIn();
+                    return People.NotSignedIn(data, request);
                 var account = People.Account(data, (string) user["ACCOUNT_KEY"]);
                 if (People.Account(data, (string) body["USERNAME"]) != account)
                     return Answer.Error(StatusCodes.Status403Forbidden, "The account is not the one signed in.");
@@ -170,7 +170,7 @@ public static class UserRoutes
             lock (data) {
                 var user = People.SignedIn(data, request);
                 if (user == null)
-                    return People.NotSignedIn();
+                    return People.NotSignedIn(data, request);
                 if ((string) user["USER_KEY"] != id)
                     return Answer.Error(StatusCodes.Status403Forbidden, "Only the signed-in user's avatar can be changed.");
                 avatars[id] = Convert.FromBase64String((string) Answer.Body(request)["AVATAR"] ?? "");

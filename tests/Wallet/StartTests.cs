@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net.Http;
 using Android.App;
 using Android.Bluetooth;
 using com.cyrodor.wallet.sdk;
@@ -49,6 +50,34 @@ namespace WalletTests
             Assert.False(SessionAndroid.GetInstance().IsExisted());
             Assert.Equal("{\"Data\":true,\"Error\":null}", logout.Next());
             Assert.Equal(6, (int) JObject.Parse(SessionAndroid.GetInstance().TerminateSession())["Error"]["Code"]);
+        }
+
+        [Fact]
+        public void ACallBeforeSignIn_IsRefused_AndTheSessionStaysForTheLogin()
+        {
+            SignIn.Session();
+
+            Assert.Equal(403, SignIn.Error(CredentialSystemServiceAndroid.GetInstance().GetAll()));
+
+            Assert.True(SessionAndroid.GetInstance().IsExisted());
+            Assert.Equal("2001", (string) SignIn.Data(SignIn.Auth.Login("ann@example.test", "Spring-2024"))["Id"]);
+        }
+
+        [Fact]
+        public void ACallOnASessionTheServerClosed_EndsTheSessionWithALogout()
+        {
+            SignIn.Session();
+            var logout = new Callback();
+            SessionAsyncAndroid.GetInstance().RegisterLogoutEvent(logout);
+            var key = (string) SignIn.Data(SessionAndroid.GetInstance().StartSession())["SESSION_KEY"];
+            var close = new HttpRequestMessage(HttpMethod.Delete, Wallet.Host + "/api/sessions/" + key);
+            close.Headers.Add("SESSION_KEY", key);
+            new HttpClient().Send(close);
+
+            Assert.Equal(401, SignIn.Error(UserServiceAndroid.GetInstance().RefreshAll()));
+
+            Assert.Equal(401, SignIn.Error(logout.Next()));
+            Assert.False(SessionAndroid.GetInstance().IsExisted());
         }
 
         [Fact]

@@ -57,18 +57,13 @@ namespace WalletTests
         }
 
         [Fact]
-        public void ResetPassword_MailsANewOneAndEndsTheSignInWithALogout()
+        public void ResetPassword_MailsANewOneAndEndsTheSignIn()
         {
             SignIn.As("finn@example.test", "Finn-2024");
-            var logout = new Callback();
-            SessionAsyncAndroid.GetInstance().RegisterLogoutEvent(logout);
 
             Assert.True((bool) SignIn.Data(SignIn.Called(cb => Async.ResetPassword("finn@example.test", cb))));
 
-            Assert.Equal(401, SignIn.Error(Users.RefreshAll()));
-            Assert.Equal(401, SignIn.Error(logout.Next()));
-            Assert.Equal(JTokenType.Null, SignIn.Data(Users.GetActiveUser()).Type);
-            Assert.False(SessionAndroid.GetInstance().IsExisted());
+            Assert.Equal(403, SignIn.Error(Users.RefreshAll()));
             Assert.Equal("2008", SignIn.As("finn@example.test", SignIn.Sent("finn@example.test", "(?<=password is )[0-9a-f]+")));
             Assert.Equal(404, SignIn.Error(Users.ResetPassword("nobody@example.test")));
         }

@@ -13,7 +13,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
 {
     /// <summary>
     /// The access-control server given to initialize, reached through the registered IHttp handler.
-    /// Every answer is the server's envelope; a refused session or sign-in ends the session.
+    /// Every answer is the server's envelope; a 401, the server's word that the session is gone, ends the session.
     /// </summary>
     internal static class Server
     {
