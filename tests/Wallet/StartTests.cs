@@ -22,7 +22,6 @@ namespace WalletTests
         }
 
         [Theory]
-        [InlineData("ftp://127.0.0.1/", Wallet.ApplicationUUID, "The host 'ftp://127.0.0.1/' is not an http or https address.")]
         [InlineData("$HOST", "not-a-uuid", "Unrecognized Guid format.")]
         public void Initialize_ThatFails_ReportsTheMessage(string host, string applicationUUID, string message)
         {

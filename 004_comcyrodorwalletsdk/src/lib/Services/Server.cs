@@ -22,12 +22,12 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             var plugin = JavaModulePlugin.Instance();
             if (plugin.Host == null)
                 return Fail(SWDKErrorCode.NotInitialized, "The SDK is not initialized.");
-            var request = Request(method, path, out var session);
-            if (body != null)
-                request.Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json");
             HttpResponseMessage response;
-            string text;
+            string text, session = null;
             try {
+                var request = Request(method, path, out session);
+                if (body != null)
+                    request.Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json");
                 response = DependencyService.Get<IHttp>().SendAsync(request).Result;
                 text = response.Content.ReadAsStringAsync().Result;
             } catch (Exception e) {
@@ -59,7 +59,7 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         static HttpRequestMessage Request(HttpMethod method, string path, out string session)
         {
             var plugin = JavaModulePlugin.Instance();
-            var request = new HttpRequestMessage(method, new Uri(new Uri(plugin.Host), path));
+            var request = new HttpRequestMessage(method, new Uri(new Uri(plugin.Host.TrimEnd('/') + "/"), path));
             request.Headers.Add("APPLICATION_UUID", plugin.ApplicationUUID);
             session = Store.Get(SessionService.SessionKey);
             if (session != null)

@@ -37,9 +37,7 @@ namespace Cyrodor.Access.Leashing
 
         internal void Keep(string host, string applicationUUID)
         {
-            if (!Uri.TryCreate(host, UriKind.Absolute, out var uri) || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
-                throw new ArgumentException($"The host '{host}' is not an http or https address.");
-            Host = uri.AbsoluteUri.TrimEnd('/') + "/";
+            Host = host;
             ApplicationUUID = Guid.Parse(applicationUUID).ToString();
             Storage = new AsyncSideWalletExtended();
         }
