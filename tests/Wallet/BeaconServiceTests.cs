@@ -154,6 +154,24 @@ namespace WalletTests
         }
 
         [Fact]
+        public void ARegionFoundAgain_IsStoppedByRemovePageAndMarkDirty()
+        {
+            var states = Heard<TargetChangedArgs>(CacheFacade.AddConnectivityChanged, CacheFacade.RemoveConnectivityChanged);
+            var ranged = Ranged();
+            CacheFacade.Purge();
+            CacheFacade.UpdatePage(CacheFacade.FindPage(Site, "door", 1, 2), false, null);
+            var again = CacheFacade.FindPage(Site, "door", 1, 2);
+
+            CacheFacade.RemovePage(again);
+            CacheFacade.MarkDirty(again);
+            Door.InRange = true;
+            Manager.Scan();
+
+            Assert.Empty(states);
+            Assert.Empty(ranged);
+        }
+
+        [Fact]
         public void RangedBeacons_AreElementsWithTheirReadings_AndTheChangedListMeasuresThem()
         {
             var now = new DateTime(2030, 1, 1, 8, 0, 0, DateTimeKind.Utc);

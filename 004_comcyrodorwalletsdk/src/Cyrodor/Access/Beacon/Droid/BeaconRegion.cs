@@ -11,11 +11,14 @@ namespace Cyrodor.Access.Beacon.Droid
     {
         internal BeaconRegion(Guid uuid, string name, int? major, int? minor)
         {
+            Uuid = uuid;
             Region = new Region(name, Identifier.Parse(uuid.ToString()),
                 major == null ? null : Identifier.FromInt(major.Value), minor == null ? null : Identifier.FromInt(minor.Value));
         }
 
         public string Name => Region.UniqueId;
+
+        internal Guid Uuid { get; }
 
         public IList<string> Tags { get; } = new List<string>();
 

@@ -108,9 +108,9 @@ namespace Cyrodor.Access.Beacon.Droid
 
         /// <summary>Pin/Unpin start and stop monitoring a region (its state); Remove/Evict start and stop ranging it (its beacons).</summary>
         public void Pin(IItem item) => Update(() => Track(item).Monitored = true);
-        public void Unpin(IItem item) => Update(() => ((BeaconRegion) item).Monitored = false);
+        public void Unpin(IItem item) => Update(() => Tracked(item).Monitored = false);
         public void Remove(IItem item) => Update(() => Track(item).Ranged = true);
-        public void Evict(IItem item) => Update(() => ((BeaconRegion) item).Ranged = false);
+        public void Evict(IItem item) => Update(() => Tracked(item).Ranged = false);
 
         /// <summary>Stops watching every region and forgets them.</summary>
         public void Clear() => Update(() => { foreach (var region in regions.Values) region.Monitored = region.Ranged = false; });
@@ -208,6 +208,13 @@ namespace Cyrodor.Access.Beacon.Droid
         {
             var region = (BeaconRegion) item;
             return regions[region.Name] = region;
+        }
+
+        /// <summary>The region tracked under the item's name, when it has the item's UUID; else the item.</summary>
+        BeaconRegion Tracked(IItem item)
+        {
+            var region = (BeaconRegion) item;
+            return regions.TryGetValue(region.Name, out var tracked) && tracked.Uuid == region.Uuid ? tracked : region;
         }
 
         /// <summary>With CacheFacade.Enabled, drops the beacons not seen for a while by CacheFacade's clock.</summary>
