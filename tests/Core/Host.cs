@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Concurrent;
 using System.IO;
-using System.Threading.Tasks;
 using Android.App;
 using Android.Graphics;
 using Cyteno.Core;
@@ -48,7 +46,7 @@ namespace CoreTests
             DependencyService.Register<IDeviceServiceAndroid, DeviceExtensionAndroid>();
             DependencyService.Register<IApp, DimensionService>();
             DependencyService.Register<IWindowService, DimensionService>();
-            SecurityBase.SecureStorage = new MemoryStorage();
+            SecurityBase.SecureStorage = new Cyrodor.Xamarin.Essentials.SecureStorage();
         }
 
         public static void Start() { }
@@ -70,21 +68,6 @@ namespace CoreTests
             var old = configuration.Locale;
             configuration.Locale = new Java.Util.Locale(language, country);
             try { test(); } finally { configuration.Locale = old; }
-        }
-
-        sealed class MemoryStorage : ISecureStorage
-        {
-            readonly ConcurrentDictionary<string, string> values = new ConcurrentDictionary<string, string>();
-
-            public Task<string> GetAsync(string key) => Task.FromResult(values.TryGetValue(key, out var value) ? value : null);
-
-            public bool Remove(string key) => values.TryRemove(key, out _);
-
-            public Task SetAsync(string key, string value)
-            {
-                values[key] = value;
-                return Task.CompletedTask;
-            }
         }
     }
 }

@@ -154,6 +154,17 @@ namespace CoreTests
         }
 
         [Fact]
+        public void SecureStorageReadsBackTheLastWrite()
+        {
+            var security = DependencyService.Get<ISecurity>(DependencyFetchTarget.NewInstance);
+
+            for (int i = 0; i < 100; i++) {
+                Assert.True(security.Save("count", Encoding.UTF8.GetBytes(i.ToString())));
+                Assert.Equal(i.ToString(), Encoding.UTF8.GetString(security.Load("count")));
+            }
+        }
+
+        [Fact]
         public void SecureStorageMustBeSet()
         {
             var security = DependencyService.Get<ISecurity>(DependencyFetchTarget.NewInstance);

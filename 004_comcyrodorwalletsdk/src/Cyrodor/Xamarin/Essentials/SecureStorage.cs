@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Android.Security.Keystore;
@@ -22,33 +23,45 @@ namespace Cyrodor.Xamarin.Essentials
 
         public static Action<KeyGenParameterSpec.Builder> TrySetStrongBoxForBuilderAction { get; set; }
 
-        public static Task<string> GetAsync(string key) => Task.Run(() => {
+        /// <summary>Reads the value before it returns, so the task is already complete.</summary>
+        public static Task<string> GetAsync(string key) => Task.FromResult(Get(key));
+
+        /// <summary>Writes the value before it returns, so a GetAsync right after reads it back.</summary>
+        public static Task SetAsync(string key, string value)
+        {
+            Set(key, value);
+            return Task.CompletedTask;
+        }
+
+        static string Get(string key)
+        {
             lock (locker) {
                 var path = PathOf(key);
                 if (!File.Exists(path))
                     return null;
                 var stored = File.ReadAllBytes(path);
                 var cipher = Cipher.GetInstance("AES/GCM/NoPadding");
-                cipher.Init(CipherMode.DecryptMode, Key(), new GCMParameterSpec(128, stored[..12]));
+                cipher.Init(CipherMode.DecryptMode, Key(), new GCMParameterSpec(128, stored.Take(12).ToArray()));
                 try {
-                    return Encoding.UTF8.GetString(cipher.DoFinal(stored[12..]));
+                    return Encoding.UTF8.GetString(cipher.DoFinal(stored.Skip(12).ToArray()));
                 } catch (AEADBadTagException) {
                     // Sealed with a key the keystore no longer has: the value is lost.
                     File.Delete(path);
                     return null;
                 }
             }
-        });
+        }
 
-        public static Task SetAsync(string key, string value) => Task.Run(() => {
+        static void Set(string key, string value)
+        {
             lock (locker) {
                 var cipher = Cipher.GetInstance("AES/GCM/NoPadding");
                 cipher.Init(CipherMode.EncryptMode, Key());
                 var path = PathOf(key);
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllBytes(path, [.. cipher.GetIV(), .. cipher.DoFinal(Encoding.UTF8.GetBytes(value))]);
+                File.WriteAllBytes(path, cipher.GetIV().Concat(cipher.DoFinal(Encoding.UTF8.GetBytes(value))).ToArray());
             }
-        });
+        }
 
         public static bool Remove(string key)
         {
