@@ -1,28 +1,23 @@
 using System;
-using System.Diagnostics;
 
 namespace com.cyrodor.Access
 {
     /// <summary>
-    /// The one logger behind Logger, Log, Logging, AppLogger, ConsoleLogger, Util.Log and L.g.
+    /// The one logger behind Logger, Log, Logging, AppLogger, ConsoleLogger, Util.Log and L.g; it
+    /// writes through Cyteno.Core's logger, so the messages reach the SDK's log.
     /// </summary>
     public class Logger
     {
         public static readonly Logger Instance = new Logger();
 
-        public void Info(string tag, string msg) => Write("I", tag, msg, null);
-        public void Error(string tag, string msg, Exception ex) => Write("E", tag, msg, ex);
+        public void Info(string tag, string msg) => Cyteno.Core.Logger.Info(tag, msg);
+        public void Error(string tag, string msg, Exception ex) => Cyteno.Core.Logger.Exception(tag, msg, ex);
 
-        public static void Debug(string tag, string msg) => Instance.Write("D", tag, msg, null);
-        public static void d(string tag, string msg, Exception ex = null) => Instance.Write("D", tag, msg, ex);
-        public static void i(string tag, string msg) => Instance.Write("I", tag, msg, null);
-        public static void e(string tag, string msg, Exception ex = null) => Instance.Write("E", tag, msg, ex);
-        public static void f(string tag, string msg) => Instance.Write("F", tag, msg, null);
-
-        private void Write(string level, string tag, string msg, Exception ex)
-        {
-            Trace.WriteLine($"{DateTime.Now:O} {level} {tag}: {msg}{(ex == null ? "" : " " + ex)}");
-        }
+        public static void Debug(string tag, string msg) => Cyteno.Core.Logger.Debug(tag, msg);
+        public static void d(string tag, string msg, Exception ex = null) => Cyteno.Core.Logger.Debug(tag, ex == null ? msg : msg + " " + ex);
+        public static void i(string tag, string msg) => Cyteno.Core.Logger.Info(tag, msg);
+        public static void e(string tag, string msg, Exception ex = null) => Cyteno.Core.Logger.Exception(tag, msg, ex);
+        public static void f(string tag, string msg) => Cyteno.Core.Logger.Error(tag, msg);
     }
 
     public static class AppLogger
