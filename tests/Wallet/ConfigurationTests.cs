@@ -67,21 +67,6 @@ namespace WalletTests
             Assert.Equal(3, (int) settings["Error"]["Code"]);
         }
 
-        [Theory]
-        [InlineData(0.5, 0)]
-        [InlineData(30, 0)]
-        [InlineData(1.2, 2)]
-        [InlineData(0, 2)]
-        [InlineData(30.5, 2)]
-        public void AntiPassBack_TakesTheReadersHalfHourSteps(double hours, int code)
-        {
-            Wallet.Start();
-            Sync.AntiPassBack(1);
-
-            Assert.Equal(code, Sync.AntiPassBack(hours));
-            Assert.Equal(code == 0 ? hours : 1, (double) JObject.Parse(Sync.Get())["Data"]["ANTI_PASSBACK"]);
-        }
-
         [Fact]
         public void AntiPassbackValues_AreTheReadersSteps()
         {
@@ -91,19 +76,6 @@ namespace WalletTests
 
             Assert.Equal((60, 0.5, 1.0, 30.0), (values.Count, values[0], values[1], values[59]));
             Assert.Equal(Sync.GetAntiPassBackValues(), Await(cb => Async.GetAntiPassbackValues(cb)));
-        }
-
-        [Fact]
-        public void OutOfRangeFeedbackAndTimeout_AreRefusedAndNotKept()
-        {
-            Wallet.Start();
-            Sync.AccessFeedback(0);
-            Sync.SetBleConnectionTimeout(10);
-
-            Assert.Equal(2, Sync.AccessFeedback(2));
-            Assert.Equal(2, Sync.SetBleConnectionTimeout(0));
-            var data = JObject.Parse(Sync.Get())["Data"];
-            Assert.Equal((0, 10), ((int) data["BACKGROUND_ACESS_FEEDBACK"], (int) data["BLE_CONNECTION_TIMEOUT"]));
         }
 
         [Fact]

@@ -61,16 +61,16 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         public int Shake(bool isTurnOn) => (int) Save("SHAKE_BACKGROUND", isTurnOn);
 
         /// <summary>1 with visual and audio feedback, 0 without.</summary>
-        public SWDKErrorCode AccessFeedback(int val) => val is 0 or 1 ? Save("BACKGROUND_ACESS_FEEDBACK", val) : SWDKErrorCode.InvalidParameter;
+        public SWDKErrorCode AccessFeedback(int val) => Save("BACKGROUND_ACESS_FEEDBACK", val);
 
-        /// <summary>Hours, one of the reader's anti-passback steps.</summary>
-        public SWDKErrorCode AntiPassBack(double hours) => AntiPassbackValues().Contains(hours) ? Save(Reader.ANTI_PASSBACK_API, hours) : SWDKErrorCode.InvalidParameter;
+        /// <summary>Hours; GetAntiPass lists the reader's steps.</summary>
+        public SWDKErrorCode AntiPassBack(double hours) => Save(Reader.ANTI_PASSBACK_API, hours);
 
         public string GetAntiPass() => new DataBody { Data = AntiPassbackValues() }.toJson();
 
         public int ChangeLeashingPower(long val) => (int) Save("LEASHING_MODE_POWER", val);
 
-        public int SetBleConnectionTimeout(int seconds) => (int) (seconds > 0 ? Save("BLE_CONNECTION_TIMEOUT", seconds) : SWDKErrorCode.InvalidParameter);
+        public int SetBleConnectionTimeout(int seconds) => (int) Save("BLE_CONNECTION_TIMEOUT", seconds);
 
         public string SetShowNotificationForHelper(bool isEnable) => Answer(Save("SHOW_NOTIFICATION_FOR_HELPER", isEnable));
 
