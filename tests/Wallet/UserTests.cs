@@ -41,7 +41,6 @@ namespace WalletTests
             Async.UnRegisterAvatarDownloadedEvent();
             var avatar = (string) SignIn.Data(SignIn.Called(cb => Async.GetActiveUser(cb)))["AvatarPath"];
             Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(avatar));
-            Assert.Equal(2, SignIn.Error(Users.UpdateAvatar(2001, typeof(UserTests).Assembly.Location)));
             Assert.Equal(403, SignIn.Error(Users.UpdateAvatar(2004, path)));
         }
 

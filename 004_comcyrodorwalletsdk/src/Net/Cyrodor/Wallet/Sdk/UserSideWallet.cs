@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using com.cyrodor.Access.Models;
-using com.cyrodor.wallet.sdk.enums;
 using com.cyrodor.wallet.sdk.lib.Models;
 using com.cyrodor.wallet.sdk.lib.Services;
 using Cyteno.Core.Device;
@@ -41,8 +40,6 @@ namespace Net.Cyrodor.Wallet.Sdk
         /// <summary>Data true once the server has the image; the download of the new avatar is told later.</summary>
         public string updateAvatar(long userId, string avatarFullPath)
         {
-            if (!Device.ValidImage(avatarFullPath))
-                return Server.Fail(SWDKErrorCode.InvalidParameter, $"'{avatarFullPath}' is not an image.").toJson();
             var answer = Server.Send(HttpMethod.Put, $"api/users/{userId}/avatar", new JObject { ["AVATAR"] = Convert.ToBase64String(Device.FileReadBytes(avatarFullPath)) });
             if (answer.Error != null)
                 return answer.toJson();
