@@ -119,7 +119,6 @@ namespace com.cyrodor.wallet.sdk
             DependencyService.Register<IDeviceServiceAndroid, DeviceExtensionAndroid>();
             DependencyService.Register<Cyteno.Core.Device.IDeviceService, DeviceServiceAndroid>();
             DependencyService.Register<Cyteno.Core.IApp, DimensionService>();
-            DependencyService.Register<Cyteno.Core.Shared.Services.IWindowService, DimensionService>();
             Cyteno.Core.Shared.Services.SecurityBase.SecureStorage = new SecureStorage();
             DependencyService.Register<Cyteno.Core.Security.ISecurity, SecurityDroid>();
             DependencyService.RegisterSingleton<Cyteno.Core.Log.ILogService>(new Cyteno.Core.Native.Share.NLog.NLogManager().GetLogger());

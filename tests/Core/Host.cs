@@ -45,7 +45,6 @@ namespace CoreTests
             // What the program has to add for the jobs of 005.
             DependencyService.Register<IDeviceServiceAndroid, DeviceExtensionAndroid>();
             DependencyService.Register<IApp, DimensionService>();
-            DependencyService.Register<IWindowService, DimensionService>();
             SecurityBase.SecureStorage = new Cyrodor.Xamarin.Essentials.SecureStorage();
         }
 

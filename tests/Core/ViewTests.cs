@@ -26,7 +26,7 @@ namespace CoreTests
         [Fact]
         public void DimensionsFollowTheScreenDensity()
         {
-            var window = DependencyService.Get<IWindowService>();
+            var window = (IWindowService) DependencyService.Get<IApp>();
             Assert.Equal(30, window.XFToPixel(10));
             Assert.Equal(10, DependencyService.Get<IApp>().PixelToXF(30));
             var file = Host.Png(System.IO.Path.Combine(Host.Folder("images"), "photo.png"), 40, 20);
