@@ -93,12 +93,15 @@ namespace com.cyrodor.Access.Models {
 		public const string UNKNOW_DEVICE_NAME				= 	"N/A";
 		public const string UPDATED_API 					= 	"UPDATED";
 		/// <summary>
-		/// 65280 is the value the AntiPassBack setter stores for anything it rejects.
+		/// These anti-passback constants are subnormal doubles, all far below 0.5. The AntiPassBack
+		/// setter rejects them because their fractional part is neither 0 nor 0.5, so assigning one
+		/// directly stores 65280. They must be handled through another path before reaching the
+		/// setter.
 		/// </summary>
-		public const double USER_MANAGE_ANTI_PASS_BACK	    =   65280d;
-		public const double ONE_MINUTES_ANTI_PASS_BACK      =   60d;
-		public const double FIVE_MINUTES_ANTI_PASS_BACK     =   300d;
-		public const double TEN_MINUTES_ANTI_PASS_BACK      =   600d;
+		public const double USER_MANAGE_ANTI_PASS_BACK	    =   3.22526e-319;
+		public const double ONE_MINUTES_ANTI_PASS_BACK      =   2.96E-322;
+		public const double FIVE_MINUTES_ANTI_PASS_BACK     =   1.48E-321;
+		public const double TEN_MINUTES_ANTI_PASS_BACK      =   2.964E-321;
 		/// <summary>
 		/// The step size and step count describe a range of 60 half-unit steps, which matches the
 		/// whole-or-half rule enforced by the AntiPassBack setter.

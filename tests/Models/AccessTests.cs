@@ -171,10 +171,10 @@ public class AccessTests
         Assert.Equal(new byte[] { 2, 1, 4, 3 }, info.BuildInfo());
         info.SensorAntiPassbackTime = 60;
         Assert.Empty(info.BuildInfo());
-        var reader = new Reader { AntiPassBack = Reader.ONE_MINUTES_ANTI_PASS_BACK };
+        var reader = new Reader { AntiPassBack = 60 };
         Assert.Equal(60d, reader.AntiPassBack);
         reader.AntiPassBack = 1.2;
-        Assert.Equal(Reader.USER_MANAGE_ANTI_PASS_BACK, reader.AntiPassBack);
+        Assert.Equal(65280d, reader.AntiPassBack);
         Assert.True(OpenResult.CredentialNotEffect.NeedApplyAntiPassback());
         Assert.False(OpenResult.Timeout.NeedApplyAntiPassback());
     }
