@@ -39,12 +39,18 @@ namespace Cyteno.Core
 
         public void Write(LogLevel level, string tag, string message, System.Exception exception = null)
         {
-            var nlogLevel = level switch {
-                LogLevel.Debug => global::NLog.LogLevel.Debug,
-                LogLevel.Information => global::NLog.LogLevel.Info,
-                LogLevel.Warning => global::NLog.LogLevel.Warn,
-                _ => global::NLog.LogLevel.Error,
-            };
+            var nlogLevel = global::NLog.LogLevel.Error;
+            switch (level) {
+                case LogLevel.Debug:
+                    nlogLevel = global::NLog.LogLevel.Debug;
+                    break;
+                case LogLevel.Information:
+                    nlogLevel = global::NLog.LogLevel.Info;
+                    break;
+                case LogLevel.Warning:
+                    nlogLevel = global::NLog.LogLevel.Warn;
+                    break;
+            }
             logger.Log(nlogLevel, exception, "{0}: {1}", tag, message);
         }
     }

@@ -86,11 +86,14 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             var answer = Post("api/accounts/status", new JObject { ["USERNAME"] = userIdentifier });
             if (answer.Error != null)
                 return answer.toJson();
-            return ((string) ((JObject) answer.Data)["STATUS"] switch {
-                "ACTIVE" => AccountStatus.Activated,
-                "PENDING" => AccountStatus.NotActivated,
-                _ => AccountStatus.NotExisted,
-            }).ToCodeString();
+            switch ((string) ((JObject) answer.Data)["STATUS"]) {
+                case "ACTIVE":
+                    return AccountStatus.Activated.ToCodeString();
+                case "PENDING":
+                    return AccountStatus.NotActivated.ToCodeString();
+                default:
+                    return AccountStatus.NotExisted.ToCodeString();
+            }
         }
 
         public string RegisterDevice(string phoneEmail, string password)

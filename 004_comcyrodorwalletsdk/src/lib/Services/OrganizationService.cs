@@ -49,14 +49,23 @@ namespace com.cyrodor.wallet.sdk.lib.Services
             return new JObject {
                 ["Id"] = organization.ID.ToString(),
                 ["Name"] = organization.Name,
-                ["Status"] = organization.UserAcceptanceStatus switch {
-                    AcceptanceStatus.ACCEPTED => Company.ACCEPTED_STATUS,
-                    AcceptanceStatus.PENDING_ACCEPTANCE => Company.PENDING_ACCEPTANCE_STATUS,
-                    AcceptanceStatus.REJECTED => Company.REJECTED_STATUS,
-                    _ => "",
-                },
+                ["Status"] = Status(organization.UserAcceptanceStatus),
                 ["LogoPath"] = Device.FileExists(logo) ? logo : null,
             };
+        }
+
+        static string Status(AcceptanceStatus status)
+        {
+            switch (status) {
+                case AcceptanceStatus.ACCEPTED:
+                    return Company.ACCEPTED_STATUS;
+                case AcceptanceStatus.PENDING_ACCEPTANCE:
+                    return Company.PENDING_ACCEPTANCE_STATUS;
+                case AcceptanceStatus.REJECTED:
+                    return Company.REJECTED_STATUS;
+                default:
+                    return "";
+            }
         }
 
         void DownloadLogo(Company organization)

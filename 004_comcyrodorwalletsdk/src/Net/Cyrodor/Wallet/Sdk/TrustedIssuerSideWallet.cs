@@ -70,11 +70,17 @@ namespace Net.Cyrodor.Wallet.Sdk
 
         static string Text(JToken token) => token?.Type == JTokenType.String ? (string) token : null;
 
-        static JToken Sorted(JToken token) => token switch {
-            JObject o => new JObject(o.Properties().OrderBy(p => p.Name, StringComparer.Ordinal).Select(p => new JProperty(p.Name, Sorted(p.Value)))),
-            JArray a => new JArray(a.Select(Sorted)),
-            _ => token,
-        };
+        static JToken Sorted(JToken token)
+        {
+            switch (token) {
+                case JObject o:
+                    return new JObject(o.Properties().OrderBy(p => p.Name, StringComparer.Ordinal).Select(p => new JProperty(p.Name, Sorted(p.Value))));
+                case JArray a:
+                    return new JArray(a.Select(Sorted));
+                default:
+                    return token;
+            }
+        }
 
         static string Refuse(SWDKErrorCode code, string reason)
         {
