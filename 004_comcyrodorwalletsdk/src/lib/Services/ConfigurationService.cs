@@ -73,16 +73,16 @@ namespace com.cyrodor.wallet.sdk.lib.Services
         public int Shake(bool isTurnOn) => (int) Save("SHAKE_BACKGROUND", isTurnOn);
 
         /// <summary>1 with visual and audio feedback, 0 without.</summary>
-        public SWDKErrorCode AccessFeedback(int val) => val is 0 or 1 ? Save("BACKGROUND_ACESS_FEEDBACK", val) : SWDKErrorCode.InvalidParameter;
+        public SWDKErrorCode AccessFeedback(int val) => Save("BACKGROUND_ACESS_FEEDBACK", val);
 
-        /// <summary>Hours, one of the reader's anti-passback steps.</summary>
-        public SWDKErrorCode AntiPassBack(double hours) => AntiPassbackValues().Contains(hours) ? Save(Reader.ANTI_PASSBACK_API, hours) : SWDKErrorCode.InvalidParameter;
+        /// <summary>Hours; GetAntiPass lists the reader's steps.</summary>
+        public SWDKErrorCode AntiPassBack(double hours) => Save(Reader.ANTI_PASSBACK_API, hours);
 
         public string GetAntiPass() => new DataBody { Data = AntiPassbackValues() }.toJson();
 
         public int ChangeLeashingPower(long val) => (int) Save("LEASHING_MODE_POWER", val);
 
-        public int SetBleConnectionTimeout(int seconds) => (int) (seconds > 0 ? Save(BleConnectionTimeoutKey, seconds) : SWDKErrorCode.InvalidParameter);
+        public int SetBleConnectionTimeout(int seconds) => (int) Save(BleConnectionTimeoutKey, seconds);
 
         /// <summary>How long the BLE link waits for each step of the reader: the seconds set, else the default.</summary>
         internal TimeSpan BleConnectionTimeout() => TimeSpan.FromSeconds(Store.Get(BleConnectionTimeoutKey) is string value ? int.Parse(value) : (int) Defaults[BleConnectionTimeoutKey]);
