@@ -61,8 +61,9 @@ static class Program
     static void Host(List<string> words)
     {
         if (words[0] == "close") {
+            var shownBefore = Android.App.Dialog.Showing;
             Task.Run(() => {
-                for (int i = 0; Android.App.Dialog.Showing == null && i < 1500; i++)
+                for (int i = 0; (Android.App.Dialog.Showing == null || Android.App.Dialog.Showing == shownBefore) && i < 1500; i++)
                     Thread.Sleep(20);
                 var layout = (Android.Views.ViewGroup) ((Android.Views.ViewGroup) Android.App.Dialog.Showing?.Window.DecorView)?.GetChildAt(0);
                 Enumerable.Range(0, layout?.ChildCount ?? 0).Select(layout.GetChildAt).OfType<Android.Widget.Button>().SingleOrDefault(b => b.Text == "Close")?.PerformClick();
