@@ -64,8 +64,7 @@ public static class CacheFacade
 
     public static void RaisePagesChanged(IList<Measurement> beacons)
     {
-       if(UpdateEvent != null)
-            UpdateEvent(beacons);
+       UpdateEvent?.Invoke(beacons);
     }
 
     public static void SavePage(IItem item) => Instance.Remove(item);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -25,11 +26,11 @@ namespace com.cyrodor.Access.Models
 
         private static readonly object Locker = new object();
 
-        private static IDictionary<string, bool> InitedMap = new Dictionary<string, bool>();
+        private static IDictionary<string, bool> InitedMap = new ConcurrentDictionary<string, bool>();
 
-        private static IDictionary<string, string[]> TagMap = new Dictionary<string, string[]>();
-        private static IDictionary<string, PropertyInfo> ServerMap = new Dictionary<string, PropertyInfo>();
-        private static IDictionary<string, HashSet<PropertyInfo>> ServerClientTags = new Dictionary<string, HashSet<PropertyInfo>>();
+        private static IDictionary<string, string[]> TagMap = new ConcurrentDictionary<string, string[]>();
+        private static IDictionary<string, PropertyInfo> ServerMap = new ConcurrentDictionary<string, PropertyInfo>();
+        private static IDictionary<string, HashSet<PropertyInfo>> ServerClientTags = new ConcurrentDictionary<string, HashSet<PropertyInfo>>();
 
         protected Base()
         {
@@ -43,7 +44,6 @@ namespace com.cyrodor.Access.Models
                 // type.
                 if (InitedMap.ContainsKey(className)) return;
 
-                InitedMap[className] = true;
                 ServerClientTags[className] = new HashSet<PropertyInfo>();
 
                 // tagMap and fieldMap are virtual calls made from the base constructor, so an
@@ -81,6 +81,8 @@ namespace com.cyrodor.Access.Models
                         ServerClientTags[className].Add(property);
                     }
                 }
+                // Marked only once the maps are full, so no thread reads them half filled.
+                InitedMap[className] = true;
             }
         }
 
@@ -213,7 +215,7 @@ namespace com.cyrodor.Access.Models
                         }
                         else if (type.Equals(typeof(decimal)))
                         {
-                            property.SetValue(this, Convert.ToDecimal(jObj.a(key, (object)null)));
+                            property.SetValue(this, Convert.ToDecimal(jObj.a(key, (object)null), CultureInfo.InvariantCulture));
                         }
                         else if (type.Equals(typeof(DateTime)))
                         {
@@ -531,6 +533,8 @@ namespace com.cyrodor.Access.Models
 
                     var newList = new HashSet(otherValue as IList);
 
+                    if (list.Count != newList.Count) return false;
+
                     list.RemoveAll(newList);
 
                     if (list.Count > 0) return false;
@@ -574,16 +578,15 @@ namespace com.cyrodor.Access.Models
         private int getHashCode(ICollection collection)
         {
             // Lists start from 19 and other collections from 0, so equal elements hash differently
-            // by collection kind. Element hashes 1 then 2 give 19*397=7543, ^1=7542,
-            // 7542*397=2994174, ^2=2994172.
+            // by collection kind. Equals compares lists as sets, so each distinct element is XORed
+            // in once, in any order: element hashes 1 then 2 give 19^1^2=16.
             var result = collection is IList ? 19 : 0;
-            var enumerator = collection.GetEnumerator();
+            var enumerator = collection.Cast<object>().Distinct().GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
-                    // Overflow wraps in the default unchecked context.
-                    result = (result * 397) ^ (enumerator.Current == null ? 0 : enumerator.Current.GetHashCode());
+                    result ^= enumerator.Current == null ? 0 : enumerator.Current.GetHashCode();
                 }
             }
             finally

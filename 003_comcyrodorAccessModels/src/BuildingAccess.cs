@@ -826,8 +826,7 @@ namespace com.cyrodor.Access.Models
 
         /// <summary>
         /// Manual and Shake are always allowed. Auto is allowed when the custom auto status is On
-        /// or Unknown, and every other type is refused. On the Auto path Custom is dereferenced
-        /// without a null check.
+        /// or Unknown (no custom data counts as Unknown), and every other type is refused.
         /// </summary>
         public bool CanAccessWithType(OpenDoorType type)
         {
@@ -843,11 +842,11 @@ namespace com.cyrodor.Access.Models
             {
                 return false;
             }
-            if (Custom.AutoStatus == AutoAuthenticateStatus.On)
+            if (Custom?.AutoStatus == AutoAuthenticateStatus.On)
             {
                 return true;
             }
-            return Custom.AutoStatus == AutoAuthenticateStatus.Unknown;
+            return Custom == null || Custom.AutoStatus == AutoAuthenticateStatus.Unknown;
         }
 
         public bool CheckOpenTypeAndDistance(Reader reader, OpenDoorType type)

@@ -4,6 +4,7 @@ using Cyteno.Core.iOS;
 using Cyteno.Core;
 using Cyteno.Core.Android;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace com.cyrodor.Access.Models
 {
@@ -77,7 +78,7 @@ namespace com.cyrodor.Access.Models
 
 		public static string ToFullLocation(double latitude, double longitude)
 		{
-			return "@" + latitude.ToString() + "," + longitude.ToString() + ",0z";
+			return "@" + latitude.ToString(CultureInfo.InvariantCulture) + "," + longitude.ToString(CultureInfo.InvariantCulture) + ",0z";
 		}
 	}
 }

@@ -143,7 +143,7 @@ namespace com.cyrodor.Access.Models
                 // A fresh list is made on every parse, so formats from an earlier parse are
                 // dropped rather than merged.
                 CardFormats = new List<CardFormat>();
-                var array = jObj.a(CARD_FORMATS_API, (jk)null);
+                var array = jObj.a(CARD_FORMATS_API, new jk());
                 for (int i = 0; i < array.a(); i++)
                 {
                     var cardFormat = new CardFormat();

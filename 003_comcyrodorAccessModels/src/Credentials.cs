@@ -61,6 +61,7 @@ namespace com.cyrodor.Access.Models
             {
                 this.Email = copy.Email;
                 this.AccessToken = copy.AccessToken;
+                this.IdToken = copy.IdToken;
                 this.RefreshToken = copy.RefreshToken;
                 this.ExpiresIn = copy.ExpiresIn;
             }

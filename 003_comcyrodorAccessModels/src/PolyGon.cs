@@ -17,6 +17,7 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public PolyGon()
         {
+            Points = new List<LatLng>();
         }
 
         /// <summary>

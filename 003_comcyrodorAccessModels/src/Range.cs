@@ -86,9 +86,8 @@ namespace com.cyrodor.Access.Models
                 return string.Empty;
             }
 
-            // Throws when only one bound is set, because IsEmpty is false yet .Value is read on a
-            // null; 5 and 10 give "5-10".
-            return Min.Value + separate + Max.Value;
+            // An unset bound is written as nothing: 5 and 10 give "5-10", 5 alone gives "5-".
+            return Min + separate + Max;
         }
 
     }

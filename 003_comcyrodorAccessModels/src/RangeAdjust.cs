@@ -43,9 +43,9 @@ namespace com.cyrodor.Access.Models
                 if (!string.IsNullOrEmpty(Rssi_1))
                     str += "30";
                 if (!string.IsNullOrEmpty(Rssi_2))
-                    str += ";60";
+                    str += (str == "" ? "" : ";") + "60";
                 if (!string.IsNullOrEmpty(Rssi_3))
-                    str += ";90";
+                    str += (str == "" ? "" : ";") + "90";
 
                 return str;
             }
@@ -75,9 +75,9 @@ namespace com.cyrodor.Access.Models
                 if (!string.IsNullOrEmpty(Rssi_1))
                     str += Rssi_1;
                 if (!string.IsNullOrEmpty(Rssi_2))
-                    str = str + ";" + Rssi_2;
+                    str = str + (str == "" ? "" : ";") + Rssi_2;
                 if (!string.IsNullOrEmpty(Rssi_3))
-                    str = str + ";" + Rssi_3;
+                    str = str + (str == "" ? "" : ";") + Rssi_3;
 
                 return str;
             }

@@ -81,10 +81,7 @@ namespace com.cyrodor.Access.Models
                     }
                 case AUTO_DISCONNECT_API:
                     {
-                        var autoDisconnect = json.Parse(AUTO_DISCONNECT_API);
-                        // This calls Trim on the parsed value directly, so it assumes Parse
-                        // returns a non-null string for this key, unlike the keys above that
-                        // coalesce to empty.
+                        var autoDisconnect = json.Parse(AUTO_DISCONNECT_API) ?? string.Empty;
                         if (!string.IsNullOrEmpty(autoDisconnect.Trim()))
                         {
                             // The value must fit a signed byte, -128 to 127. Anything outside that

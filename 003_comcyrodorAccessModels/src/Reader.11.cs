@@ -22,7 +22,7 @@ namespace com.cyrodor.Access.Models
                     // X=0, Y=5) is left out of the record. The value is "X;Y", for example
                     // "12;40".
                     if (CoOrdinateX != 0 && CoOrdinateY != 0)
-                        json.b(CO_ORDINATE_API, $"{CoOrdinateX};{CoOrdinateY}");
+                        json.b(CO_ORDINATE_API, FormattableString.Invariant($"{CoOrdinateX};{CoOrdinateY}"));
                     break;
                 case LAST_SEE_WHERE_API: 
                     json.b(LAST_SEE_WHERE_API, GetLastSeeLocation());

@@ -172,9 +172,8 @@ namespace com.cyrodor.Access.Models
 		}
 
 		/// <summary>
-		/// Readers are matched by Serial, unless this reader still carries DEFAULT_SERIAL, in which
-		/// case Identifier decides. Only this instance's serial picks the rule, so a.Equals(b) and
-		/// b.Equals(a) can differ when just one side has the default serial.
+		/// Readers are matched by Serial, unless either reader still carries DEFAULT_SERIAL, in which
+		/// case Identifier decides, so a.Equals(b) and b.Equals(a) agree.
 		/// </summary>
 		public bool Equals(Reader other)
 		{
@@ -183,7 +182,7 @@ namespace com.cyrodor.Access.Models
 				return false;
 			}
 
-			if (string.Equals(Serial, DEFAULT_SERIAL))
+			if (string.Equals(Serial, DEFAULT_SERIAL) || string.Equals(other.Serial, DEFAULT_SERIAL))
 			{
 				return string.Equals(Identifier, other.Identifier);
 			}

@@ -93,15 +93,12 @@ namespace com.cyrodor.Access.Models {
 		public const string UNKNOW_DEVICE_NAME				= 	"N/A";
 		public const string UPDATED_API 					= 	"UPDATED";
 		/// <summary>
-		/// These anti-passback constants are subnormal doubles, all far below 0.5. The AntiPassBack
-		/// setter rejects them because their fractional part is neither 0 nor 0.5, so assigning one
-		/// directly stores 65280. They must be handled through another path before reaching the
-		/// setter.
+		/// 65280 is the value the AntiPassBack setter stores for anything it rejects.
 		/// </summary>
-		public const double USER_MANAGE_ANTI_PASS_BACK	    =   3.22526e-319;
-		public const double ONE_MINUTES_ANTI_PASS_BACK      =   2.96E-322;
-		public const double FIVE_MINUTES_ANTI_PASS_BACK     =   1.48E-321;
-		public const double TEN_MINUTES_ANTI_PASS_BACK      =   2.964E-321;
+		public const double USER_MANAGE_ANTI_PASS_BACK	    =   65280d;
+		public const double ONE_MINUTES_ANTI_PASS_BACK      =   60d;
+		public const double FIVE_MINUTES_ANTI_PASS_BACK     =   300d;
+		public const double TEN_MINUTES_ANTI_PASS_BACK      =   600d;
 		/// <summary>
 		/// The step size and step count describe a range of 60 half-unit steps, which matches the
 		/// whole-or-half rule enforced by the AntiPassBack setter.
@@ -263,13 +260,13 @@ namespace com.cyrodor.Access.Models {
 
 		/// <summary>
 		/// Packs two 32-bit halves into one 64-bit ID: the first argument goes in the high 32 bits,
-		/// the second in the low 32 bits. Each half is cast to long before the OR. A negative low
-		/// half sign-extends and sets every high bit, which wipes out the high half. So (-1, -1)
-		/// and (5, -1) both give -1. Example: (1, 2) gives 4294967298.
+		/// the second in the low 32 bits. The low half is taken as unsigned, so it never touches
+		/// the high half: (-1, -1) gives -1 and (5, -1) gives 25769803775. Example: (1, 2) gives
+		/// 4294967298.
 		/// </summary>
 		public static long generateReaderID(int cardIdFromSerial, int readerIdFromSerial)
 		{
-			return (long)cardIdFromSerial << 32 | (long)readerIdFromSerial;
+			return (long)cardIdFromSerial << 32 | (uint)readerIdFromSerial;
 		}
 
 		/// <summary>
@@ -285,7 +282,7 @@ namespace com.cyrodor.Access.Models {
 			{
 				SerialParser serialParser = new SerialParser(iSerial);
 				// The major and minor are hex text, read as the Serial setter reads them; text that
-				// is not hex gives -1 and takes the sign-extension path described above.
+				// is not hex gives -1.
 				result = generateReaderID(Utility.TryParseInt(serialParser.BeaconMajor), Utility.TryParseInt(serialParser.BeaconMinor));
 			}
 			else

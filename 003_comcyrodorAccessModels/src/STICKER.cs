@@ -107,7 +107,7 @@ namespace com.cyrodor.Access.Models
         /// DFU_SERVICE is declared further down. That is allowed because both entries are
         /// constants, so the array never sees an unset value.
         /// </summary>
-        public static readonly string[] BLEAdvertisementServiceUUIDCollection = { DFU_SERVICE, BLE_ADVERTISEMENT_SERVICE_UUID_STOCK };
+        public static readonly string[] BLEAdvertisementServiceUUIDCollection = { BLE_ADVERTISEMENT_SERVICE_UUID, DFU_SERVICE, BLE_ADVERTISEMENT_SERVICE_UUID_STOCK };
         /// <summary>
         /// 42 hex characters make 21 bytes, one more than BLE_MAX_PAYLOAD. These three relay
         /// strings share the "FF20560010" prefix and differ only in the trailing data.
@@ -226,7 +226,7 @@ namespace com.cyrodor.Access.Models
         /// This is single-quoted JSON. Newtonsoft.Json accepts it, but a strict JSON parser rejects
         /// it, so keep the parser in step if the quoting is changed.
         /// </summary>
-        public const string RSSI_DATA = "{'ROWS_COUNT': 24, 'ROWS': [" +
+        public const string RSSI_DATA = "{'ROWS_COUNT': 36, 'ROWS': [" +
             "\n      {" +
             "\n       'ID': '13'," +
             "\n       'NAME': 'Samsung S8'," +

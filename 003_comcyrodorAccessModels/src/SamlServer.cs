@@ -85,7 +85,7 @@ namespace com.cyrodor.Access.Models
                     if (string.IsNullOrEmpty(provider))
                     {
                         // An empty provider and any other provider name both leave Google sign-in
-                        // off. IsSupportGenericOauth is never set here.
+                        // off; any other provider name turns generic OAuth on.
                         IsSupportGoogle = false;
                     }
                     else if (provider.ToLower().Equals(GOOGLE_PROVIDER))
@@ -95,6 +95,7 @@ namespace com.cyrodor.Access.Models
                     else
                     {
                         IsSupportGoogle = false;
+                        IsSupportGenericOauth = true;
                     }
                     break;
                 case SAML_BY_PASS_ACTIVATE_ACCOUNT_API when jObj.ContainsKey(SAML_BY_PASS_ACTIVATE_ACCOUNT_API):

@@ -659,7 +659,7 @@ namespace com.cyrodor.Access.Models
                 case ADMIN_ROLES_API: {
                     // Each admin flag is assigned on every parse, true or false, so a later
                     // payload without a role revokes it rather than keeping the earlier value.
-                    var adminRoles = jObj.GetObject(ADMIN_ROLES_API, null);
+                    var adminRoles = jObj.GetObject(ADMIN_ROLES_API, new JsonObject());
                     if (adminRoles.Has(ROLE_CYRODOR_APP_TESTER) && adminRoles.GetBool(ROLE_CYRODOR_APP_TESTER, false))
                     {
                         CyrodorAppTester = true;

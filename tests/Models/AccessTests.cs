@@ -44,6 +44,7 @@ public class AccessTests
         Assert.True(ba.IsInEffective());
         Assert.Equal(ActivationMethod.BIOMETRIC, ba.GetActivationMethod());
         Assert.True(ba.CanAccessWithType(OpenDoorType.Auto));
+        Assert.True(new BuildingAccess().CanAccessWithType(OpenDoorType.Auto));
         Assert.True(Access(Ms(DateTime.UtcNow.AddDays(-1)).ToString()).IsExpired());
         Assert.False(Access("0", "F").CanAccessWithType(OpenDoorType.Auto));
         Assert.True(Access("0").IsNeverExpiry());
@@ -171,10 +172,10 @@ public class AccessTests
         Assert.Equal(new byte[] { 2, 1, 4, 3 }, info.BuildInfo());
         info.SensorAntiPassbackTime = 60;
         Assert.Empty(info.BuildInfo());
-        var reader = new Reader { AntiPassBack = 60 };
+        var reader = new Reader { AntiPassBack = Reader.ONE_MINUTES_ANTI_PASS_BACK };
         Assert.Equal(60d, reader.AntiPassBack);
         reader.AntiPassBack = 1.2;
-        Assert.Equal(65280d, reader.AntiPassBack);
+        Assert.Equal(Reader.USER_MANAGE_ANTI_PASS_BACK, reader.AntiPassBack);
         Assert.True(OpenResult.CredentialNotEffect.NeedApplyAntiPassback());
         Assert.False(OpenResult.Timeout.NeedApplyAntiPassback());
     }

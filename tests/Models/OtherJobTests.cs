@@ -24,6 +24,9 @@ public class OtherJobTests
         Assert.True(polygon.FindPoint(48.005, 2.005, 10));
         Assert.False(polygon.FindPoint(48.005, 2.005, 600));
         Assert.False(polygon.FindPoint(48.02, 2.005, 1));
+        var built = new PolyGon();
+        built.Add(fence.BoundaryPoints[0]);
+        Assert.Equal(1, built.Count());
 
         var circle = new Circle(48.0, 2.0, 100);
         Assert.True(circle.FindPoint(48.0005, 2.0, 30));
@@ -80,7 +83,7 @@ public class OtherJobTests
         Assert.Equal("Lee, Ann", new FullName { First = "Ann", Last = "Lee" }.ToString("{L}, {F} {M}"));
         var range = new com.cyrodor.Access.Models.Range();
         range.FromJsonValue("10-20");
-        Assert.Equal(("10-20", ""), (range.ToJsonValue(), new com.cyrodor.Access.Models.Range().ToJsonValue()));
+        Assert.Equal(("10-20", "", "5-"), (range.ToJsonValue(), new com.cyrodor.Access.Models.Range().ToJsonValue(), new com.cyrodor.Access.Models.Range { Min = 5 }.ToJsonValue()));
         Assert.Equal(("中 文", ""), ("é中a文?".ContainsUnicodeCharacter(), "é?".ContainsUnicodeCharacter()));
         Assert.True(new RequestCallResult(J("{'SID':'s1','STATUS':'No_Answer','TIME_BLOCK':30}")).IsCompletedCall());
         Assert.False(new RequestCallResult(J("{'STATUS':'ringing'}")).IsCompletedCall());

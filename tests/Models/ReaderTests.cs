@@ -174,8 +174,11 @@ public class ReaderTests
         var adjust = new RangeAdjust();
         adjust.Parse(J("{'NAME':'Pixel','RSSI_1':'-55','RSSI_2':'-66','RSSI_3':'-72','CHIP_TYPE':9}"));
         Assert.Equal(new[] { -55, -66, -72, 30, 60, 90 }, adjust.preservedPowers.Concat(adjust.preservedDistancesInCm));
+        adjust.Rssi_1 = "";
+        Assert.Equal(new[] { -66, -72, 60, 90 }, adjust.preservedPowers.Concat(adjust.preservedDistancesInCm));
         var table = Newtonsoft.Json.Linq.JObject.Parse(STICKER.RSSI_DATA)["ROWS"].Select(row => { var a = new RangeAdjust(); a.Parse((Newtonsoft.Json.Linq.JObject)row); return a; });
         Assert.Equal(new[] { -51, -58, -67 }, table.First(a => a.Name == "Samsung S8").preservedPowers);
+        Assert.Equal((int)Newtonsoft.Json.Linq.JObject.Parse(STICKER.RSSI_DATA)["ROWS_COUNT"], table.Count());
     }
 
     [Fact]

@@ -48,6 +48,8 @@ public class ServerModelTests
         again.Parse(post);
         Assert.Equal(u.Role, again.Role);
         Assert.Equal("Installer, People_Management", again.ToRoleString());
+        u.Parse(J("{'ADMIN_ROLES':null}"));
+        Assert.False(u.HasCyrodorAdminRoles);
     }
 
     [Fact]
@@ -58,6 +60,10 @@ public class ServerModelTests
         b.Parse(J(UserJson));
         Assert.True(a.Equals(b));
         Assert.Equal(a.GetHashCode(), b.GetHashCode());
+        b.Tags = new[] { "b", "a" };
+        Assert.Equal(a.GetHashCode(), b.GetHashCode());
+        b.Tags = new[] { "a", "b", "c" };
+        Assert.False(a.Equals(b) || b.Equals(a));
         b.Phone = "556";
         Assert.False(a.Equals(b));
 
@@ -100,6 +106,8 @@ public class ServerModelTests
         Assert.Equal((8L, "ann:oa:"), (copy.ID, copy.ApiUserName));
         Assert.True(copy.SameAs(oa));
         Assert.Equal(LoginType.OAuth, new Account { Credential = copy }.LoginType);
+        g.CopyFrom(new GoogleCredential("bo@g.example", "at2", "idt2", "rt2", 60, "sig"));
+        Assert.Equal(("bo@g.example:g+:", "idt2"), (g.ApiUserName, g.ApiPassword));
     }
 
     [Fact]
@@ -149,6 +157,14 @@ public class ServerModelTests
         contact.Parse(J("{'PHONE':'555','EMAIL':'a@b.example','LANGUAGES':'en'}"));
         Assert.Equal("555\na@b.example", contact.getDescription());
         Assert.Equal("@48.5,2.25,0z", BuildingMap.ToFullLocation(48.5, 2.25));
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal("@48.5,2.25,0z", BuildingMap.ToFullLocation(48.5, 2.25));
+            Assert.Equal("1.5;2.5", (string)new Reader { CoOrdinateX = 1.5, CoOrdinateY = 2.5 }.ToPost()["CO_ORDINATE"]);
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 
         var bs = new BuildingSystem();
         Assert.Null(bs.GetAllLeashingConfigs());
@@ -195,6 +211,9 @@ public class ServerModelTests
         sso.Parse(J(json));
         Assert.Equal((provider, byPass), (sso.SupportProvider, sso.IsByPassActive));
         Assert.Equal(provider != SsoProvider.NONE, sso.IsSupportSso());
+        var saml = new SamlServer();
+        saml.Parse(J(json));
+        Assert.Equal(provider == SsoProvider.GENERIC, saml.IsSupportGenericOauth);
     }
 
     [Fact]
