@@ -34,10 +34,10 @@ namespace com.cyrodor.wallet.sdk
         BeaconReceiver _beaconReceiver = new BeaconReceiver();
         private IJavaCallback _jmLogoutCallBack;
         /// <summary>
-        /// Holds the active context weakly so the bridge does not keep it alive. It starts with no
-        /// target until SetActiveContext is called.
+        /// Holds the active context, whose receivers the next SetActiveContext unregisters. It is
+        /// null until SetActiveContext is called.
         /// </summary>
-        WeakReference<Context> context = new WeakReference<Context>(null);
+        Context context;
         KeyGenParameterSpec.Builder _jmKeyBuilder;
 
         SessionAsyncAndroid()
@@ -255,13 +255,12 @@ namespace com.cyrodor.wallet.sdk
         /// </summary>
         [Export("setActiveContext")]
         public void SetActiveContext(Android.Content.Context context) {
-            Android.Content.Context currentContext;
-            this.context.TryGetTarget(out currentContext);
+            Android.Content.Context currentContext = this.context;
             if (currentContext != null) {
                 currentContext.UnregisterReceiver(_bluetoothReceiver);
                 currentContext.UnregisterReceiver(_beaconReceiver);
             }
-            this.context.SetTarget(context);
+            this.context = context;
             if (context == null) {
                 return;
             }
