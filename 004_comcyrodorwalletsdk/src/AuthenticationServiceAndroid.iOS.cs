@@ -246,8 +246,8 @@ namespace com.cyrodor.wallet.sdk
 
             // This call blocks until the dialog reports. A null result means no context was passed
             // or the dialog failed, and SamlLogin then returns null. An empty string means the
-            // user pressed Close. Any other text is the provider's response and is forwarded to
-            // SamlLoginCallback.
+            // user pressed Close or the back key. Any other text is the provider's response and is
+            // forwarded to SamlLoginCallback.
             String authCallbackResponse = GetAuthenticationCallbackFromOAuth(uri, context);
             if (authCallbackResponse != null)
             {
@@ -311,8 +311,8 @@ namespace com.cyrodor.wallet.sdk
         /// <summary>
         /// This opens a full-screen dialog with a WebView on the given URI and waits for one of
         /// three outcomes. Text sent by the page through the "CSharp" interface becomes the result.
-        /// The Close button gives string.Empty. A missing context or uri, or an exception while
-        /// building the dialog, gives null.
+        /// The Close button or the back key gives string.Empty. A missing context or uri, or an
+        /// exception while building the dialog, gives null.
         /// </summary>
         string GetAuthenticationCallbackFromOAuth(String uri, Android.Content.Context context)
         {
@@ -334,9 +334,11 @@ namespace com.cyrodor.wallet.sdk
                 try
                 {
                     Android.App.Dialog AuthWindow = new Android.App.Dialog(context, Android.Resource.Style.ThemeBlackNoTitleBarFullscreen);
-                    // Touching outside the dialog does not dismiss it. The page callback and the
-                    // Close button are the only shown paths that complete the task.
+                    // Touching outside the dialog does not dismiss it. The page callback, the
+                    // Close button and the back key are the only shown paths that complete the task.
                     AuthWindow.SetCanceledOnTouchOutside(false);
+                    // The back key cancels the dialog, which completes the task as Close does.
+                    AuthWindow.CancelEvent += (sender, e) => tcs.TrySetResult(string.Empty);
                     Android.Webkit.WebView webView = new Android.Webkit.WebView(context);
 
                     webView.Settings.JavaScriptEnabled = true;

@@ -423,16 +423,17 @@ namespace com.cyrodor.wallet.sdk
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
             log("======== " + methodName + " SWDK =======>");
-            // Unlike the other calls, this one runs synchronously on the caller's thread and sends
-            // the result before returning, so a host calling it from the UI thread blocks until
-            // AuthenticationServiceAndroid finishes. There is no once-only flag here because the
-            // result is produced exactly once.
-            string result = AuthenticationServiceAndroid.GetInstance().SamlLogin(username, pin, relayState, context);
+            // AuthenticationServiceAndroid waits for its dialog, which needs the UI thread, so it runs
+            // off the caller's thread, as the other calls do. There is no once-only flag here because
+            // the result is produced exactly once.
+            System.Threading.Tasks.Task.Run(() => {
+                string result = AuthenticationServiceAndroid.GetInstance().SamlLogin(username, pin, relayState, context);
             
-            if (onResult != null)
-            {
-                onResult.Send(result);
-            }
+                if (onResult != null)
+                {
+                    onResult.Send(result);
+                }
+            });
         }
 
         [Export("getOAuthToken")]
@@ -440,14 +441,15 @@ namespace com.cyrodor.wallet.sdk
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
             log("======== " + methodName + " SWDK =======>");
-            // Synchronous like SamlLogin: the token is fetched on the caller's thread and handed
-            // to the callback before the method returns.
-            string result = AuthenticationServiceAndroid.GetInstance().GetOAuthToken(username, context);
+            // Off the caller's thread like SamlLogin: the token's dialog needs the UI thread.
+            System.Threading.Tasks.Task.Run(() => {
+                string result = AuthenticationServiceAndroid.GetInstance().GetOAuthToken(username, context);
 
-            if (onResult != null)
-            {
-                onResult.Send(result);
-            }
+                if (onResult != null)
+                {
+                    onResult.Send(result);
+                }
+            });
         }
 
         [Export("requestMakeCallOTP")]

@@ -1,6 +1,6 @@
 // Stand-in for Android.App (Mono.Android): one application runs per process; an activity is started
 // by the host through Instrumentation; the system's only answered request is the Bluetooth enable prompt;
-// the dialog on screen is Dialog.Showing, for the host to touch its views.
+// the dialog on screen is Dialog.Showing, for the host to touch its views or press the back key.
 using System;
 using System.IO;
 using System.Linq;
@@ -102,6 +102,19 @@ namespace Android.App
         {
             if (Showing == this)
                 Showing = null;
+        }
+
+        /// <summary>Raised when the dialog is cancelled (the back key, or Cancel).</summary>
+        public event EventHandler CancelEvent;
+
+        /// <summary>The back key: the dialog is cancelled.</summary>
+        public virtual void OnBackPressed() => Cancel();
+
+        /// <summary>As Dismiss, and it tells the cancel listeners first.</summary>
+        public void Cancel()
+        {
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+            Dismiss();
         }
     }
 

@@ -57,14 +57,20 @@ namespace WalletTests
             return callback.Next();
         }
 
-        /// <summary>The host's user presses the Close button of the dialog on screen.</summary>
-        public static void PressClose()
+        /// <summary>The dialog on screen, once one is.</summary>
+        public static Dialog Shown()
         {
             for (int i = 0; Dialog.Showing == null; i++) {
                 Assert.True(i < 1500, "no dialog within 30 s");
                 Thread.Sleep(20);
             }
-            var layout = (ViewGroup) ((ViewGroup) Dialog.Showing.Window.DecorView).GetChildAt(0);
+            return Dialog.Showing;
+        }
+
+        /// <summary>The host's user presses the Close button of the dialog on screen.</summary>
+        public static void PressClose()
+        {
+            var layout = (ViewGroup) ((ViewGroup) Shown().Window.DecorView).GetChildAt(0);
             Enumerable.Range(0, layout.ChildCount).Select(layout.GetChildAt).OfType<Button>().Single(b => b.Text == "Close").PerformClick();
         }
     }
@@ -263,6 +269,40 @@ namespace WalletTests
             Assert.True(oauth.Wait(TimeSpan.FromSeconds(30)));
             Assert.Equal("{ \"Data\":{ \"Username\":\"\"},\"Error\":null}", oauth.Result);
             Assert.Null(Dialog.Showing);
+        }
+
+        [Fact]
+        public void Sso_CancelledWithTheBackKey_AnswersTheCancel()
+        {
+            SignIn.Session();
+            for (int i = 0; Dialog.Showing != null && i < 500; i++)
+                Thread.Sleep(20);
+
+            var saml = Task.Run(() => SignIn.Auth.SamlLogin("dan@example.test", "560218", null, Application.Context));
+            SignIn.Shown().OnBackPressed();
+            Assert.True(saml.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal("{ \"Data\":{ \"Id\":\"-1\"},\"Error\":null}", saml.Result);
+            Assert.Null(Dialog.Showing);
+        }
+
+        [Fact]
+        public void Sso_AsyncCalls_HoldNotTheCallersThreadWhileTheDialogWaits()
+        {
+            // On a phone the caller is the UI thread, which the dialog needs while the person signs in.
+            SignIn.Session();
+            for (int i = 0; Dialog.Showing != null && i < 500; i++)
+                Thread.Sleep(20);
+            var saml = new Callback();
+            var oauth = new Callback();
+
+            var samlCalled = Task.Run(() => SignIn.Async.SamlLogin("dan@example.test", "560218", null, Application.Context, saml)).Wait(TimeSpan.FromSeconds(10));
+            SignIn.PressClose();
+            var oauthCalled = Task.Run(() => SignIn.Async.GetOAuthToken("dan@example.test", Application.Context, oauth)).Wait(TimeSpan.FromSeconds(10));
+            SignIn.PressClose();
+
+            Assert.True(samlCalled && oauthCalled);
+            Assert.Equal("{ \"Data\":{ \"Id\":\"-1\"},\"Error\":null}", saml.Next());
+            Assert.Equal("{ \"Data\":{ \"Username\":\"\"},\"Error\":null}", oauth.Next());
         }
     }
 }
