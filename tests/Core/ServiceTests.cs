@@ -150,6 +150,26 @@ namespace CoreTests
         }
 
         [Fact]
+        public void SecureStorageKeepsBytesThatAreNotUtf8()
+        {
+            var context = Application.Context;
+            var password = "CYRODOR".ToCharArray();
+            var store = KeyStore.GetInstance(KeyStore.DefaultType);
+            store.Load(null, password);
+            var raw = new byte[] { 0x8f, 0x00, 0xff, 0xc3, 0x28, 0x41, 0xe9, 0x80 };
+            store.SetEntry("aes", new KeyStore.SecretKeyEntry(new OwnerSecretKey(raw)), new KeyStore.PasswordProtection(password));
+            using (var file = context.OpenFileOutput("cyrodor.keystore", FileCreationMode.Private))
+                store.Store(file, password);
+
+            var security = DependencyService.Get<ISecurity>(DependencyFetchTarget.NewInstance);
+            Assert.Equal(raw, security.Load("aes"));
+            Assert.True(security.Save("aes", raw.Reverse().ToArray()));
+            Assert.Equal(raw.Reverse(), security.Load("aes"));
+            Assert.True(security.Save("text", Encoding.UTF8.GetBytes("token-é")));
+            Assert.Equal("token-é", SecurityBase.SecureStorage.GetAsync("text").Result);
+        }
+
+        [Fact]
         public void SecureStorageReadsBackTheLastWrite()
         {
             var security = DependencyService.Get<ISecurity>(DependencyFetchTarget.NewInstance);

@@ -11,13 +11,16 @@ using Java.Security;
 namespace Cyteno.Core.Android.Services
 {
     /// <summary>
-    /// Keeps secrets in SecurityBase.SecureStorage as UTF-8 text and, on construction, moves
-    /// entries from the older keystore file.
+    /// Keeps secrets in SecurityBase.SecureStorage as UTF-8 text (other bytes as Base64 after
+    /// BINARY_PREFIX) and, on construction, moves entries from the older keystore file.
     /// </summary>
     public class SecurityDroid : SecurityDroidBase
     {
         #region Class Members
         private const string KEYSTORE_NAME = "cyrodor.keystore";
+        // Leads with U+FFFD, which began text saved earlier only where bytes that were not UTF-8
+        // had been lost.
+        private const string BINARY_PREFIX = "\uFFFDbase64:";
 
         private static readonly object _synch;
         private static readonly char[] _password;
@@ -98,7 +101,11 @@ namespace Cyteno.Core.Android.Services
                 return null;
             }
 
-            // Bytes come back unchanged only if the saved bytes were valid UTF-8.
+            // Read back as doSave keeps it: Base64 after BINARY_PREFIX, else UTF-8 text.
+            if (value.StartsWith(BINARY_PREFIX, StringComparison.Ordinal))
+            {
+                return Convert.FromBase64String(value.Substring(BINARY_PREFIX.Length));
+            }
             return System.Text.Encoding.UTF8.GetBytes(value);
         }
 
@@ -127,8 +134,16 @@ namespace Cyteno.Core.Android.Services
                 return false;
             }
             
+            // Bytes that are not UTF-8, such as raw key bytes, or whose text starts with
+            // BINARY_PREFIX are kept as Base64 after it, so a load gives the same bytes back.
+            var value = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
+            if (!data.AsSpan().SequenceEqual(System.Text.Encoding.UTF8.GetBytes(value)) || value.StartsWith(BINARY_PREFIX, StringComparison.Ordinal))
+            {
+                value = BINARY_PREFIX + Convert.ToBase64String(data);
+            }
+
             // The write is not awaited, so true only means the write was started.
-            SecurityBase.SecureStorage?.SetAsync(key, System.Text.Encoding.UTF8.GetString(data, 0, data.Length));
+            SecurityBase.SecureStorage?.SetAsync(key, value);
 
             return true;
         }
