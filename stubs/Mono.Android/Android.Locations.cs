@@ -1,6 +1,7 @@
 // Stand-in for Android.Locations (Mono.Android): the device's providers (gps, network, passive, all
 // on at start) hand each fix that the host gives them (SetTestProviderLocation) to the listeners that
-// requested updates from them; the geocoder knows a few countries by their bounding boxes.
+// requested updates from them; the geocoder knows a few countries by their bounding boxes, and fails
+// as with no network while airplane mode is on.
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
@@ -127,7 +128,9 @@ namespace Android.Locations
         public Geocoder(Context context) { }
 
         public IList<Address> GetFromLocation(double latitude, double longitude, int maxResults)
-            => countries.Where(c => latitude >= c.South && latitude <= c.North && longitude >= c.West && longitude <= c.East)
+            => Android.Provider.Settings.Global.GetString(null, Android.Provider.Settings.Global.AirplaneModeOn) == "1"
+                ? throw new Java.IO.IOException("Service not Available")
+                : countries.Where(c => latitude >= c.South && latitude <= c.North && longitude >= c.West && longitude <= c.East)
                 .Take(maxResults).Select(c => new Address { CountryName = c.Country }).ToList();
     }
 }

@@ -17,6 +17,7 @@ namespace Android.Provider
 
         public static class Global
         {
+            public const string AirplaneModeOn = "airplane_mode_on";
             public const string DeviceName = "device_name";
 
             static readonly ConcurrentDictionary<string, string> table = new ConcurrentDictionary<string, string> { [DeviceName] = Android.OS.Build.Model };

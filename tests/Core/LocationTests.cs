@@ -104,5 +104,23 @@ namespace CoreTests
 
             Assert.Equal(expected, unit);
         }
+
+        [Fact]
+        public void DefaultUnitStaysWhenTheGeocoderFails()
+        {
+            UnitType? unit = null;
+            var fixes = new List<GPSLocation>();
+            gps.GetDefaultUnitType(u => unit = u);
+            gps.StartUpdate(false, fixes.Add, 0, 0);
+            Settings.Global.PutString(Application.Context.ContentResolver, Settings.Global.AirplaneModeOn, "1");
+            try {
+                Fix(21.03, 105.85);
+            } finally {
+                Settings.Global.PutString(Application.Context.ContentResolver, Settings.Global.AirplaneModeOn, "0");
+            }
+
+            Assert.Null(unit);
+            Assert.Equal(21.03, Assert.Single(fixes).getLat());
+        }
     }
 }

@@ -89,9 +89,18 @@ namespace Cyteno.Core.Android.Services
         private static void EnsureUnitType(GPSLocation location)
         {
             // Geocoder performs a blocking lookup on whichever thread delivered the fix, and the
-            // result is limited to a single address.
-            IList<Address> fromLocation = new Geocoder(CytenoActivity.GetContext()).GetFromLocation(location.getLat(), location.getLon(), 1);
-            if (fromLocation.Count > 0)
+            // result is limited to a single address. With no network or no geocoder service the
+            // lookup throws; that is logged and handled as no address found.
+            IList<Address> fromLocation = null;
+            try
+            {
+                fromLocation = new Geocoder(CytenoActivity.GetContext()).GetFromLocation(location.getLat(), location.getLon(), 1);
+            }
+            catch (Java.IO.IOException e)
+            {
+                Logger.Error(TAG, "cannot look up the country. ex= " + e);
+            }
+            if (fromLocation != null && fromLocation.Count > 0)
             {
                 string countryName = fromLocation[fromLocation.Count - 1].CountryName;
                 UnitType unitType = UnitType.Metter;
