@@ -264,7 +264,11 @@ namespace Cyteno.Core.Android.Services
         {
             Logger.Debug(TAG, "updateCurrent()");
             // IsMock holds only the latest fix, so a single real fix clears an earlier mock flag.
-            IsMock = location.IsFromMockProvider;
+            // IsFakeGPS reads it only above SDK level 18; the property is missing below 18.
+            if ((int)Build.VERSION.SdkInt > 18)
+            {
+                IsMock = location.IsFromMockProvider;
+            }
             setCurrent(new GPSLocation(location.Latitude, location.Longitude, location.Accuracy));
             if (check_point_updater != null)
             {
