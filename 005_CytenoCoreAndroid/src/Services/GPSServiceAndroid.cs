@@ -89,9 +89,18 @@ namespace Cyteno.Core.Android.Services
         private static void EnsureUnitType(GPSLocation location)
         {
             // Geocoder performs a blocking lookup on whichever thread delivered the fix, and the
-            // result is limited to a single address.
-            IList<Address> fromLocation = new Geocoder(CytenoActivity.GetContext()).GetFromLocation(location.getLat(), location.getLon(), 1);
-            if (fromLocation.Count > 0)
+            // result is limited to a single address. With no network or no geocoder service the
+            // lookup throws; that is logged and handled as no address found.
+            IList<Address> fromLocation = null;
+            try
+            {
+                fromLocation = new Geocoder(CytenoActivity.GetContext()).GetFromLocation(location.getLat(), location.getLon(), 1);
+            }
+            catch (Java.IO.IOException e)
+            {
+                Logger.Error(TAG, "cannot look up the country. ex= " + e);
+            }
+            if (fromLocation != null && fromLocation.Count > 0)
             {
                 string countryName = fromLocation[fromLocation.Count - 1].CountryName;
                 UnitType unitType = UnitType.Metter;
@@ -255,7 +264,11 @@ namespace Cyteno.Core.Android.Services
         {
             Logger.Debug(TAG, "updateCurrent()");
             // IsMock holds only the latest fix, so a single real fix clears an earlier mock flag.
-            IsMock = location.IsFromMockProvider;
+            // IsFakeGPS reads it only above SDK level 18; the property is missing below 18.
+            if ((int)Build.VERSION.SdkInt > 18)
+            {
+                IsMock = location.IsFromMockProvider;
+            }
             setCurrent(new GPSLocation(location.Latitude, location.Longitude, location.Accuracy));
             if (check_point_updater != null)
             {
