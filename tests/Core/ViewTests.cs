@@ -34,7 +34,7 @@ namespace CoreTests
 
             Assert.Equal(new Size(40, 20), window.SizeOf(new FileImageSource { File = file }));
             Assert.Equal(new Size(24, 12), window.SizeOf(new FileImageSource { File = "my-icon.png" }));
-            Assert.Equal(new Size(0, 0), window.SizeOf(new FileImageSource { File = "my-icon.jpg" }));
+            Assert.Equal(new Size(24, 12), window.SizeOf(new FileImageSource { File = "my-icon.jpg" }));
         }
 
         static void Touch(IVisualElementRenderer renderer, long down, long up, float x = 30, float y = 60)

@@ -33,9 +33,9 @@ namespace Cyteno.Core.Android.Services
             }
             else
             {
-                // Resource names use underscores and no extension, so "my-icon.png" becomes
-                // "my_icon".
-                resourceName = source.File.Replace('-', '_').Replace(".png","");
+                // Resource names use underscores and no extension, so "my-icon.png" or "my-icon.jpg"
+                // becomes "my_icon".
+                resourceName = System.IO.Path.GetFileNameWithoutExtension(source.File).Replace('-', '_');
                 resourceID = Forms.Context.Resources.GetIdentifier(resourceName, "drawable", Forms.Context.PackageName);
                 BitmapFactory.DecodeResource(Forms.Context.Resources, resourceID, metrics);                
             }
