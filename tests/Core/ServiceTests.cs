@@ -125,17 +125,22 @@ namespace CoreTests
             Assert.False(await network.IsReachableAsync("127.0.0.1", 70000, 2000));
         }
 
+        /// <summary>The older keystore file, holding one secret key.</summary>
+        static void OldKeystore(string alias, byte[] key)
+        {
+            var password = "CYRODOR".ToCharArray();
+            var store = KeyStore.GetInstance(KeyStore.DefaultType);
+            store.Load(null, password);
+            store.SetEntry(alias, new KeyStore.SecretKeyEntry(new OwnerSecretKey(key)), new KeyStore.PasswordProtection(password));
+            using (var file = Application.Context.OpenFileOutput("cyrodor.keystore", FileCreationMode.Private))
+                store.Store(file, password);
+        }
+
         [Fact]
         public void SecureStorageTakesOverTheOldKeystoreOnce()
         {
             var context = Application.Context;
-            var password = "CYRODOR".ToCharArray();
-            var store = KeyStore.GetInstance(KeyStore.DefaultType);
-            store.Load(null, password);
-            var key = new OwnerSecretKey(Encoding.UTF8.GetBytes("1234"));
-            store.SetEntry("pin", new KeyStore.SecretKeyEntry(key), new KeyStore.PasswordProtection(password));
-            using (var file = context.OpenFileOutput("cyrodor.keystore", FileCreationMode.Private))
-                store.Store(file, password);
+            OldKeystore("pin", Encoding.UTF8.GetBytes("1234"));
 
             var security = DependencyService.Get<ISecurity>(DependencyFetchTarget.NewInstance);
             Assert.Equal("1234", Encoding.UTF8.GetString(security.Load("pin")));
@@ -152,14 +157,8 @@ namespace CoreTests
         [Fact]
         public void SecureStorageKeepsBytesThatAreNotUtf8()
         {
-            var context = Application.Context;
-            var password = "CYRODOR".ToCharArray();
-            var store = KeyStore.GetInstance(KeyStore.DefaultType);
-            store.Load(null, password);
             var raw = new byte[] { 0x8f, 0x00, 0xff, 0xc3, 0x28, 0x41, 0xe9, 0x80 };
-            store.SetEntry("aes", new KeyStore.SecretKeyEntry(new OwnerSecretKey(raw)), new KeyStore.PasswordProtection(password));
-            using (var file = context.OpenFileOutput("cyrodor.keystore", FileCreationMode.Private))
-                store.Store(file, password);
+            OldKeystore("aes", raw);
 
             var security = DependencyService.Get<ISecurity>(DependencyFetchTarget.NewInstance);
             Assert.Equal(raw, security.Load("aes"));

@@ -29,6 +29,14 @@ namespace WalletTests
             SessionAndroid.GetInstance().StartSession();
         }
 
+        /// <summary>A new session, once no dialog of an earlier sign-in is on screen.</summary>
+        public static void SessionWithNoDialog()
+        {
+            Session();
+            for (int i = 0; Dialog.Showing != null && i < 500; i++)
+                Thread.Sleep(20);
+        }
+
         public static JToken Data(string answer) => JObject.Parse(answer)["Data"];
 
         public static int Error(string answer) => (int) JObject.Parse(answer)["Error"]["Code"];
@@ -256,9 +264,7 @@ namespace WalletTests
         [Fact]
         public void Sso_ClosedByTheUser_AnswersTheCancel()
         {
-            SignIn.Session();
-            for (int i = 0; Dialog.Showing != null && i < 500; i++)
-                Thread.Sleep(20);
+            SignIn.SessionWithNoDialog();
 
             var saml = Task.Run(() => SignIn.Auth.SamlLogin("dan@example.test", "560218", null, Application.Context));
             SignIn.PressClose();
@@ -274,9 +280,7 @@ namespace WalletTests
         [Fact]
         public void Sso_CancelledWithTheBackKey_AnswersTheCancel()
         {
-            SignIn.Session();
-            for (int i = 0; Dialog.Showing != null && i < 500; i++)
-                Thread.Sleep(20);
+            SignIn.SessionWithNoDialog();
 
             var saml = Task.Run(() => SignIn.Auth.SamlLogin("dan@example.test", "560218", null, Application.Context));
             SignIn.Shown().OnBackPressed();
@@ -289,9 +293,7 @@ namespace WalletTests
         public void Sso_AsyncCalls_HoldNotTheCallersThreadWhileTheDialogWaits()
         {
             // On a phone the caller is the UI thread, which the dialog needs while the person signs in.
-            SignIn.Session();
-            for (int i = 0; Dialog.Showing != null && i < 500; i++)
-                Thread.Sleep(20);
+            SignIn.SessionWithNoDialog();
             var saml = new Callback();
             var oauth = new Callback();
 
