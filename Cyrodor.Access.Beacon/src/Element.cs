@@ -62,10 +62,10 @@ public partial class Element : IEntryState, IValueSource
     /// Rank, limit and total are readonly and set only here; count and last access stay mutable
     /// through their setters.
     /// </summary>
-    public Element(int value0, int value1, int value2)
+    public Element(int rank, int limit, int total)
     {
-        this.rank = value0;
-        this.limit = value1;
-        this.total = value2;
+        this.rank = rank;
+        this.limit = limit;
+        this.total = total;
     }
 }

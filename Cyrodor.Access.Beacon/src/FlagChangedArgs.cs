@@ -20,9 +20,9 @@ public class FlagChangedArgs : System.EventArgs
     /// Both flags are fixed at construction in this order; callers passing two bools can silently
     /// swap them.
     /// </summary>
-    public FlagChangedArgs(bool value0, bool value1)
+    public FlagChangedArgs(bool firstFlag, bool secondFlag)
     {
-        this.FirstFlag = value0;
-        this.SecondFlag = value1;
+        this.FirstFlag = firstFlag;
+        this.SecondFlag = secondFlag;
     }
 }

@@ -20,9 +20,9 @@ public class ItemsChangedArgs : System.EventArgs
         private set { this.owner = value; }
     }
 
-    public ItemsChangedArgs(System.Collections.Generic.IList<IEntryState> value0, IItem value1)
+    public ItemsChangedArgs(System.Collections.Generic.IList<IEntryState> items, IItem owner)
     {
-        this.Items = value0;
-        this.Owner = value1;
+        this.Items = items;
+        this.Owner = owner;
     }
 }

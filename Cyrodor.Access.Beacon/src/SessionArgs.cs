@@ -11,8 +11,8 @@ public class SessionArgs : System.EventArgs
     /// <summary>
     /// Carries only the item the session event concerns.
     /// </summary>
-    public SessionArgs(IItem value)
+    public SessionArgs(IItem item)
     {
-        this.Item = value;
+        this.Item = item;
     }
 }

@@ -20,9 +20,9 @@ public class TargetChangedArgs : System.EventArgs
     /// Argument order is target first, then item; swapping them at a call site would not compile
     /// since the types differ.
     /// </summary>
-    public TargetChangedArgs(Priority value0, IItem value1)
+    public TargetChangedArgs(Priority target, IItem item)
     {
-        this.Target = value0;
-        this.Item = value1;
+        this.Target = target;
+        this.Item = item;
     }
 }
