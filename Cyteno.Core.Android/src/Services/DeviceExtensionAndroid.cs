@@ -11,9 +11,9 @@ namespace Cyteno.Core.Android.Services
     /// </summary>
     public class DeviceExtensionAndroid : IDeviceServiceAndroid
     {
-        public string GenerateUDID(JSONObject jSONObject)
+        public string GenerateUDID(JSONObject metadata)
         {
-            var hash = MD5.HashData(Encoding.UTF8.GetBytes(jSONObject.OptString("model_name") + jSONObject.OptString("android_id")));
+            var hash = MD5.HashData(Encoding.UTF8.GetBytes(metadata.OptString("model_name") + metadata.OptString("android_id")));
             hash[6] = (byte) (hash[6] & 0x0f | 0x30);
             hash[8] = (byte) (hash[8] & 0x3f | 0x80);
             return Convert.ToHexString(hash).ToLowerInvariant().Insert(20, "-").Insert(16, "-").Insert(12, "-").Insert(8, "-");

@@ -7,6 +7,6 @@ namespace Cyteno.Core.Android.Services
         /// <summary>
         /// Builds the device identifier from the supplied JSON data.
         /// </summary>
-        string GenerateUDID(JSONObject jSONObject);
+        string GenerateUDID(JSONObject metadata);
     }
 }
