@@ -129,9 +129,9 @@ namespace Cyteno.Core.Android.Services
         /// </summary>
         protected override void doCheck(Action<LocationServiceStatus> onFinish)
         {
-            string strFail = LocationManager.GpsProvider;
-            string strSuccess = LocationManager.NetworkProvider;
-            string strRecommended = LocationManager.PassiveProvider;
+            string gpsProvider = LocationManager.GpsProvider;
+            string networkProvider = LocationManager.NetworkProvider;
+            string passiveProvider = LocationManager.PassiveProvider;
 
             setCheckCallback(onFinish);
             try
@@ -151,7 +151,7 @@ namespace Cyteno.Core.Android.Services
                 Logger.Error(TAG, "cannot check the location setting. ex= " + e);
             }
 
-            if (mLocationManager.IsProviderEnabled(strFail) || mLocationManager.IsProviderEnabled(strSuccess) || mLocationManager.IsProviderEnabled(strRecommended))
+            if (mLocationManager.IsProviderEnabled(gpsProvider) || mLocationManager.IsProviderEnabled(networkProvider) || mLocationManager.IsProviderEnabled(passiveProvider))
             {
                 base.notifyStatus(LocationServiceStatus.Available);
             }
