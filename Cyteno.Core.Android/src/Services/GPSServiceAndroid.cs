@@ -294,7 +294,7 @@ namespace Cyteno.Core.Android.Services
         {
             private const string TAG = "[LocationListener]";
 
-            private Action<Location> mAction;
+            private Action<Location> onLocationChanged;
             private Action<string> onProviderDisabled;
             private Action<string> onProviderEnabled;
 
@@ -306,9 +306,9 @@ namespace Cyteno.Core.Android.Services
             public void OnLocationChanged(Location loc)
             {
                 Logger.Debug(TAG, "Location changed");
-                if (mAction != null)
+                if (onLocationChanged != null)
                 {
-                    mAction(loc);
+                    onLocationChanged(loc);
                 }
             }
 
@@ -337,7 +337,7 @@ namespace Cyteno.Core.Android.Services
 
             public void setLocationChangedCallback(Action<Location> a)
             {
-                mAction = a;
+                onLocationChanged = a;
             }
 
             public void setProviderDisabledCallback(Action<string> a)
