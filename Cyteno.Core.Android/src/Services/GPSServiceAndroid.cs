@@ -54,7 +54,7 @@ namespace Cyteno.Core.Android.Services
         /// </summary>
         private bool AreThereMockPermissionApps()
         {
-            bool flag = false;
+            bool found = false;
             PackageManager packageManager = CytenoActivity.GetContext().PackageManager;
             IList<ApplicationInfo> installedApplications = packageManager.GetInstalledApplications(PackageInfoFlags.MetaData);
             for (int i = 0; i < installedApplications.Count; i++)
@@ -69,7 +69,7 @@ namespace Cyteno.Core.Android.Services
                         && requestedPermissions.Count > 0
                         && !applicationInfo.PackageName.Equals(CytenoActivity.GetContext().PackageName))
                     {
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
@@ -78,7 +78,7 @@ namespace Cyteno.Core.Android.Services
                     Logger.Error(TAG, "areThereMockPermissionApp get ex= " + e);
                 }
             }
-            return flag;
+            return found;
         }
 
         /// <summary>
@@ -91,18 +91,18 @@ namespace Cyteno.Core.Android.Services
             // Geocoder performs a blocking lookup on whichever thread delivered the fix, and the
             // result is limited to a single address. With no network or no geocoder service the
             // lookup throws; that is logged and handled as no address found.
-            IList<Address> fromLocation = null;
+            IList<Address> addresses = null;
             try
             {
-                fromLocation = new Geocoder(CytenoActivity.GetContext()).GetFromLocation(location.getLat(), location.getLon(), 1);
+                addresses = new Geocoder(CytenoActivity.GetContext()).GetFromLocation(location.getLat(), location.getLon(), 1);
             }
             catch (Java.IO.IOException e)
             {
                 Logger.Error(TAG, "cannot look up the country. ex= " + e);
             }
-            if (fromLocation != null && fromLocation.Count > 0)
+            if (addresses != null && addresses.Count > 0)
             {
-                string countryName = fromLocation[fromLocation.Count - 1].CountryName;
+                string countryName = addresses[addresses.Count - 1].CountryName;
                 UnitType unitType = UnitType.Metter;
                 if (countryName == "Vietnam")
                 {
@@ -209,10 +209,9 @@ namespace Cyteno.Core.Android.Services
                     Logger.Debug(TAG, "No location provider is avaiable!");
                     return;
                 }
-                foreach (string item in providers)
+                foreach (string provider in providers)
                 {
-                    Logger.Debug(TAG, item + " provider");
-                    string provider = item;
+                    Logger.Debug(TAG, provider + " provider");
                     if (mLocationManager.IsProviderEnabled(provider))
                     {
                         Logger.Debug(TAG, provider + " is enabled");
