@@ -31,7 +31,7 @@ namespace Cyteno.Core.Android.Services
                     BluetoothState state = 0;
                     // Int32.MinValue is the fallback when the extra is absent, so it matches
                     // neither On nor Off.
-                    var bluetoothState = Convert.ToInt32(intent.GetIntExtra(BluetoothAdapter.ExtraState, Int32.MinValue));
+                    var bluetoothState = intent.GetIntExtra(BluetoothAdapter.ExtraState, Int32.MinValue);
                     var off = Convert.ToInt32(State.Off);
                     var on = Convert.ToInt32(State.On);
                     Console.WriteLine("State = " + bluetoothState + "  --  Off = " + off + "  --  on = " + on);
