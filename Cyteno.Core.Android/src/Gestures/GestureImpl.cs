@@ -1,5 +1,4 @@
 using System;
-using BindableObject = Xamarin.Forms.BindableObject;
 using BindableProperty = Xamarin.Forms.BindableProperty;
 using VisualElement = Xamarin.Forms.VisualElement;
 using IVisualElementRenderer = Xamarin.Forms.Platform.Android.IVisualElementRenderer;
@@ -62,9 +61,9 @@ public class GestureImpl : GestureRecognizerCreator
         if (recognizer is TapRecognizer)
         {
             var ar = recognizer as TapRecognizer;
-            var gd = ((BindableObject)renderer.Element).GetValue(ANDROID_GESTURE)
+            var gd = renderer.Element.GetValue(ANDROID_GESTURE)
                           as global::Android.Views.GestureDetector;
-            var gl = ((BindableObject)renderer.Element).GetValue(TAP_GESTURE_LISTENER)
+            var gl = renderer.Element.GetValue(TAP_GESTURE_LISTENER)
                           as TapGestureListener;
             // The handler is saved so the same delegate can be removed later; a new lambda would
             // not match.
@@ -75,9 +74,9 @@ public class GestureImpl : GestureRecognizerCreator
                 gd = new global::Android.Views.GestureDetector(CytenoActivity.GetContext(), gl);
                 EventHandler<global::Android.Views.View.TouchEventArgs> handler =
                     (sender, e) => gd.OnTouchEvent(e.Event);
-                ((BindableObject)renderer.Element).SetValue(ANDROID_GESTURE, gd);
-                ((BindableObject)renderer.Element).SetValue(TAP_GESTURE_LISTENER, gl);
-                ((BindableObject)renderer.Element).SetValue(TAP_GESTURE_HANDLER, handler);
+                renderer.Element.SetValue(ANDROID_GESTURE, gd);
+                renderer.Element.SetValue(TAP_GESTURE_LISTENER, gl);
+                renderer.Element.SetValue(TAP_GESTURE_HANDLER, handler);
                 renderer.ViewGroup.Touch += handler;
             }
             else if (gl is not null)
@@ -90,7 +89,7 @@ public class GestureImpl : GestureRecognizerCreator
         else if (recognizer is LongTapRecognizer)
         {
             var lt = recognizer as LongTapRecognizer;
-            var longTap = ((BindableObject)renderer.Element).GetValue(LONG_TAP_GESTURE_LT)
+            var longTap = renderer.Element.GetValue(LONG_TAP_GESTURE_LT)
                           as global::Android.Views.GestureDetector;
             // A second long-tap recognizer on the same element is ignored; only the first listener
             // receives events.
@@ -99,8 +98,8 @@ public class GestureImpl : GestureRecognizerCreator
                 longTap = new global::Android.Views.GestureDetector(CytenoActivity.GetContext(), new LongTapGestureListener(renderer, lt));
                 EventHandler<global::Android.Views.View.TouchEventArgs> handler =
                      (sender, e) => longTap.OnTouchEvent(e.Event);
-                ((BindableObject)renderer.Element).SetValue(LONG_TAP_GESTURE_LT, longTap);
-                ((BindableObject)renderer.Element).SetValue(LONG_TAP_GESTURE_HANDLER, handler);
+                renderer.Element.SetValue(LONG_TAP_GESTURE_LT, longTap);
+                renderer.Element.SetValue(LONG_TAP_GESTURE_HANDLER, handler);
                 renderer.ViewGroup.Touch += handler;
             }
         }
@@ -115,11 +114,11 @@ public class GestureImpl : GestureRecognizerCreator
         if (recognizer is TapRecognizer)
         {
             var ar = recognizer as TapRecognizer;
-            var gd = ((BindableObject)renderer.Element).GetValue(ANDROID_GESTURE)
+            var gd = renderer.Element.GetValue(ANDROID_GESTURE)
                           as global::Android.Views.GestureDetector;
-            var gl = ((BindableObject)renderer.Element).GetValue(TAP_GESTURE_LISTENER)
+            var gl = renderer.Element.GetValue(TAP_GESTURE_LISTENER)
                           as TapGestureListener;
-            var handler = ((BindableObject)renderer.Element).GetValue(TAP_GESTURE_HANDLER)
+            var handler = renderer.Element.GetValue(TAP_GESTURE_HANDLER)
                           as EventHandler<global::Android.Views.View.TouchEventArgs>;
             if (gd is null || gl is null || handler is null)
             {
@@ -134,16 +133,16 @@ public class GestureImpl : GestureRecognizerCreator
             if (gl.CountRecognizers() == 0)
             {
                 renderer.ViewGroup.Touch -= handler;
-                ((BindableObject)renderer.Element).ClearValue(ANDROID_GESTURE);
-                ((BindableObject)renderer.Element).ClearValue(TAP_GESTURE_LISTENER);
-                ((BindableObject)renderer.Element).ClearValue(TAP_GESTURE_HANDLER);
+                renderer.Element.ClearValue(ANDROID_GESTURE);
+                renderer.Element.ClearValue(TAP_GESTURE_LISTENER);
+                renderer.Element.ClearValue(TAP_GESTURE_HANDLER);
             }
         }
         else if (recognizer is LongTapRecognizer)
         {
-            var longTap = ((BindableObject)renderer.Element).GetValue(LONG_TAP_GESTURE_LT)
+            var longTap = renderer.Element.GetValue(LONG_TAP_GESTURE_LT)
                           as global::Android.Views.GestureDetector;
-            var handler = ((BindableObject)renderer.Element).GetValue(LONG_TAP_GESTURE_HANDLER)
+            var handler = renderer.Element.GetValue(LONG_TAP_GESTURE_HANDLER)
                           as EventHandler<global::Android.Views.View.TouchEventArgs>;
             if (longTap is null || handler is null)
             {
@@ -153,8 +152,8 @@ public class GestureImpl : GestureRecognizerCreator
             // Long tap keeps no count: one detach removes handling for every long-tap recognizer
             // on the element.
             renderer.ViewGroup.Touch -= handler;
-            ((BindableObject)renderer.Element).ClearValue(LONG_TAP_GESTURE_LT);
-            ((BindableObject)renderer.Element).ClearValue(LONG_TAP_GESTURE_HANDLER);
+            renderer.Element.ClearValue(LONG_TAP_GESTURE_LT);
+            renderer.Element.ClearValue(LONG_TAP_GESTURE_HANDLER);
         }
     }
 }
