@@ -60,7 +60,7 @@ public class GestureImpl : GestureRecognizerCreator
     {
         if (recognizer is TapRecognizer)
         {
-            var ar = recognizer as TapRecognizer;
+            var tap = recognizer as TapRecognizer;
             var gd = renderer.Element.GetValue(ANDROID_GESTURE)
                           as global::Android.Views.GestureDetector;
             var gl = renderer.Element.GetValue(TAP_GESTURE_LISTENER)
@@ -69,7 +69,7 @@ public class GestureImpl : GestureRecognizerCreator
             // not match.
             if (gd is null)
             {
-                gl = new TapGestureListener(renderer, ar);
+                gl = new TapGestureListener(renderer, tap);
 
                 gd = new global::Android.Views.GestureDetector(CytenoActivity.GetContext(), gl);
                 EventHandler<global::Android.Views.View.TouchEventArgs> handler =
@@ -83,7 +83,7 @@ public class GestureImpl : GestureRecognizerCreator
             {
                 // Skipped if the detector exists but the listener was lost, so that recognizer
                 // gets no taps.
-                gl.AddRecognizer(ar);
+                gl.AddRecognizer(tap);
             }
         }
         else if (recognizer is LongTapRecognizer)
@@ -113,7 +113,7 @@ public class GestureImpl : GestureRecognizerCreator
     {
         if (recognizer is TapRecognizer)
         {
-            var ar = recognizer as TapRecognizer;
+            var tap = recognizer as TapRecognizer;
             var gd = renderer.Element.GetValue(ANDROID_GESTURE)
                           as global::Android.Views.GestureDetector;
             var gl = renderer.Element.GetValue(TAP_GESTURE_LISTENER)
@@ -127,7 +127,7 @@ public class GestureImpl : GestureRecognizerCreator
 
             // Removal matches on a newly created recognizer, so the listener's matching decides
             // what is removed.
-            gl.RemoveRecognizer(ar.CreateGestureRecognizer().NumberOfTapsRequired);
+            gl.RemoveRecognizer(tap.CreateGestureRecognizer().NumberOfTapsRequired);
             // The detector and handler stay until the last tap recognizer is gone, so the
             // remaining ones keep working.
             if (gl.CountRecognizers() == 0)
