@@ -26,9 +26,9 @@ namespace Cyteno.Core.Android.Services
                 Console.WriteLine("[Cyteno.Core.Android.Services.BluetoothReceiver] OnReceive()");
                 if (intent.Action == BluetoothAdapter.ActionStateChanged)
                 {
-                    // Stays 0 for intermediate states, and that value is still passed to
+                    // Stays Unknown for intermediate states, and that value is still passed to
                     // StateChanged.
-                    BluetoothState state = 0;
+                    BluetoothState state = BluetoothState.Unknown;
                     // Int32.MinValue is the fallback when the extra is absent, so it matches
                     // neither On nor Off.
                     var bluetoothState = intent.GetIntExtra(BluetoothAdapter.ExtraState, Int32.MinValue);
