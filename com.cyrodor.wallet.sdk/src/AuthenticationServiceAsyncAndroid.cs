@@ -58,12 +58,12 @@ namespace com.cyrodor.wallet.sdk
             var methodName = MethodBase.GetCurrentMethod().Name;
             log("======== " + methodName + " SWDK =======>");
             // The flag is captured by this call's closure only, so each call forwards at most one
-            // result to the host; later invocations of the same callback by rl.j() are dropped. It
-            // is a plain bool with no lock, so this holds only if rl.j() does not invoke the
+            // result to the host; later invocations of the same callback by AuthenticationCore are dropped. It
+            // is a plain bool with no lock, so this holds only if AuthenticationCore does not invoke the
             // callback from two threads at once.
             bool onResultTriggered = false;
 
-            rl.j().j(username, password, (result) => {
+            AuthenticationCore.Instance().Login(username, password, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -86,7 +86,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().k(email, idToken, (result) => {
+            AuthenticationCore.Instance().GoogleLogin(email, idToken, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -107,7 +107,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().l(email, idToken, (result) => {
+            AuthenticationCore.Instance().OAuthLogin(email, idToken, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -122,7 +122,7 @@ namespace com.cyrodor.wallet.sdk
         }
 
         /// <summary>
-        /// Routed to rl.j().o with the phone number and code; the result string is passed through
+        /// Routed to AuthenticationCore.OTPLogin with the phone number and code; the result string is passed through
         /// unchanged.
         /// </summary>
         [Export("otpLogin")]
@@ -132,7 +132,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().o(phoneNumber, code, (result) => {
+            AuthenticationCore.Instance().OTPLogin(phoneNumber, code, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -153,7 +153,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().j(phoneNumber, (result) => {
+            AuthenticationCore.Instance().RequestOTP(phoneNumber, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -169,8 +169,8 @@ namespace com.cyrodor.wallet.sdk
 
         /// <summary>
         /// This overload shares the exported name "requestOTP" with the single-argument version;
-        /// Java distinguishes them by parameter count, with the captcha variant routed to rl.j().m
-        /// instead of rl.j().j.
+        /// Java distinguishes them by parameter count, with the captcha variant routed to the captcha
+        /// overload of AuthenticationCore.RequestOTP.
         /// </summary>
         [Export("requestOTP")]
         public void RequestOTP(string phoneNumber, string captchaCode, IJavaCallback onResult)
@@ -179,7 +179,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().m(phoneNumber, captchaCode, (result) => {
+            AuthenticationCore.Instance().RequestOTP(phoneNumber, captchaCode, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -200,7 +200,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().n(accountId, captchaCode, (result) => {
+            AuthenticationCore.Instance().RequestNewActivationCode(accountId, captchaCode, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -221,7 +221,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().p(accountId, organizationId, (result) => {
+            AuthenticationCore.Instance().LoginToOrganization(accountId, organizationId, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -245,7 +245,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().j(email, firstName, lastName, countryCode, (result) => {
+            AuthenticationCore.Instance().Register(email, firstName, lastName, countryCode, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -267,8 +267,8 @@ namespace com.cyrodor.wallet.sdk
             bool onResultTriggered = false;
 
             // Only phoneEmail and pin are forwarded; the password argument is accepted to keep the
-            // exported signature but is not passed to rl.j().
-            rl.j().q(phoneEmail, pin, (result) => {
+            // exported signature but is not passed to AuthenticationCore.
+            AuthenticationCore.Instance().ActiveChecking(phoneEmail, pin, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -289,7 +289,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().j(phoneEmail, password, pin, (result) => {
+            AuthenticationCore.Instance().Active(phoneEmail, password, pin, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -310,7 +310,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().s(phoneEmail, password, (result) => {
+            AuthenticationCore.Instance().RegisterDevice(phoneEmail, password, (result) => {
                 if (!onResultTriggered)
                 {
                     // This and ActiveDevice log "set result" instead of "callback", so log
@@ -333,7 +333,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().t(accountId, pin, (result) => {
+            AuthenticationCore.Instance().ActiveDevice(accountId, pin, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK set result ========");
@@ -348,7 +348,7 @@ namespace com.cyrodor.wallet.sdk
         }
 
         /// <summary>
-        /// linkData is handed to rl.j().l without parsing here; any validation of the link happens
+        /// linkData is handed to AuthenticationCore.ActiveDeviceFromLink without parsing here; any validation of the link happens
         /// in the core service.
         /// </summary>
         [Export("activeDeviceFromLink")]
@@ -358,7 +358,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().l(linkData, (result) => {
+            AuthenticationCore.Instance().ActiveDeviceFromLink(linkData, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -373,7 +373,7 @@ namespace com.cyrodor.wallet.sdk
         }
 
         /// <summary>
-        /// Every method below follows the same pattern: log entry, forward to rl.j(), and forward
+        /// Every method below follows the same pattern: log entry, forward to AuthenticationCore, and forward
         /// the first result once.
         /// </summary>
         [Export("getAccountStatus")]
@@ -383,7 +383,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().n(userIdentifier, (result) => {
+            AuthenticationCore.Instance().GetAccountStatus(userIdentifier, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -404,7 +404,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().o(username, (result) => {
+            AuthenticationCore.Instance().GetAuthenticationInfo(username, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -459,7 +459,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().u(phoneNumber, captchaCode, (result) => {
+            AuthenticationCore.Instance().RequestMakeCallOTP(phoneNumber, captchaCode, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -480,7 +480,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().r(phoneNumber, (result) => {
+            AuthenticationCore.Instance().GetCallStatus(phoneNumber, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
@@ -501,7 +501,7 @@ namespace com.cyrodor.wallet.sdk
             log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
-            rl.j().k(username, (result) => {
+            AuthenticationCore.Instance().RefreshCaptcha(username, (result) => {
                 if (!onResultTriggered)
                 {
                     log("<======= " + methodName + " SWDK callback ========");
