@@ -50,7 +50,7 @@ namespace com.cyrodor.wallet.sdk
                 onResult?.Send(result);
             }
 
-            ro.k().j(isRefresh, onGetAll);
+            CredentialCore.Instance().GetAll(isRefresh, onGetAll);
         }
 
         [Export("registerImageDownloadedEvent")]
@@ -64,7 +64,7 @@ namespace com.cyrodor.wallet.sdk
             
             // A single slot: registering again replaces the previous listener rather than adding
             // one.
-            ro.k().d = onImageDownloadedCaller;
+            CredentialCore.Instance().ImageDownloaded = onImageDownloadedCaller;
         }
 
         [Export("unRegisterImageDownloadedEvent")]
@@ -73,7 +73,7 @@ namespace com.cyrodor.wallet.sdk
             Log($"======== {me} SWDK =======");
 
             // Clears the slot, so image downloads after this are no longer forwarded to Java.
-            ro.k().d = null;
+            CredentialCore.Instance().ImageDownloaded = null;
         }
     }
 }
