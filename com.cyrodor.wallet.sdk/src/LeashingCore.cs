@@ -1,29 +1,29 @@
 using System;
 using com.cyrodor.wallet.sdk.lib.Services;
 
-/// <summary>The leashing watcher for the async wrapper: k() starts and l() stops opening doors by themselves
-/// (each false when it already was so); the watcher itself is an rq.</summary>
-internal abstract class rs
+/// <summary>The leashing core for the async wrapper: Start() starts and Stop() stops opening doors by themselves
+/// (each false when it already was so); the watcher itself is a LeashingWatcher.</summary>
+internal abstract class LeashingCore
 {
-    public static rs j() => rq.instance;
+    public static LeashingCore Instance() => LeashingWatcher.instance;
 
-    public abstract bool k();
+    public abstract bool Start();
 
-    public abstract bool l();
+    public abstract bool Stop();
 }
 
-/// <summary>b hears the credential's id of each door opened.</summary>
-internal sealed class rq : rs
+/// <summary>Opened hears the credential's id of each door opened.</summary>
+internal sealed class LeashingWatcher : LeashingCore
 {
-    internal static readonly rq instance = new rq();
+    internal static readonly LeashingWatcher instance = new LeashingWatcher();
 
-    public Action<string> b
+    public Action<string> Opened
     {
         get => ScanningService.Instance.LeashingOpened;
         set => ScanningService.Instance.LeashingOpened = value;
     }
 
-    public override bool k() => ScanningService.Instance.Leash(true);
+    public override bool Start() => ScanningService.Instance.Leash(true);
 
-    public override bool l() => ScanningService.Instance.Leash(false);
+    public override bool Stop() => ScanningService.Instance.Leash(false);
 }

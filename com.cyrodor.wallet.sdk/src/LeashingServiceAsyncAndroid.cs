@@ -30,24 +30,24 @@ namespace com.cyrodor.wallet.sdk
         [Export("registerAuthenticateEvent")]
         public bool RegisterAuthenticateEvent(IJavaCallback onOpenDoor) {
             string me = MethodBase.GetCurrentMethod().Name;
-            // The result of k() is returned to Java, but the listener below is installed whatever
+            // The result of Start() is returned to Java, but the listener below is installed whatever
             // that result is.
-            bool result = rs.j().k();
+            bool result = LeashingCore.Instance().Start();
             Log($"======== {me} SWDK result: {result} =======");
             
             void onOpenDoorCaller(string id) {
                 onOpenDoor?.Send(id);
             }
 
-            ((rq)rs.j()).b = onOpenDoorCaller;
+            ((LeashingWatcher)LeashingCore.Instance()).Opened = onOpenDoorCaller;
             return result;
         }
 
         [Export("unRegisterAuthenticateEvent")]
         public bool UnRegisterAuthenticateEvent() {
             string me = MethodBase.GetCurrentMethod().Name;
-            // Only calls l() and returns its result. The delegate set on rq.b is left in place.
-            bool result = rs.j().l();
+            // Only calls Stop() and returns its result. The delegate set on LeashingWatcher.Opened is left in place.
+            bool result = LeashingCore.Instance().Stop();
             Log($"======== {me} SWDK result: {result} =======");
             return result;
         }
