@@ -5,16 +5,16 @@ using com.cyrodor.wallet.sdk.lib.Services;
 namespace com.cyrodor.wallet.sdk
 {
     /// <summary>The log queries answered through a callback, off the caller's thread.</summary>
-    public class rt
+    public class LogCore
     {
-        static readonly rt instance = new rt();
+        static readonly LogCore instance = new LogCore();
 
-        public static rt j() => instance;
+        public static LogCore Instance() => instance;
 
-        public void j(long fromDateTick, long toDateTick, Action<string> onResult)
+        public void Get(long fromDateTick, long toDateTick, Action<string> onResult)
             => Task.Run(() => onResult(LogService.Instance.Get(fromDateTick, toDateTick)));
 
-        public void j(long fromDateTick, long toDateTick, int startIndex, int limit, Action<string> onResult)
+        public void Get(long fromDateTick, long toDateTick, int startIndex, int limit, Action<string> onResult)
             => Task.Run(() => onResult(LogService.Instance.Get(fromDateTick, toDateTick, startIndex, limit)));
     }
 }

@@ -45,8 +45,8 @@ namespace com.cyrodor.wallet.sdk
             }
 
             // Both values are passed through unchanged. Their unit and whether the range is
-            // inclusive are decided by rt.
-            rt.j().j(fromDateTick, toDateTick, onGetLog);
+            // inclusive are decided by LogCore.
+            LogCore.Instance().Get(fromDateTick, toDateTick, onGetLog);
         }
 
         [Export("get")]
@@ -65,7 +65,7 @@ namespace com.cyrodor.wallet.sdk
             }
 
             // startIndex and limit are passed through without any range check.
-            rt.j().j(fromDateTick, toDateTick, startIndex, limit, onGetLog);
+            LogCore.Instance().Get(fromDateTick, toDateTick, startIndex, limit, onGetLog);
         }
     }
 }
