@@ -45,7 +45,7 @@ namespace com.cyrodor.wallet.sdk
                 onResult?.Send(result);
             }
 
-            ru.j().j(accountId, onGetAllByAccount);
+            OrganizationCore.Instance().GetAllByAccount(accountId, onGetAllByAccount);
         }
 
         [Export("registerLogoDownloadedEvent")]
@@ -57,9 +57,9 @@ namespace com.cyrodor.wallet.sdk
                 onLogoDownloaded?.Send(id);
             }
             
-            // Installs the listener through a setter on ru. Passing null, as the unregister method
+            // Installs the listener through a setter on OrganizationCore. Passing null, as the unregister method
             // does, removes it.
-            ru.j().j(onLogoDownloadedCaller);
+            OrganizationCore.Instance().SetLogoDownloaded(onLogoDownloadedCaller);
         }
 
         [Export("unRegisterLogoDownloadedEvent")]
@@ -67,9 +67,8 @@ namespace com.cyrodor.wallet.sdk
             string me = MethodBase.GetCurrentMethod().Name;
             Log($"======== {me} SWDK =======");
 
-            // The cast to Action<string> picks this overload. A bare null would be ambiguous with
-            // the other overloads of j.
-            ru.j().j((Action<string>)null);
+            // Null removes the listener that registerLogoDownloadedEvent installed.
+            OrganizationCore.Instance().SetLogoDownloaded(null);
         }
 
         [Export("acceptInvitation")]
@@ -87,7 +86,7 @@ namespace com.cyrodor.wallet.sdk
                 onResult?.Send(result);
             }
 
-            ru.j().j(accountId, orgId, isAccept, onAcceptInvitation);
+            OrganizationCore.Instance().SetInvitation(accountId, orgId, isAccept, onAcceptInvitation);
         }
     }
 }
