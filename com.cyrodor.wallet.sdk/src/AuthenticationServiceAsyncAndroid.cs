@@ -30,7 +30,7 @@ namespace com.cyrodor.wallet.sdk
         {
             // The runtime type name becomes the log tag, so a subclass would log under its own
             // name.
-            tag = GetType().Name;
+            TAG = GetType().Name;
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace com.cyrodor.wallet.sdk
             // The method name is read once up front so the start and callback log lines carry the
             // same label even though the callback runs later, possibly on another thread.
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             // The flag is captured by this call's closure only, so each call forwards at most one
             // result to the host; later invocations of the same callback by AuthenticationCore are dropped. It
             // is a plain bool with no lock, so this holds only if AuthenticationCore does not invoke the
@@ -66,7 +66,7 @@ namespace com.cyrodor.wallet.sdk
             AuthenticationCore.Instance().Login(username, password, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     // A null callback is allowed: the core call still runs and the result is
@@ -83,13 +83,13 @@ namespace com.cyrodor.wallet.sdk
         public void GoogleLogin(string email, string idToken, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().GoogleLogin(email, idToken, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -104,13 +104,13 @@ namespace com.cyrodor.wallet.sdk
         public void OAuthLogin(string email, string idToken, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().OAuthLogin(email, idToken, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -129,13 +129,13 @@ namespace com.cyrodor.wallet.sdk
         public void OTPLogin(string phoneNumber, string code, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().OTPLogin(phoneNumber, code, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -150,13 +150,13 @@ namespace com.cyrodor.wallet.sdk
         public void RequestOTP(string phoneNumber, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().RequestOTP(phoneNumber, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -176,13 +176,13 @@ namespace com.cyrodor.wallet.sdk
         public void RequestOTP(string phoneNumber, string captchaCode, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().RequestOTP(phoneNumber, captchaCode, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -197,13 +197,13 @@ namespace com.cyrodor.wallet.sdk
         public void RequestNewActivationCode(string accountId, string captchaCode, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().RequestNewActivationCode(accountId, captchaCode, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -218,13 +218,13 @@ namespace com.cyrodor.wallet.sdk
         public void LoginToCompany(string accountId, string organizationId, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().LoginToOrganization(accountId, organizationId, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -242,13 +242,13 @@ namespace com.cyrodor.wallet.sdk
         public void Register(string email, string firstName, string lastName, long countryCode, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().Register(email, firstName, lastName, countryCode, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -263,7 +263,7 @@ namespace com.cyrodor.wallet.sdk
         public void ActiveChecking(string phoneEmail, string password, string pin, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             // Only phoneEmail and pin are forwarded; the password argument is accepted to keep the
@@ -271,7 +271,7 @@ namespace com.cyrodor.wallet.sdk
             AuthenticationCore.Instance().ActiveChecking(phoneEmail, pin, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -286,13 +286,13 @@ namespace com.cyrodor.wallet.sdk
         public void Active(string phoneEmail, string password, string pin, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().Active(phoneEmail, password, pin, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -307,7 +307,7 @@ namespace com.cyrodor.wallet.sdk
         public void RegisterDevice(string phoneEmail, string password, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().RegisterDevice(phoneEmail, password, (result) => {
@@ -315,7 +315,7 @@ namespace com.cyrodor.wallet.sdk
                 {
                     // This and ActiveDevice log "set result" instead of "callback", so log
                     // searches for the callback marker will not match these two methods.
-                    log("<======= " + methodName + " SWDK set result ========");
+                    Log("<======= " + methodName + " SWDK set result ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -330,13 +330,13 @@ namespace com.cyrodor.wallet.sdk
         public void ActiveDevice(string accountId, string pin, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().ActiveDevice(accountId, pin, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK set result ========");
+                    Log("<======= " + methodName + " SWDK set result ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -355,13 +355,13 @@ namespace com.cyrodor.wallet.sdk
         public void ActiveDeviceFromLink(string linkData, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().ActiveDeviceFromLink(linkData, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -380,13 +380,13 @@ namespace com.cyrodor.wallet.sdk
         public void GetAccountStatus(string userIdentifier, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().GetAccountStatus(userIdentifier, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -401,13 +401,13 @@ namespace com.cyrodor.wallet.sdk
         public void GetAuthenticationInfo(string username, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().GetAuthenticationInfo(username, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -422,7 +422,7 @@ namespace com.cyrodor.wallet.sdk
         public void SamlLogin(string username, string pin, string relayState, Android.Content.Context context, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             // AuthenticationServiceAndroid waits for its dialog, which needs the UI thread, so it runs
             // off the caller's thread, as the other calls do. There is no once-only flag here because
             // the result is produced exactly once.
@@ -440,7 +440,7 @@ namespace com.cyrodor.wallet.sdk
         public void GetOAuthToken(string username, Android.Content.Context context, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             // Off the caller's thread like SamlLogin: the token's dialog needs the UI thread.
             System.Threading.Tasks.Task.Run(() => {
                 string result = AuthenticationServiceAndroid.GetInstance().GetOAuthToken(username, context);
@@ -456,13 +456,13 @@ namespace com.cyrodor.wallet.sdk
         public void RequestMakeCallOTP(string phoneNumber, string captchaCode, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().RequestMakeCallOTP(phoneNumber, captchaCode, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -477,13 +477,13 @@ namespace com.cyrodor.wallet.sdk
         public void GetCallStatus(string phoneNumber, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().GetCallStatus(phoneNumber, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)
@@ -498,13 +498,13 @@ namespace com.cyrodor.wallet.sdk
         public void RefreshCaptcha(string username, IJavaCallback onResult)
         {
             var methodName = MethodBase.GetCurrentMethod().Name;
-            log("======== " + methodName + " SWDK =======>");
+            Log("======== " + methodName + " SWDK =======>");
             bool onResultTriggered = false;
 
             AuthenticationCore.Instance().RefreshCaptcha(username, (result) => {
                 if (!onResultTriggered)
                 {
-                    log("<======= " + methodName + " SWDK callback ========");
+                    Log("<======= " + methodName + " SWDK callback ========");
                     onResultTriggered = true;
 
                     if (onResult != null)

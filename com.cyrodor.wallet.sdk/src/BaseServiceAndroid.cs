@@ -7,11 +7,7 @@ namespace com.cyrodor.wallet.sdk
         /// <summary>
         /// Default tag; the subclass constructor replaces it with its type name.
         /// </summary>
-        internal string _jmTAG = "BaseServiceAndroid";
-
-        // The names the subclasses give the tag.
-        internal string TAG { get => _jmTAG; set => _jmTAG = value; }
-        internal string CurrentClass { get => _jmTAG; set => _jmTAG = value; }
+        internal string TAG = "BaseServiceAndroid";
 
         internal Cyrodor.Mobility.VteFactory GetVteFactory() => Cyrodor.Mobility.VteFactory.Instance;
 
@@ -21,8 +17,8 @@ namespace com.cyrodor.wallet.sdk
         /// <summary>
         /// Logs at Info level under the current tag.
         /// </summary>
-        internal void _jmLog(string message) {
-            SWDK.Shared.Session.Logger.Info(_jmTAG, message);
+        internal void Log(string message) {
+            SWDK.Shared.Session.Logger.Info(TAG, message);
         }
     }
 }

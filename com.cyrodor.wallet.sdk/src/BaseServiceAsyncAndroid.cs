@@ -7,15 +7,7 @@ namespace com.cyrodor.wallet.sdk
         /// <summary>
         /// Default tag; subclasses replace it with their type name.
         /// </summary>
-        internal string _jmTAG = "SWDK";
-
-        // The names the subclasses give the tag and the log.
-        internal string TAG { get => _jmTAG; set => _jmTAG = value; }
-        internal string tag { get => _jmTAG; set => _jmTAG = value; }
-        internal string MName { get => _jmTAG; set => _jmTAG = value; }
-        internal void Log(string message) => _jmLog(message);
-        internal void log(string message) => _jmLog(message);
-        internal void LOG(string message) => _jmLog(message);
+        internal string TAG = "SWDK";
 
         internal BaseServiceAsyncAndroid() {
         }
@@ -23,8 +15,8 @@ namespace com.cyrodor.wallet.sdk
         /// <summary>
         /// Logs at Info level under the current tag.
         /// </summary>
-        internal void _jmLog(string message) {
-            SWDK.Shared.Session.Logger.Info(_jmTAG, message);
+        internal void Log(string message) {
+            SWDK.Shared.Session.Logger.Info(TAG, message);
         }
     }
 }

@@ -20,9 +20,9 @@ namespace com.cyrodor.wallet.sdk
         /// </summary>
         private ConfigurationServiceAndroid()
         {
-            // CurrentClass takes the runtime type name, so every wrapper gets its own name without
+            // TAG takes the runtime type name, so every wrapper gets its own name without
             // hard-coding it.
-            CurrentClass = GetType().Name;
+            TAG = GetType().Name;
         }
 
         /// <summary>

@@ -18,12 +18,12 @@ namespace com.cyrodor.wallet.sdk
         private static ConfigurationServiceAsyncAndroid _sInstance;
 
         /// <summary>
-        /// The constructor is private, so Java can only get an instance through getInstance. MName
+        /// The constructor is private, so Java can only get an instance through getInstance. TAG
         /// is set to the runtime type name, "ConfigurationServiceAsyncAndroid".
         /// </summary>
         private ConfigurationServiceAsyncAndroid()
         {
-            MName = GetType().Name;
+            TAG = GetType().Name;
         }
 
         [Export("getInstance")]

@@ -17,7 +17,7 @@ namespace com.cyrodor.wallet.sdk
 
         private CredentialServiceAndroid()
         {
-            CurrentClass = GetType().Name;
+            TAG = GetType().Name;
         }
 
         [Export("getInstance")]

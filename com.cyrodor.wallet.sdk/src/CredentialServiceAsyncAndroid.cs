@@ -20,7 +20,7 @@ namespace com.cyrodor.wallet.sdk
         static CredentialServiceAsyncAndroid cInstance;
 
         private CredentialServiceAsyncAndroid() {
-            tag = this.GetType().Name;
+            TAG = this.GetType().Name;
         }
 
         [Export("getInstance")]

@@ -16,7 +16,7 @@ namespace com.cyrodor.wallet.sdk
 
         private CredentialSystemServiceAndroid()
         {
-            CurrentClass = GetType().Name;
+            TAG = GetType().Name;
         }
 
         [Export("getInstance")]

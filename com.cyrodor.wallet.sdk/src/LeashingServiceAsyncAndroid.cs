@@ -16,7 +16,7 @@ namespace com.cyrodor.wallet.sdk
         static LeashingServiceAsyncAndroid cInstance;
 
         private LeashingServiceAsyncAndroid() {
-            tag = this.GetType().Name;
+            TAG = this.GetType().Name;
         }
 
         [Export("getInstance")]

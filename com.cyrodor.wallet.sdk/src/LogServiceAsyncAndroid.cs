@@ -16,7 +16,7 @@ namespace com.cyrodor.wallet.sdk
         static LogServiceAsyncAndroid cInstance;
 
         private LogServiceAsyncAndroid() {
-            tag = this.GetType().Name;
+            TAG = this.GetType().Name;
         }
 
         [Export("getInstance")]

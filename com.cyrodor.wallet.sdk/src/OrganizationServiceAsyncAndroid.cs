@@ -17,7 +17,7 @@ namespace com.cyrodor.wallet.sdk
         static OrganizationServiceAsyncAndroid cInstance;
 
         private OrganizationServiceAsyncAndroid() {
-            tag = this.GetType().Name;
+            TAG = this.GetType().Name;
         }
 
         [Export("getInstance")]

@@ -25,7 +25,7 @@ namespace com.cyrodor.wallet.sdk
 
         private SessionAndroid()
         {
-            CurrentClass = GetType().Name;
+            TAG = GetType().Name;
         }
 
         [Export("getInstance")]

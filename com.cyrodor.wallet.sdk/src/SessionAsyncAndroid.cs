@@ -42,7 +42,7 @@ namespace com.cyrodor.wallet.sdk
 
         SessionAsyncAndroid()
         {
-            _jmTAG = this.GetType().Name;
+            TAG = this.GetType().Name;
             ServiceLocator.LogService = new Logger();
             // Plugin logout events are routed here once. They reach Java only after
             // registerLogoutEvent has stored a callback; until then they are dropped.
@@ -68,7 +68,7 @@ namespace com.cyrodor.wallet.sdk
             const string methodName = nameof(_jmIncludeStandardEncodings);
 
             CP1252 cp1252 = new CP1252();
-            Console.WriteLine($"{_jmTAG} {methodName} CP1252 Encoding Name: {cp1252.EncodingName}");
+            Console.WriteLine($"{TAG} {methodName} CP1252 Encoding Name: {cp1252.EncodingName}");
         }
 
         /// <summary>
@@ -147,11 +147,11 @@ namespace com.cyrodor.wallet.sdk
                 _jmInitialize();
                 JavaModulePlugin.Instance().Initialize(host, applicationUUID, sdkUUID, (version) => {
                     onResult?.Send(version);
-                    Console.WriteLine($"{_jmTAG} {methodName} version ====> {version}");
+                    Console.WriteLine($"{TAG} {methodName} version ====> {version}");
                 });
             } catch (Exception exception) {
                 onResult?.Send(exception.Message);
-                Console.WriteLine($"{_jmTAG} {methodName} exception ====> {exception.Message} ==== {exception.StackTrace}");
+                Console.WriteLine($"{TAG} {methodName} exception ====> {exception.Message} ==== {exception.StackTrace}");
             }
         }
 
@@ -171,11 +171,11 @@ namespace com.cyrodor.wallet.sdk
                 JavaModulePlugin.Instance().Initialize(host, applicationUUID, sdkUUID, (version) => {
                     // TrySetResult ignores any later callback, so a repeated report cannot throw.
                     taskCompletionSource.TrySetResult(version);
-                    Console.WriteLine($"{_jmTAG} {methodName} version ====> {version}");
+                    Console.WriteLine($"{TAG} {methodName} version ====> {version}");
                 });
             } catch (Exception exception) {
                 taskCompletionSource.TrySetException(exception);
-                Console.WriteLine($"{_jmTAG} {methodName} exception ====> {exception.Message} ==== {exception.StackTrace}");
+                Console.WriteLine($"{TAG} {methodName} exception ====> {exception.Message} ==== {exception.StackTrace}");
             }
 
             return taskCompletionSource.Task.Result;
@@ -191,11 +191,11 @@ namespace com.cyrodor.wallet.sdk
                 _jmInitialize();
                 TrustedIssuerPlugin.Instance().Initialize(data, applicationUUID, (result) => {
                     onResult?.Send(result);
-                    Console.WriteLine($"{_jmTAG} {methodName} result ====> {result}");
+                    Console.WriteLine($"{TAG} {methodName} result ====> {result}");
                 });
             } catch (Exception exception) {
                 onResult?.Send(exception.Message);
-                Console.WriteLine($"{_jmTAG} {methodName} exception ====> {exception.Message} ==== {exception.StackTrace}");
+                Console.WriteLine($"{TAG} {methodName} exception ====> {exception.Message} ==== {exception.StackTrace}");
             }
         }
 
@@ -211,7 +211,7 @@ namespace com.cyrodor.wallet.sdk
             try {
                 _jmInitialize();
                 TrustedIssuerPlugin.Instance().Initialize(data, applicationUUID, (result) => {
-                    Console.WriteLine($"{_jmTAG} {methodName} result ====> {result}");
+                    Console.WriteLine($"{TAG} {methodName} result ====> {result}");
                     taskCompletionSource.TrySetResult(result);
                 });
             } catch (Exception exception) {
@@ -226,9 +226,9 @@ namespace com.cyrodor.wallet.sdk
         public void StartSession(IJavaCallback onResult) {
             var methodName = nameof(StartSession);
 
-            _jmLog($"======== {methodName} SWDK =======>");
+            Log($"======== {methodName} SWDK =======>");
             JavaModulePlugin.Instance().StartSession((message) => {
-                _jmLog($"<======= {methodName} SWDK callback ========");
+                Log($"<======= {methodName} SWDK callback ========");
                 onResult?.Send(message);
             });
         }
@@ -276,7 +276,7 @@ namespace com.cyrodor.wallet.sdk
         [Export("getStorageKeyBuilder")]
         public KeyGenParameterSpec.Builder GetStorageKeyBuilder() {
             var methodName = nameof(GetStorageKeyBuilder);
-            _jmLog($"======== {methodName} ========");
+            Log($"======== {methodName} ========");
             return _jmKeyBuilder;
         }
 
@@ -286,7 +286,7 @@ namespace com.cyrodor.wallet.sdk
             // caller's onResult is ever notified.
             if (SecureStorage.TrySetStrongBoxForBuilderAction == null) {
                 SecureStorage.TrySetStrongBoxForBuilderAction = (keyBuilder) => {
-                    _jmLog($"======== {MethodBase.GetCurrentMethod().Name} ========");
+                    Log($"======== {MethodBase.GetCurrentMethod().Name} ========");
                     _jmKeyBuilder = keyBuilder;
                     // Java is sent a fixed signal and is expected to fetch the builder through
                     // getStorageKeyBuilder.

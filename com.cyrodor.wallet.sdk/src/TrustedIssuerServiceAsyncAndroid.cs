@@ -53,7 +53,7 @@ namespace com.cyrodor.wallet.sdk
             // This local shadows the TAG field, so the log lines name the method and not the
             // class.
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== " + TAG + " SWDK =======>");
+            Log("======== " + TAG + " SWDK =======>");
             // Captured by the lambda below so the caller's callback fires at most once, even if
             // the wallet reports more than once.
             bool callback = false;
@@ -62,7 +62,7 @@ namespace com.cyrodor.wallet.sdk
                 // Later reports after the first are dropped without logging.
                 if (callback)
                     return;
-                LOG("<======= " + TAG + " SWDK callback ========");
+                Log("<======= " + TAG + " SWDK callback ========");
                 callback = true;
                 // A null onResult is allowed; the request still runs and its result is discarded.
                 onResult?.Send(result);
@@ -78,14 +78,14 @@ namespace com.cyrodor.wallet.sdk
         public void ValidateAndImportCredential(string credentialJsonStr, IJavaCallback onResult)
         {
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== " + TAG + " SWDK =======>");
+            Log("======== " + TAG + " SWDK =======>");
             // Each call has its own flag, so separate calls do not suppress each other's results.
             bool callback = false;
             AsyncTrustedIssuerSideWallet.getInstance().validateAndImportCredential(credentialJsonStr, (result) =>
             {
                 if (callback)
                     return;
-                LOG("<======= " + TAG + " SWDK callback ========");
+                Log("<======= " + TAG + " SWDK callback ========");
                 callback = true;
                 // Only the first result reaches the caller, and a null callback is skipped.
                 onResult?.Send(result);

@@ -53,7 +53,7 @@ namespace com.cyrodor.wallet.sdk
         {
             // This local shadows the TAG field; the log lines in this method use fixed text.
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== GetActiveUser SWDK =======>");
+            Log("======== GetActiveUser SWDK =======>");
             // Captured per call so this call's callback runs at most once, even if the wallet
             // calls back again.
             bool callback = false;
@@ -61,7 +61,7 @@ namespace com.cyrodor.wallet.sdk
             {
                 if (callback)
                     return;
-                LOG("<======= GetActiveUser SWDK callback ========");
+                Log("<======= GetActiveUser SWDK callback ========");
                 callback = true;
                 // A null callback is tolerated; the result is then dropped.
                 onResult?.Send(result);
@@ -79,7 +79,7 @@ namespace com.cyrodor.wallet.sdk
         public void RegisterAvatarDownloadedEvent(IJavaCallback onAvatarDownloaded)
         {
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== " + TAG + " SWDK =======");
+            Log("======== " + TAG + " SWDK =======");
             // Unlike the request methods this handler is not guarded, so it forwards every avatar
             // event to the caller, and registering again passes a new handler to the wallet.
             AsyncUserSideWallet.getInstance().registerAvatarDownloadedEvent((result) => { onAvatarDownloaded?.Send(result); });
@@ -93,7 +93,7 @@ namespace com.cyrodor.wallet.sdk
         public void UnRegisterAvatarDownloadedEvent()
         {
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== " + TAG + " SWDK =======");
+            Log("======== " + TAG + " SWDK =======");
             // Unregistering passes null as the handler to the same register call instead of using
             // a separate removal call.
             AsyncUserSideWallet.getInstance().registerAvatarDownloadedEvent(null);
@@ -113,14 +113,14 @@ namespace com.cyrodor.wallet.sdk
         public void ChangePassword(string userName, string oldPassword, string newPassword, IJavaCallback onResult)
         {
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== " + TAG + " SWDK =======>");
+            Log("======== " + TAG + " SWDK =======>");
             // Per-call flag, so the first result is delivered and any later ones are ignored.
             bool callback = false;
             AsyncUserSideWallet.getInstance().changePassword(userName, oldPassword, newPassword, (result) =>
             {
                 if (callback)
                     return;
-                LOG("<======= " + TAG + " SWDK callback ========");
+                Log("<======= " + TAG + " SWDK callback ========");
                 callback = true;
                 // True here means the request was queued; the final outcome depends on a separate
                 // event.
@@ -139,14 +139,14 @@ namespace com.cyrodor.wallet.sdk
         public void UpdateAvatar(long userId, string avatarFullPath, IJavaCallback onResult)
         {
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== " + TAG + " SWDK =======>");
+            Log("======== " + TAG + " SWDK =======>");
             // Guards against the wallet calling back more than once for one request.
             bool callback = false;
             AsyncUserSideWallet.getInstance().updateAvatar(userId, avatarFullPath, (result) =>
             {
                 if (callback)
                     return;
-                LOG("<======= " + TAG + " SWDK callback ========");
+                Log("<======= " + TAG + " SWDK callback ========");
                 callback = true;
                 onResult?.Send(result);
             });
@@ -164,14 +164,14 @@ namespace com.cyrodor.wallet.sdk
         public void ResetPassword(string username, IJavaCallback onResult)
         {
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== " + TAG + " SWDK =======>");
+            Log("======== " + TAG + " SWDK =======>");
             bool callback = false;
             // Only the first report is passed on; a null onResult is skipped.
             AsyncUserSideWallet.getInstance().resetPassword(username, (result) =>
             {
                 if (callback)
                     return;
-                LOG("<======= " + TAG + " SWDK callback ========");
+                Log("<======= " + TAG + " SWDK callback ========");
                 callback = true;
                 onResult?.Send(result);
             });
@@ -189,14 +189,14 @@ namespace com.cyrodor.wallet.sdk
         {
             // The username parameter is not sent to the wallet; refreshAll is called without it.
             var TAG = MethodBase.GetCurrentMethod().Name;
-            LOG("======== " + TAG + " SWDK =======>");
+            Log("======== " + TAG + " SWDK =======>");
             bool callback = false;
             // The first result is delivered once and later reports are dropped.
             AsyncUserSideWallet.getInstance().refreshAll((result) =>
             {
                 if (callback)
                     return;
-                LOG("<======= " + TAG + " SWDK callback ========");
+                Log("<======= " + TAG + " SWDK callback ========");
                 callback = true;
                 onResult?.Send(result);
             });

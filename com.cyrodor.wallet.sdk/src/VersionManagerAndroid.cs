@@ -8,7 +8,7 @@ namespace com.cyrodor.wallet.sdk
     {
         private static VersionManagerAndroid instance;
         VersionManagerAndroid() {
-            _jmTAG = GetType().Name;
+            TAG = GetType().Name;
         }
 
         [Export("getInstance")]
