@@ -29,16 +29,16 @@ namespace com.cyrodor.wallet.sdk
         /// One shared bridge, created lazily by GetInstance. The receivers, callbacks and key
         /// builder below live as long as it does.
         /// </summary>
-        static SessionAsyncAndroid _jmInstance;
+        static SessionAsyncAndroid _instance;
         BluetoothReceiver _bluetoothReceiver = new BluetoothReceiver();
         BeaconReceiver _beaconReceiver = new BeaconReceiver();
-        private IJavaCallback _jmLogoutCallBack;
+        private IJavaCallback _logoutCallBack;
         /// <summary>
         /// Holds the active context, whose receivers the next SetActiveContext unregisters. It is
         /// null until SetActiveContext is called.
         /// </summary>
         Context context;
-        KeyGenParameterSpec.Builder _jmKeyBuilder;
+        KeyGenParameterSpec.Builder _keyBuilder;
 
         SessionAsyncAndroid()
         {
@@ -46,26 +46,26 @@ namespace com.cyrodor.wallet.sdk
             ServiceLocator.LogService = new Logger();
             // Plugin logout events are routed here once. They reach Java only after
             // registerLogoutEvent has stored a callback; until then they are dropped.
-            JavaModulePlugin.Instance().LogoutCallBack = _jmUpdateLogoutCallBack;
+            JavaModulePlugin.Instance().LogoutCallBack = UpdateLogoutCallBack;
         }
 
         [Export("getInstance")]
         public static SessionAsyncAndroid GetInstance()
         {
-            if (_jmInstance == null) {
-                _jmInstance = new SessionAsyncAndroid();
+            if (_instance == null) {
+                _instance = new SessionAsyncAndroid();
             }
 
-            return _jmInstance;
+            return _instance;
         }
 
         /// <summary>
         /// Creating a CP1252 instance loads the I18N.West encodings. The log line only shows that
         /// the code page resolved.
         /// </summary>
-        void _jmIncludeStandardEncodings()
+        void IncludeStandardEncodings()
         {
-            const string methodName = nameof(_jmIncludeStandardEncodings);
+            const string methodName = nameof(IncludeStandardEncodings);
 
             CP1252 cp1252 = new CP1252();
             Console.WriteLine($"{TAG} {methodName} CP1252 Encoding Name: {cp1252.EncodingName}");
@@ -76,7 +76,7 @@ namespace com.cyrodor.wallet.sdk
         /// that the native library loads. The SQLite result code is returned, and 0 means it
         /// opened.
         /// </summary>
-        int _jmInitializeSQLiteProvider()
+        int InitializeSQLiteProvider()
         {
             Batteries_V2.Init();
 
@@ -101,9 +101,9 @@ namespace com.cyrodor.wallet.sdk
         /// This runs on every initialize variant, so repeated initialisation registers the services
         /// again.
         /// </summary>
-        void _jmInitialize()
+        void InitializeServices()
         {
-            _jmInitializeSQLiteProvider();
+            InitializeSQLiteProvider();
 
             Forms.Init(Android.App.Application.Context, null);
             DependencyService.Register<Cyteno.Core.Http.IHttp, HttpHandlerDroid>();
@@ -131,7 +131,7 @@ namespace com.cyrodor.wallet.sdk
             DependencyService.RegisterSingleton<ICacheService>(BeaconService.Instance());
             Cyteno.Core.Log.Logger.SetLogLevel(Cyteno.Core.Log.LogLevel.Information);
             lib.Services.LogService.Configure();
-            _jmIncludeStandardEncodings();
+            IncludeStandardEncodings();
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace com.cyrodor.wallet.sdk
             const string methodName = nameof(Initialize);
 
             try {
-                _jmInitialize();
+                InitializeServices();
                 JavaModulePlugin.Instance().Initialize(host, applicationUUID, sdkUUID, (version) => {
                     onResult?.Send(version);
                     Console.WriteLine($"{TAG} {methodName} version ====> {version}");
@@ -167,7 +167,7 @@ namespace com.cyrodor.wallet.sdk
             const string methodName = nameof(InitializeSync);
 
             try {
-                _jmInitialize();
+                InitializeServices();
                 JavaModulePlugin.Instance().Initialize(host, applicationUUID, sdkUUID, (version) => {
                     // TrySetResult ignores any later callback, so a repeated report cannot throw.
                     taskCompletionSource.TrySetResult(version);
@@ -188,7 +188,7 @@ namespace com.cyrodor.wallet.sdk
 
             try
             {
-                _jmInitialize();
+                InitializeServices();
                 TrustedIssuerPlugin.Instance().Initialize(data, applicationUUID, (result) => {
                     onResult?.Send(result);
                     Console.WriteLine($"{TAG} {methodName} result ====> {result}");
@@ -209,7 +209,7 @@ namespace com.cyrodor.wallet.sdk
             var methodName = nameof(TrustedIssuerInitializeSync);
 
             try {
-                _jmInitialize();
+                InitializeServices();
                 TrustedIssuerPlugin.Instance().Initialize(data, applicationUUID, (result) => {
                     Console.WriteLine($"{TAG} {methodName} result ====> {result}");
                     taskCompletionSource.TrySetResult(result);
@@ -245,7 +245,7 @@ namespace com.cyrodor.wallet.sdk
         /// </summary>
         [Export("registerLogoutEvent")]
         public void RegisterLogoutEvent(IJavaCallback onResult) {
-            _jmLogoutCallBack = onResult;
+            _logoutCallBack = onResult;
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace com.cyrodor.wallet.sdk
         public KeyGenParameterSpec.Builder GetStorageKeyBuilder() {
             var methodName = nameof(GetStorageKeyBuilder);
             Log($"======== {methodName} ========");
-            return _jmKeyBuilder;
+            return _keyBuilder;
         }
 
         [Export("registerStrongboxSettingEvent")]
@@ -287,7 +287,7 @@ namespace com.cyrodor.wallet.sdk
             if (SecureStorage.TrySetStrongBoxForBuilderAction == null) {
                 SecureStorage.TrySetStrongBoxForBuilderAction = (keyBuilder) => {
                     Log($"======== {MethodBase.GetCurrentMethod().Name} ========");
-                    _jmKeyBuilder = keyBuilder;
+                    _keyBuilder = keyBuilder;
                     // Java is sent a fixed signal and is expected to fetch the builder through
                     // getStorageKeyBuilder.
                     onResult?.Send("TRY_SET_STRONG_BOX_FOR_BUILDER");
@@ -295,8 +295,8 @@ namespace com.cyrodor.wallet.sdk
             }
         }
 
-        void _jmUpdateLogoutCallBack(string message) {
-            _jmLogoutCallBack?.Send(message);
+        void UpdateLogoutCallBack(string message) {
+            _logoutCallBack?.Send(message);
         }
     }
 }

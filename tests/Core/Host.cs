@@ -28,7 +28,7 @@ namespace CoreTests
             config.AddRuleForAllLevels(Log);
             NLog.LogManager.Configuration = config;
 
-            // As SessionAsyncAndroid._jmInitialize does.
+            // As SessionAsyncAndroid.InitializeServices does.
             Forms.Init(Application.Context, null);
             DependencyService.Register<Cyteno.Core.Http.IHttp, HttpHandlerDroid>();
             DependencyService.Register<Cyteno.Core.Location.IGPSService, GPSServiceAndroid>();
