@@ -4,8 +4,8 @@ using static com.cyrodor.wallet.sdk.lib.Services.CredentialService;
 namespace com.cyrodor.wallet.sdk
 {
     /// <summary>
-    /// The Java class name keeps the Android suffix, although this file is named
-    /// CredentialService.cs.
+    /// The Java class name keeps the Android suffix, as this file's name
+    /// CredentialServiceAndroid.cs does.
     /// </summary>
     [Android.Runtime.Register("com.cyrodor.wallet.sdk.CredentialServiceAndroid")]
     public class CredentialServiceAndroid : BaseServiceAndroid

@@ -4,7 +4,7 @@ using static com.cyrodor.wallet.sdk.lib.Services.LogService;
 namespace com.cyrodor.wallet.sdk
 {
     /// <summary>
-    /// The Java class name keeps the Android suffix, although this file is named LogService.cs.
+    /// The Java class name keeps the Android suffix, as this file's name LogServiceAndroid.cs does.
     /// </summary>
     [Android.Runtime.Register("com.cyrodor.wallet.sdk.LogServiceAndroid")]
     public class LogServiceAndroid : BaseServiceAndroid
