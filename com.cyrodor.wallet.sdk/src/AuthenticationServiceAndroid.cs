@@ -237,8 +237,7 @@ namespace com.cyrodor.wallet.sdk
             }
             else
             {
-                var JSON = new JsonParser(responseString);
-                uri = JSON.GetString("Data");
+                uri = new JsonParser(responseString).GetString("Data");
             }
 
             if (string.IsNullOrEmpty(uri))
@@ -284,8 +283,7 @@ namespace com.cyrodor.wallet.sdk
             }
             else
             {
-                var JSON = new JsonParser(responseString);
-                uri = JSON.GetString("Data");
+                uri = new JsonParser(responseString).GetString("Data");
             }
 
             if (string.IsNullOrEmpty(uri))
@@ -406,7 +404,7 @@ namespace com.cyrodor.wallet.sdk
                     // An exception while building the dialog is logged and completes the task with
                     // null. Without this, the waiting caller would never be released.
                     LoggingServiceProvider.Instance.Error("======== samlLogin exception =======>" + e.Message, TAG);
-                    tcs.TrySetResult((String)null);
+                    tcs.TrySetResult(null);
                 }
             });
 

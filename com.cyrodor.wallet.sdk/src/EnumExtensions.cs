@@ -10,19 +10,16 @@ internal static class EnumExtensions
 	public static string ToCodeString(this SWDKErrorCode errorCode)
 	{
 		// Casting first keeps the output numeric; enum ToString would give the name.
-		int code = (int)errorCode;
-		return code.ToString();
+		return ((int)errorCode).ToString();
 	}
 
 	public static string ToCodeString(this AccountStatus status)
 	{
-		int code = (int)status;
-		return code.ToString();
+		return ((int)status).ToString();
 	}
 
 	public static string ToCodeString(this ValidatePasswordStatus status)
 	{
-		int code = (int)status;
-		return code.ToString();
+		return ((int)status).ToString();
 	}
 }
