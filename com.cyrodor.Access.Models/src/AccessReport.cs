@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Runtime.Serialization;
 using com.cyrodor.Access.Models;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -82,7 +83,7 @@ namespace com.cyrodor.Access.Models
         /// Returning true tells the base class this key has been written, so it does not also
         /// serialize ErrorDetails its own way.
         /// </summary>
-        protected override bool toJsonCustom(string key, JsonObject jObj)
+        protected override bool toJsonCustom(string key, JObject jObj)
         {
             var strValue = "";
             //remote error report for acesss reports
@@ -105,7 +106,7 @@ namespace com.cyrodor.Access.Models
         /// key goes to the base class first, and the branches after that call can then overwrite
         /// what it set.
         /// </summary>
-        protected  override bool parseCustom(string serverKey, JsonObject jObj)
+        protected  override bool parseCustom(string serverKey, JObject jObj)
         {
             var value = ""; var start = 0; var end = 0;
             // The server may send the error code on its own or wrapped in parentheses after other

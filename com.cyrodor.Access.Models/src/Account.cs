@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -231,7 +232,7 @@ namespace com.cyrodor.Access.Models
         {
         }
 
-        public Account(JsonHelper json) : base()
+        public Account(JObject json) : base()
         {
             this.Parse(json);
         }
@@ -279,7 +280,7 @@ namespace com.cyrodor.Access.Models
         /// The login key is applied only when a credential already exists and the payload holds the
         /// key; otherwise nothing is written. Base handling runs in every case.
         /// </summary>
-        protected override bool parseCustom(string serverKey, JsonHelper jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             if (string.Equals(serverKey, LOGIN_KEY_API)
                 && this.Credential != null
@@ -312,12 +313,12 @@ namespace com.cyrodor.Access.Models
         /// <summary>
         /// Throws because this model does not build POST or PUT bodies.
         /// </summary>
-        protected override JsonHelper toPost()
+        protected override JObject toPost()
         {
             throw new NotSupportedException("Account is a special entity. Don't support ToPost in model.");
         }
 
-        protected override JsonHelper toPut()
+        protected override JObject toPut()
         {
             throw new NotSupportedException("Account is a special entity. Don't support ToPut in model.");
         }

@@ -1,5 +1,6 @@
 using com.cyrodor.Access;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -77,7 +78,7 @@ namespace com.cyrodor.Access.Models
 		/// A company ID below 1 makes this return true before the base handler runs; every other
 		/// key, and any ID of 1 or more, goes to the base handling.
 		/// </summary>
-		protected override bool toJsonCustom(string key, jl jObj)
+		protected override bool toJsonCustom(string key, JObject jObj)
 		{
 			if(string.Equals(key, COMPANY_KEY_API))
 			{

@@ -1,5 +1,6 @@
 using com.cyrodor.Access;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 
 namespace com.cyrodor.Access.Models
@@ -120,7 +121,7 @@ namespace com.cyrodor.Access.Models
 		/// <summary>
 		/// Fills the properties from the given JSON right after base construction.
 		/// </summary>
-		public ActivationCheckingResult(jl json): base(){ Parse(json); }
+		public ActivationCheckingResult(JObject json): base(){ Parse(json); }
 		protected override IDictionary<string, string> fieldMap()
 		{
 			IDictionary<string, string> map = base.fieldMap();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -96,7 +97,7 @@ namespace com.cyrodor.Access.Models
         /// Initializes a new instance of the <see cref="AppEvent"/> class.
         /// </summary>
         /// <param name="json">Json.</param>
-        public AppEvent(JSONObject json) {
+        public AppEvent(JObject json) {
             // Parsing runs in the constructor; properties missing from the JSON keep their
             // defaults, for example -1 for Duration, ActionDelay, AccountID and UserID.
             this.Parse (json);
@@ -122,10 +123,10 @@ namespace com.cyrodor.Access.Models
             result [APP_EVENT_PROPERTIES_API] = nameof(EventProperties);
             return result;
         }
-        protected override bool parseCustom (string serverKey, JSONObject jObj){
+        protected override bool parseCustom (string serverKey, JObject jObj){
             // Only the PROPERTIES key needs custom handling; every other key goes to the base
             // parser.
-            JSONObject jProperties = null;
+            JObject jProperties = null;
             switch (serverKey)
             {
                 case APP_EVENT_PROPERTIES_API:
@@ -133,7 +134,7 @@ namespace com.cyrodor.Access.Models
                     // A missing or null nested object sets EventProperties to null, so readers
                     // must check it before use.
                     this.EventProperties = jProperties != null
-                            ? new AppEventProperties(jProperties as JSONObject)
+                            ? new AppEventProperties(jProperties as JObject)
                             : null;
                     // Returning true stops the base parser from handling PROPERTIES again.
                     return true;
@@ -145,7 +146,7 @@ namespace com.cyrodor.Access.Models
         /// App events are read-only on the client: building a POST body always throws, so they
         /// cannot be created on the server.
         /// </summary>
-        protected override JSONObject toPost ()
+        protected override JObject toPost ()
         {
             throw new NotSupportedException ("ExceptionBehavior is a special entity. Don't support ToPost in model.");
 
@@ -155,7 +156,7 @@ namespace com.cyrodor.Access.Models
         /// Building a PUT body always throws as well, so app events cannot be updated on the
         /// server.
         /// </summary>
-        protected override JSONObject toPut ()
+        protected override JObject toPut ()
         {
             throw new NotSupportedException ("ExceptionBehavior is a special entity. Don't support ToPut in model.");
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -36,7 +37,7 @@ namespace com.cyrodor.Access.Models
         /// Initializes a new instance of the <see cref="AppEventProperties"/> class.
         /// </summary>
         /// <param name="json">Json.</param>
-        public AppEventProperties(JSONObject json) {
+        public AppEventProperties(JObject json) {
             // Parsing runs in the constructor, so the instance is fully populated from the JSON
             // before the caller gets it.
             this.Parse (json);
@@ -52,7 +53,7 @@ namespace com.cyrodor.Access.Models
             return result;
         }
 
-        protected override bool parseCustom (string serverKey, JSONObject jObj)
+        protected override bool parseCustom (string serverKey, JObject jObj)
         {
             if (APP_EVENT_MESSAGE_FORMAT_PARAMS_API.Equals(serverKey))
             {

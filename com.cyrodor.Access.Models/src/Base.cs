@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Utilities.Collections;
 
 namespace com.cyrodor.Access.Models
@@ -136,7 +137,7 @@ namespace com.cyrodor.Access.Models
             return doGetDataMemberName(GetType().GetProperty(propertyName));
         }
 
-        public void Parse(jl jObj)
+        public void Parse(JObject jObj)
         {
 
             // Only keys listed under TAG_ALL are read; other server fields are ignored.
@@ -233,7 +234,7 @@ namespace com.cyrodor.Access.Models
                     }
                     else if (typeInfo.IsClass)
                     {
-                        var d = jObj.a(key, (jl)null);
+                        var d = jObj.a(key, (JObject)null);
                         if (d == null)
                         {
                             // A present key with no object value fails the parse instead of
@@ -270,7 +271,7 @@ namespace com.cyrodor.Access.Models
             }
         }
 
-        protected virtual bool parseCustom(string serverKey, jl jObj)
+        protected virtual bool parseCustom(string serverKey, JObject jObj)
         {
             return false;
         }
@@ -318,37 +319,37 @@ namespace com.cyrodor.Access.Models
             // NOOP override by ChildClass
         }
 
-        protected virtual bool parseRef(string serverKey, jl jObj)
+        protected virtual bool parseRef(string serverKey, JObject jObj)
         {
             return false;
         }
 
-        public jl ToPost()
+        public JObject ToPost()
         {
             return this.toPost();
         }
 
-        protected virtual jl toPost()
+        protected virtual JObject toPost()
         {
             return this.toJson(Base.TAG_POST);
         }
 
-        public virtual jl ToPut()
+        public virtual JObject ToPut()
         {
             return this.toPut();
         }
 
-        protected virtual jl toPut()
+        protected virtual JObject toPut()
         {
             return this.toJson(Base.TAG_PUT);
         }
 
-        protected jl toJson()
+        protected JObject toJson()
         {
             return this.toJson(Base.TAG_ALL);
         }
 
-        protected jl toJson(string tag)
+        protected JObject toJson(string tag)
         {
 
             if (j7.q(tag)) throw new ArgumentNullException("tag");
@@ -365,7 +366,7 @@ namespace com.cyrodor.Access.Models
             // writers must allow for that.
             if (keys == null || keys.Length == 0) return null;
 
-            var json = new jl();
+            var json = new JObject();
 
             for (var i = 0; i < keys.Length; i++)
             {
@@ -479,7 +480,7 @@ namespace com.cyrodor.Access.Models
 
         }
 
-        protected virtual bool toJsonCustom(string key, jl jObj)
+        protected virtual bool toJsonCustom(string key, JObject jObj)
         {
             return false;
         }
@@ -487,7 +488,7 @@ namespace com.cyrodor.Access.Models
         {
             return null;
         }
-        protected virtual jl toJsonRef(string key)
+        protected virtual JObject toJsonRef(string key)
         {
             return null;
         }

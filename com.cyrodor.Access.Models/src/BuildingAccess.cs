@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using com.cyrodor.Access.CoreUtils;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -647,7 +648,7 @@ namespace com.cyrodor.Access.Models
         /// element at each level is parsed, and any others are ignored. An empty or missing array
         /// counts as handled and leaves fields unchanged.
         /// </summary>
-        protected override bool parseCustom(string serverKey, JSONObject jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             if (!string.Equals(serverKey, BUILDING_ACCESSES_API))
             {
@@ -658,7 +659,7 @@ namespace com.cyrodor.Access.Models
             {
                 return true;
             }
-            JSONObject access = rules.GetJSONObject(0);
+            JObject access = rules.GetJSONObject(0);
             if (access != null && access.Has(BUILDING_ACCESSES_API) && access.Has(BUILDING_SYSTEM_KEY_API))
             {
                 // Goes through the string form of the value, so a numeric or string key both
@@ -688,16 +689,16 @@ namespace com.cyrodor.Access.Models
             }
         }
 
-        protected override JSONObject toPost()
+        protected override JObject toPost()
         {
             return ToSubmitData();
         }
 
-        protected override JSONObject toPut() {
+        protected override JObject toPut() {
             return ToSubmitData();
         }
 
-        protected override bool toJsonCustom(string key, JSONObject jObj) {
+        protected override bool toJsonCustom(string key, JObject jObj) {
             // CardSystem is skipped in generic JSON output. Returning true marks the key as
             // handled so the base does not write it.
             if (string.Equals(key, CARD_SYSTEM))
@@ -711,8 +712,8 @@ namespace com.cyrodor.Access.Models
         /// POST and PUT send the same body: the user key plus a one-element BUILDING_ACCESSES array
         /// holding this access. Visible is sent as "T"/"F". Null URLs are sent as empty strings.
         /// </summary>
-        private JSONObject ToSubmitData() {
-            JSONObject ia = new JSONObject()
+        private JObject ToSubmitData() {
+            JObject ia = new JObject()
                 .Put(CARD_SYSTEM_KEY_API, CardSystemID)
                 .Put(CARD_U_R_L_API, CardURL ?? string.Empty)
                 .Put(CARD_BACKSIDE_U_R_L, CardBackSideUrl ?? string.Empty)
@@ -765,7 +766,7 @@ namespace com.cyrodor.Access.Models
             {
                 ia.Put(USER_PIN_API, UserPin);
             }
-            return new JSONObject().Put(USER_KEY_API, UserID).Put(BUILDING_ACCESSES_API, new JSONArray().Put(ia));
+            return new JObject().Put(USER_KEY_API, UserID).Put(BUILDING_ACCESSES_API, new JSONArray().Put(ia));
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace com.cyrodor.Access.Models
                 /// Builds the model straight from a server JSON token through the inherited field
                 /// mapping.
                 /// </summary>
-                public Captcha(jl json) : base()
+                public Captcha(JObject json) : base()
                 {
                         Parse(json);
                 }
@@ -77,12 +77,12 @@ namespace com.cyrodor.Access.Models
                 /// Captcha is only read from the server, so building a post or put body always
                 /// throws.
                 /// </summary>
-                protected override jl toPost()
+                protected override JObject toPost()
                 {
                         throw new NotSupportedException("Captcha is a special entity. Don't support ToPost in model.");
                 }
 
-                protected override jl toPut()
+                protected override JObject toPut()
                 {
                         throw new NotSupportedException("Captcha is a special entity. Don't support ToPut in model.");
                 }

@@ -1,4 +1,5 @@
 using com.cyrodor.Access.CoreUtils;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -275,7 +276,7 @@ namespace com.cyrodor.Access.Models
             }
         }
 
-        protected override bool toJsonCustom(string key, jl jObj)
+        protected override bool toJsonCustom(string key, JObject jObj)
         {
             // The reader list returns true here and never reaches the base handling. It is also
             // excluded from Json.NET output by JsonIgnore.

@@ -34,7 +34,7 @@ namespace com.cyrodor.Access.Models
             results[WIEGAND_API] = nameof(EmbeddedWiegandFormatKey);
             return results;
         }
-        protected override bool parseCustom(string serverKey, JSONObject jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             if (string.Equals(serverKey, INFO_API))
             {
@@ -57,7 +57,7 @@ namespace com.cyrodor.Access.Models
                 int i = 0, count = jsonArray.Length();
                 while (i < count)
                 {
-                    JSONObject jo = jsonArray.Get(i);
+                    JObject jo = jsonArray.Get(i);
                     MifareSector mi = new MifareSector();
                     mi.Parse(jo);
                     Sectors.Add(mi);

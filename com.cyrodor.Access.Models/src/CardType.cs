@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using com.cyrodor.Access.CoreUtils;
 using com.cyrodor.Network;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Cyteno.CoreHttp;
 using Cyteno.CoreJsonParser;
 
@@ -136,7 +137,7 @@ namespace com.cyrodor.Access.Models
             return map;
         }
 
-        protected override bool parseCustom(string serverKey, jl jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             if (serverKey == CARD_FORMATS_API)
             {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyteno.Core;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -199,7 +200,7 @@ namespace com.cyrodor.Access.Models
         /// Initializes a new instance of the <see cref="CartonInformation"/> class.
         /// </summary>
         /// <param name="jsonObject">Json object.</param>
-        public CartonInformation(jl jsonObject)
+        public CartonInformation(JObject jsonObject)
         {
             // Parsing runs inside the constructor, so the properties are populated from the
             // response as soon as construction returns.

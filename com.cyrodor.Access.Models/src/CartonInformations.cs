@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using com.cyrodor.Access.CoreUtils;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -19,7 +20,7 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         private IList<CartonInformation> cartons = new List<CartonInformation>();
 
-        public CartonInformations(jl json)
+        public CartonInformations(JObject json)
         {
             // Parsing runs in the constructor, so the overridden fieldMap and parseList are called
             // before the object is fully built.
@@ -74,7 +75,7 @@ namespace com.cyrodor.Access.Models
                 {
                     object item = array.a(i);
                     // Items that are not objects are passed as null to CartonInformation.
-                    Cartons.Add(new CartonInformation(item as jl));
+                    Cartons.Add(new CartonInformation(item as JObject));
                 }
             }
         }

@@ -1,6 +1,7 @@
 using com.cyrodor.Access.CoreUtils;
 using com.cyrodor.Access.Models;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -561,7 +562,7 @@ namespace com.cyrodor.Access.Models
         /// Handles server keys whose values need conversion beyond a plain property copy; returns
         /// true when the key was handled here, otherwise defers to the base class.
         /// </summary>
-        protected override bool parseCustom(string serverKey, JSONObject jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             if (string.Equals(serverKey, GetPropertyAPIName("UserRoles")))
             {
@@ -570,7 +571,7 @@ namespace com.cyrodor.Access.Models
                 // parse.
                 UserRoles = UserRole.General;
 
-                JSONObject obj = jObj.GetObject(serverKey, null);
+                JObject obj = jObj.GetObject(serverKey, null);
                 if (obj == null)
                 {
                     return true;
@@ -715,7 +716,7 @@ namespace com.cyrodor.Access.Models
         /// Writes server fields that need custom formatting; returning true means the key was
         /// written here or is meant to be left out.
         /// </summary>
-        protected override bool toJsonCustom(string key, JSONObject jObj)
+        protected override bool toJsonCustom(string key, JObject jObj)
         {
             if (string.Equals(key, ALLOW_AUTHENTICATE_API))
             {

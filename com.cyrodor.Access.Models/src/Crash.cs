@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -12,12 +13,12 @@ namespace com.cyrodor.Access.Models
 		/// <summary>
 		/// The second argument is stored as UserName, despite its name.
 		/// </summary>
-		public Crash(long id, string uri, jl json)
+		public Crash(long id, string uri, JObject json)
 		{
 			init(id, uri, json);
 		}
 
-		private void init( long id, string userName, jl json)
+		private void init( long id, string userName, JObject json)
 		{
 			this.ID = id;
 			this.UserName = userName;
@@ -39,15 +40,15 @@ namespace com.cyrodor.Access.Models
 		}
 
 		/// <summary>
-		/// A new jl is parsed from JsonText on every read, so changes to the returned object are
+		/// A new JObject is parsed from JsonText on every read, so changes to the returned object are
 		/// not stored; only JsonText is serialized.
 		/// </summary>
 		[JsonIgnore]
-		public jl Json
+		public JObject Json
 		{
 			get
 			{
-				return jl.Parse(this.JsonText);
+				return JObject.Parse(this.JsonText);
 			}
 		}
 

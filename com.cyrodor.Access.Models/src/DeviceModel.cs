@@ -3,6 +3,7 @@ using System;
 using com.cyrodor.Access.CoreUtils;
 using System.Globalization;
 using com.cyrodor.Access.Models;
+using Newtonsoft.Json.Linq;
 
 
 namespace com.cyrodor.Access.Models
@@ -30,7 +31,7 @@ namespace com.cyrodor.Access.Models
         private String oS;
         private String version;
 
-        public DeviceModel(JsonObject jObject)
+        public DeviceModel(JObject jObject)
         {
             
             // Missing coefficients default to 0; the invariant culture keeps a string value such

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -287,7 +288,7 @@ namespace com.cyrodor.Access.Models
         /// Parse runs after the base constructor, so fieldMap already sees this class's keys; any
         /// key absent from the JSON leaves its property at the default value set at construction.
         /// </summary>
-        public DeviceSettings(JSONObject json) : base()
+        public DeviceSettings(JObject json) : base()
         {
             Parse(json);
         }

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 
@@ -178,7 +179,7 @@ namespace com.cyrodor.Access.Models
             return CompanyID;
         }
 
-        protected override bool toJsonCustom(string key, jl jObj)
+        protected override bool toJsonCustom(string key, JObject jObj)
         {
             // Returning true here means the Company object is not written out; only CompanyID is
             // serialized.

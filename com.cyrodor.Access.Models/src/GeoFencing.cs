@@ -1,6 +1,7 @@
 using com.cyrodor.Access.CoreUtils;
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -57,7 +58,7 @@ namespace com.cyrodor.Access.Models
         /// Handles the server keys that need more than a plain field copy; after either case,
         /// parsing still falls through to the base handler.
         /// </summary>
-        protected override bool parseCustom(string serverKey, jl jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             switch (serverKey)
             {
@@ -79,7 +80,7 @@ namespace com.cyrodor.Access.Models
                             for (int i = 0; i < size; i++)
                             {
                                 LatLng temp = new LatLng();
-                                jl point = points.e(i);
+                                JObject point = points.e(i);
                                 temp.Parse(point);
                                 BoundaryPoints.Add(temp);
                             }

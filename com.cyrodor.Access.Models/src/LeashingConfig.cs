@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.cyrodor.Access.Core;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models {
 	/// <summary>
@@ -37,7 +38,7 @@ namespace com.cyrodor.Access.Models {
 		public LeashingConfig () {
 		}
 
-		public LeashingConfig (jl json) {
+		public LeashingConfig (JObject json) {
 			Parse(json);
 		}
 
@@ -55,11 +56,11 @@ namespace com.cyrodor.Access.Models {
 		/// Posting or putting this entity throws, so callers must not try to save it through the
 		/// model.
 		/// </summary>
-		protected override jl toPost () {
+		protected override JObject toPost () {
 			throw new NotSupportedException("LeashingConfig is a special entity. Don't support ToPost in model.");
 		}
 
-		protected override jl toPut () {
+		protected override JObject toPut () {
 			throw new NotSupportedException("LeashingConfig is a special entity. Don't support ToPut in model.");
 		}
 	}

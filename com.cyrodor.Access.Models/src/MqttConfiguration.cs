@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -41,7 +42,7 @@ namespace com.cyrodor.Access.Models
         /// <summary>
         /// Fields absent from the JSON keep their defaults: null host and path, port zero, SSL off.
         /// </summary>
-        public MqttConfiguration( ojReader json)
+        public MqttConfiguration( JObject json)
         {
             Parse(json);
         }

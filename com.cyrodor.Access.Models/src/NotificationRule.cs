@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -133,7 +134,7 @@ namespace com.cyrodor.Access.Models
             return properties;
         }
 
-        protected override bool parseCustom(string serverKey, JsonObject jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             // The action arrives as the enum member's name, so it is parsed by name rather than by
             // number.
@@ -244,7 +245,7 @@ namespace com.cyrodor.Access.Models
             return base.toJsonArray(key);
         }
 
-        protected override bool toJsonCustom(string key, JsonObject jObj)
+        protected override bool toJsonCustom(string key, JObject jObj)
         {
             if (key == GetPropertyAPIName("NotificationRuleAction"))
             {

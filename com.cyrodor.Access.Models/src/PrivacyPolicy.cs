@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -33,7 +34,7 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         /// <param name="json">json</param>
 
-        public PrivacyPolicy(jl json)
+        public PrivacyPolicy(JObject json)
         {
             // Fields are filled from json through the names returned by fieldMap.
             Parse(json);
@@ -57,7 +58,7 @@ namespace com.cyrodor.Access.Models
         /// toPost
         /// </summary>
         /// <returns></returns>
-        protected override jl toPost()
+        protected override JObject toPost()
         {
             // This model is read-only; building a create or update body always throws.
             throw new NotSupportedException("PrivacyPolicy is a special entity. Don't support ToPost in model.");
@@ -67,7 +68,7 @@ namespace com.cyrodor.Access.Models
         /// toPut
         /// </summary>
         /// <returns></returns>
-        protected override jl toPut()
+        protected override JObject toPut()
         {
             throw new NotSupportedException("PrivacyPolicy is a special entity. Don't support ToPut in model.");
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -39,7 +40,7 @@ namespace com.cyrodor.Access.Models
         /// <param name="json">json</param>
 
 
-        public PrivacyStatus(jl json)
+        public PrivacyStatus(JObject json)
         {
             Parse(json);
         }
@@ -63,7 +64,7 @@ namespace com.cyrodor.Access.Models
         /// toPost
         /// </summary>
         /// <returns></returns>
-        protected override jl toPost()
+        protected override JObject toPost()
         {
             // Status records are only read here; creating one through the model always throws.
             throw new System.NotSupportedException("PrivacyPolicy is a special entity. Don't support ToPost in model.");
@@ -73,7 +74,7 @@ namespace com.cyrodor.Access.Models
         /// toPut
         /// </summary>
         /// <returns></returns>
-        protected override jl toPut()
+        protected override JObject toPut()
         {
             // Updating through the model always throws too.
             throw new System.NotSupportedException("PrivacyPolicy is a special entity. Don't support ToPut in model.");

@@ -3,6 +3,7 @@ using com.cyrodor.Access.Models.Maps;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -13,7 +14,7 @@ namespace com.cyrodor.Access.Models
         /// not matched here falls through to the base parser. The two contact keys are consumed
         /// only when their value is zero.
         /// </summary>
-        protected override bool parseCustom(string key, JSON json)
+        protected override bool parseCustom(string key, JObject json)
         {
             switch (key)
             {

@@ -5,6 +5,7 @@ using com.cyrodor.Access.CoreUtils;
 using System.IO;
 using ProtoBuf;
 using Cyrodor.SafeAccess.CardSimLib.Proto;
+using Newtonsoft.Json.Linq;
 namespace com.cyrodor.Access.Models
 {
     public partial class Reader : BaseIdentity, IEquatable<Reader>, HasParent
@@ -13,7 +14,7 @@ namespace com.cyrodor.Access.Models
         /// Writes one API field for this reader into the JSON record. Returns true once the key is
         /// handled here; keys not listed fall through to the base class.
         /// </summary>
-        protected override bool toJsonCustom(string key, jl json)
+        protected override bool toJsonCustom(string key, JObject json)
         {
             switch (key)
             {

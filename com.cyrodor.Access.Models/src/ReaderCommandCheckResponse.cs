@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -42,7 +43,7 @@ namespace com.cyrodor.Access.Models
 
         }
 
-        public ReaderCommandCheckResponse(JSONClass json)
+        public ReaderCommandCheckResponse(JObject json)
         {
             this.Parse(json);
         }
@@ -67,7 +68,7 @@ namespace com.cyrodor.Access.Models
         /// These three keys hold arrays and are built by hand here. The result of the base call is
         /// returned for every key, handled here or not.
         /// </summary>
-        protected override bool parseCustom(string serverKey, JSONClass jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             if (serverKey == DATA_API)
             {
@@ -102,7 +103,7 @@ namespace com.cyrodor.Access.Models
                 {
                     // Each element is taken as a JSON object and given to the
                     // ReaderExtensionConfig constructor.
-                    var extension = new ReaderExtensionConfig(arr[i] as JSONClass);
+                    var extension = new ReaderExtensionConfig(arr[i] as JObject);
                     Extensions.Add(extension);
                 }
             }

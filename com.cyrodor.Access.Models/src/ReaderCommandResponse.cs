@@ -1,6 +1,7 @@
 using com.cyrodor.Access.CoreUtils;
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 using static com.cyrodor.Access.Models.Base;
 
 namespace com.cyrodor.Access.Models
@@ -30,7 +31,7 @@ namespace com.cyrodor.Access.Models
         /// <summary>
         /// ResultCode starts as Success; Parse then sets it from DATA_ENC when that key is present.
         /// </summary>
-        public ReaderCommandResponse(jl json)
+        public ReaderCommandResponse(JObject json)
         {
 
             this.ResultCode = ConfigResultCode.Success;
@@ -48,7 +49,7 @@ namespace com.cyrodor.Access.Models
             return fMap;
         }
 
-        protected override bool parseCustom(string serverKey, jl jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             // A missing or empty DATA_ENC value marks the reader as not having answered.
             if (serverKey == this.DATA_ENC_API)

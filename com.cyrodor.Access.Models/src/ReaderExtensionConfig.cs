@@ -1,5 +1,6 @@
 using com.cyrodor.Access.CoreUtils;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -17,7 +18,7 @@ namespace com.cyrodor.Access.Models
 
         }
 
-        public ReaderExtensionConfig(jl json)
+        public ReaderExtensionConfig(JObject json)
         {
             this.Parse(json);
         }
@@ -30,7 +31,7 @@ namespace com.cyrodor.Access.Models
             return fMap;
         }
 
-        protected override bool parseCustom(string serverKey, jl jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             // The step list is rebuilt each time the key appears, so a repeated key keeps only the
             // last array.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -50,7 +51,7 @@ namespace com.cyrodor.Access.Models
     /// <summary>
     /// The result is read-only and is filled only from a server JSON object.
     /// </summary>
-    public RequestCallResult(JsonObject json)
+    public RequestCallResult(JObject json)
     {
       Parse(json);
     }
@@ -76,12 +77,12 @@ namespace com.cyrodor.Access.Models
     /// <summary>
     /// This model cannot be sent to the server, so both post and put throw.
     /// </summary>
-    protected override JsonObject toPost()
+    protected override JObject toPost()
     {
       throw new System.NotSupportedException("RequestCallResult is a special entity. Don't support ToPost in model.");
     }
 
-    protected override JsonObject toPut()
+    protected override JObject toPut()
     {
       throw new System.NotSupportedException("RequestCallResult is a special entity. Don't support ToPut in model.");
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.cyrodor.Access.Core;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models {
 	/// <summary>
@@ -36,7 +37,7 @@ namespace com.cyrodor.Access.Models {
 		public SDKConfig () {
 		}
 
-		public SDKConfig (jl json) {
+		public SDKConfig (JObject json) {
 			Parse(json);
 		}
 
@@ -63,11 +64,11 @@ namespace com.cyrodor.Access.Models {
 		/// Posting or putting this entity throws, so the configuration cannot be sent back through
 		/// the model.
 		/// </summary>
-		protected override jl toPost () {
+		protected override JObject toPost () {
 			throw new System.NotSupportedException("SDKConfig is a special entity. Don't support ToPost in model.");
 		}
 
-		protected override jl toPut () {
+		protected override JObject toPut () {
 			throw new System.NotSupportedException("SDKConfig is a special entity. Don't support ToPut in model.");
 		}
 	}

@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using com.cyrodor.Access.CoreUtils;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using ProtoBuf;
 
 namespace com.cyrodor.Access.Models
@@ -172,7 +173,7 @@ namespace com.cyrodor.Access.Models
         /// Initializes a new instance of the <see cref="SensorProfile"/> class.
         /// </summary>
         /// <param name="json">Json.</param>
-        public SensorProfile(JsonBaseObject json)
+        public SensorProfile(JObject json)
         {
             // Property initializers run before Parse, so HardwareType -1, both contact IDs -1,
             // AllowSelfUpdate true and an empty OneConfigData stay as defaults for keys absent
@@ -213,7 +214,7 @@ namespace com.cyrodor.Access.Models
     
 
 
-        protected override bool parseCustom(string key, JsonBaseObject json)
+        protected override bool parseCustom(string key, JObject json)
         {
             // The raw sensor type string goes through SensorTypeConverter instead of a direct
             // assignment.
@@ -263,7 +264,7 @@ namespace com.cyrodor.Access.Models
                 // BUILDING_SYSTEM is a nested object. When it is missing or not an object, none of
                 // Domain, BuildingSystemKey, CardSystemKey, SDKConfigurations or
                 // AllowCustomerDeviceNumberAllocation is changed.
-                JsonBaseObject buildingSystem = json.GetValue(BUILDING_SYSTEM_API, (JsonBaseObject)null);
+                JObject buildingSystem = json.GetValue(BUILDING_SYSTEM_API, (JObject)null);
                 if (buildingSystem != null)
                 {
                     // Each nested key is checked on its own, so a partial object overwrites only

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace com.cyrodor.Access.Models
 {
@@ -42,7 +43,7 @@ namespace com.cyrodor.Access.Models
         /// <summary>
         /// Fills the properties from the server JSON using the names returned by fieldMap.
         /// </summary>
-        public SensorTemplate(JsonObject json)
+        public SensorTemplate(JObject json)
         {
             this.Parse(json);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using com.cyrodor.ComponentModel;
 using com.cyrodor.Access;
 using com.cyrodor.Access.CoreUtils;
@@ -614,7 +615,7 @@ namespace com.cyrodor.Access.Models
         }
 
         #region JsonModel parser
-        protected override bool parseCustom(string serverKey, JsonObject jObj)
+        protected override bool parseCustom(string serverKey, JObject jObj)
         {
             switch (serverKey)
             {
@@ -659,7 +660,7 @@ namespace com.cyrodor.Access.Models
                 case ADMIN_ROLES_API: {
                     // Each admin flag is assigned on every parse, true or false, so a later
                     // payload without a role revokes it rather than keeping the earlier value.
-                    var adminRoles = jObj.GetObject(ADMIN_ROLES_API, new JsonObject());
+                    var adminRoles = jObj.GetObject(ADMIN_ROLES_API, new JObject());
                     if (adminRoles.Has(ROLE_CYRODOR_APP_TESTER) && adminRoles.GetBool(ROLE_CYRODOR_APP_TESTER, false))
                     {
                         CyrodorAppTester = true;
@@ -754,7 +755,7 @@ namespace com.cyrodor.Access.Models
             }
             return base.toJsonArray(key);
         }
-        protected override bool toJsonCustom(string key, JsonObject jObj)
+        protected override bool toJsonCustom(string key, JObject jObj)
         {
             switch (key)
             {
@@ -768,7 +769,7 @@ namespace com.cyrodor.Access.Models
                 // the value true; unset roles are omitted rather than sent as false.
                 case ROLE_API:
                     {
-                        JsonObject roles = new JsonObject();
+                        JObject roles = new JObject();
                         // General is tested like the other bits, so with a General value of zero
                         // this check always passes and General is always written.
                         if ((Role & UserRole.General) == UserRole.General)

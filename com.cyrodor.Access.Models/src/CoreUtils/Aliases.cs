@@ -1,12 +1,4 @@
 // The one JSON object and array (Newtonsoft, as Model fixes them) under every name the models use.
-global using jl = Newtonsoft.Json.Linq.JObject;
-global using JSONObject = Newtonsoft.Json.Linq.JObject;
-global using JsonObject = Newtonsoft.Json.Linq.JObject;
-global using JsonHelper = Newtonsoft.Json.Linq.JObject;
-global using JSON = Newtonsoft.Json.Linq.JObject;
-global using JsonBaseObject = Newtonsoft.Json.Linq.JObject;
-global using JSONClass = Newtonsoft.Json.Linq.JObject;
-global using ojReader = Newtonsoft.Json.Linq.JObject;
 global using jk = Newtonsoft.Json.Linq.JArray;
 global using JSONArray = Newtonsoft.Json.Linq.JArray;
 global using JsonArray = Newtonsoft.Json.Linq.JArray;
