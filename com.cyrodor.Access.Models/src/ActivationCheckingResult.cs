@@ -140,7 +140,7 @@ namespace com.cyrodor.Access.Models
 		/// Only AUTHENTICATION_METHODS gets its own handling here; every other server key goes to
 		/// the base class.
 		/// </summary>
-		protected override void parseList(string serverKey, jk array)
+		protected override void parseList(string serverKey, JArray array)
 		{
 			int i = default(int), j = default(int);
 			switch(serverKey)

@@ -60,7 +60,7 @@ namespace com.cyrodor.Access.Models
                 // A fresh list is created on each parse, so values from an earlier parse never
                 // carry over. An empty array leaves an empty list, not null.
                 this.MessageFormatParams = new List<string>();
-                JSONArray aMessageFormatParams = jObj.GetJSONArray(serverKey);
+                JArray aMessageFormatParams = jObj.GetJSONArray(serverKey);
                 int length = 0;
                 while (length < aMessageFormatParams.Count())
                 {

@@ -229,7 +229,7 @@ namespace com.cyrodor.Access.Models
                     }
                     else if (typeInfo.IsGenericType && typeInfo.ImplementedInterfaces.Any(p => p.GetTypeInfo().IsGenericType && p.GetGenericTypeDefinition() == typeof(ICollection<>)))
                     {
-                        var data = jObj.a(key, (jk)null);
+                        var data = jObj.a(key, (JArray)null);
                         if (data != null && data.a() > 0) parseList(key, data);
                     }
                     else if (typeInfo.IsClass)
@@ -276,7 +276,7 @@ namespace com.cyrodor.Access.Models
             return false;
         }
 
-        protected IList<T> genericParse<T>(jk itemArray) where T : Model, new()
+        protected IList<T> genericParse<T>(JArray itemArray) where T : Model, new()
         {
             // A null array yields an empty list.
             var size = itemArray == null ? 0 : itemArray.a();
@@ -291,7 +291,7 @@ namespace com.cyrodor.Access.Models
             return rs;
         }
 
-        protected IList<T> genericParse<T>(jk itemArray, Func<Object, T> convert) where T : class
+        protected IList<T> genericParse<T>(JArray itemArray, Func<Object, T> convert) where T : class
         {
             var size = itemArray == null ? 0 : itemArray.a();
             var rs = new List<T>();
@@ -314,7 +314,7 @@ namespace com.cyrodor.Access.Models
             return JsonConvert.DeserializeObject<T>(serialized);
         }
 
-        protected virtual void parseList(string serverKey, jk array)
+        protected virtual void parseList(string serverKey, JArray array)
         {
             // NOOP override by ChildClass
         }
@@ -484,7 +484,7 @@ namespace com.cyrodor.Access.Models
         {
             return false;
         }
-        protected virtual jk toJsonArray(string key)
+        protected virtual JArray toJsonArray(string key)
         {
             return null;
         }

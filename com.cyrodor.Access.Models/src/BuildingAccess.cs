@@ -654,7 +654,7 @@ namespace com.cyrodor.Access.Models
             {
                 return base.parseCustom(serverKey, jObj);
             }
-            JSONArray rules = jObj.OptJSONArray(BUILDING_ACCESSES_API, null);
+            JArray rules = jObj.OptJSONArray(BUILDING_ACCESSES_API, null);
             if (rules == null || rules.Length() <= 0)
             {
                 return true;
@@ -665,7 +665,7 @@ namespace com.cyrodor.Access.Models
                 // Goes through the string form of the value, so a numeric or string key both
                 // parse. If the key value cannot be converted, Convert throws.
                 BuildingSystemID = Convert.ToInt64(access.Opt(BUILDING_SYSTEM_KEY_API, null).ToString());
-                JSONArray ias = access.OptJSONArray(BUILDING_ACCESSES_API, null);
+                JArray ias = access.OptJSONArray(BUILDING_ACCESSES_API, null);
                 if (ias != null && ias.Length() > 0)
                 {
                     Parse(ias.GetJSONObject(0));
@@ -678,7 +678,7 @@ namespace com.cyrodor.Access.Models
             return true;
         }
 
-        protected override void parseList(string serverKey, JSONArray array)
+        protected override void parseList(string serverKey, JArray array)
         {
             base.parseList(serverKey, array);
             if (string.Equals(serverKey, SYNC_ACCESS_RULES))
@@ -766,7 +766,7 @@ namespace com.cyrodor.Access.Models
             {
                 ia.Put(USER_PIN_API, UserPin);
             }
-            return new JObject().Put(USER_KEY_API, UserID).Put(BUILDING_ACCESSES_API, new JSONArray().Put(ia));
+            return new JObject().Put(USER_KEY_API, UserID).Put(BUILDING_ACCESSES_API, new JArray().Put(ia));
         }
 
         /// <summary>

@@ -268,7 +268,7 @@ namespace com.cyrodor.Access.Models
         /// Only the reader list is handled, and it replaces Readers outright. Any other list key is
         /// ignored.
         /// </summary>
-        protected override void parseList(string serverKey, jk array)
+        protected override void parseList(string serverKey, JArray array)
         {
             if (string.Equals(serverKey, READER_LIST))
             {

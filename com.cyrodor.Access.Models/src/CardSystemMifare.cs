@@ -42,7 +42,7 @@ namespace com.cyrodor.Access.Models
                 // empty list rather than the previous one.
                 Sectors = new List<MifareSector>();
                 object valueRaw = jObj.Get(serverKey);
-                JSONArray jsonArray = valueRaw as JSONArray;
+                JArray jsonArray = valueRaw as JArray;
                 if (null == jsonArray)
                 {
                     // The server may send the sector list as a JSON string instead of an array, so
@@ -50,7 +50,7 @@ namespace com.cyrodor.Access.Models
                     string embeddedData = valueRaw as string;
                     if (StringUtils.Empty(embeddedData))
                         return true;
-                    jsonArray = JSONArray.Parse(embeddedData);
+                    jsonArray = JArray.Parse(embeddedData);
                 }
                 if (null == jsonArray)
                     return true;

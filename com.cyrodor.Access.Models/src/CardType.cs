@@ -144,7 +144,7 @@ namespace com.cyrodor.Access.Models
                 // A fresh list is made on every parse, so formats from an earlier parse are
                 // dropped rather than merged.
                 CardFormats = new List<CardFormat>();
-                var array = jObj.a(CARD_FORMATS_API, new jk());
+                var array = jObj.a(CARD_FORMATS_API, new JArray());
                 for (int i = 0; i < array.a(); i++)
                 {
                     var cardFormat = new CardFormat();
@@ -171,7 +171,7 @@ namespace com.cyrodor.Access.Models
             return base.parseCustom(serverKey, jObj);
         }
 
-        protected override void parseList(string serverKey, jk array)
+        protected override void parseList(string serverKey, JArray array)
         {
             // The base handling runs first for every key; only the suggestion key is added here.
             base.parseList(serverKey, array);

@@ -162,7 +162,7 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         /// <param name="serverKey">Server key.</param>
         /// <param name="array">Array.</param>
-        protected override void parseList(string serverKey, jk array)
+        protected override void parseList(string serverKey, JArray array)
         {
             // Only the notification e-mail key gets custom handling here. Every other list key
             // goes to the base class unchanged.

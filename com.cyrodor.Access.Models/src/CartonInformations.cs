@@ -59,7 +59,7 @@ namespace com.cyrodor.Access.Models
             return map;
         }
 
-        protected override void parseList(string serverKey, jk array)
+        protected override void parseList(string serverKey, JArray array)
         {
             base.parseList(serverKey, array);
             if (serverKey == DATA_API)

@@ -691,7 +691,7 @@ namespace com.cyrodor.Access.Models
         /// The base class parses the array first; the four known list keys then replace the
         /// matching collection with a freshly parsed list.
         /// </summary>
-        protected override void parseList(string serverKey, JSONArray array)
+        protected override void parseList(string serverKey, JArray array)
         {
             base.parseList(serverKey, array);
             if (string.Equals(serverKey, BUILDING_MAPS_API))

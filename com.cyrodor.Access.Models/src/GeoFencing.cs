@@ -68,7 +68,7 @@ namespace com.cyrodor.Access.Models
                     return true;
 
                 case BOUNDARY_POINS_API:
-                    { jk points = jObj.a(BOUNDARY_POINS_API, (jk)null);
+                    { JArray points = jObj.a(BOUNDARY_POINS_API, (JArray)null);
                         // A missing or empty point list leaves the existing points untouched
                         // rather than clearing them.
                         if (points != null && points.a() > 0)

@@ -156,7 +156,7 @@ namespace com.cyrodor.Access.Models
             return base.parseCustom(serverKey, jObj);
         }
 
-        protected override void parseList(string serverKey, JsonArray array)
+        protected override void parseList(string serverKey, JArray array)
         {
             // The base parser runs first for every list; the branches below then set the typed
             // lists from the same array.
@@ -215,13 +215,13 @@ namespace com.cyrodor.Access.Models
         /// Only the two id lists get custom serialization; a null list falls through to the base
         /// method instead of being written as an empty array.
         /// </summary>
-        protected override JsonArray toJsonArray(string key)
+        protected override JArray toJsonArray(string key)
         {
             if (key == GetPropertyAPIName("UserIds"))
             {
                 if (UserIds != null)
                 {
-                    var array = new JsonArray();
+                    var array = new JArray();
                     foreach (var a in UserIds)
                     {
                         array.Put(a);
@@ -233,7 +233,7 @@ namespace com.cyrodor.Access.Models
             {
                 if (SensorIds != null)
                 {
-                    var array = new JsonArray();
+                    var array = new JArray();
                     foreach (var a in SensorIds)
                     {
                         array.Put(a);

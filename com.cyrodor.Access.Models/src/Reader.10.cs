@@ -291,7 +291,7 @@ namespace com.cyrodor.Access.Models
         /// The base list parsing always runs first, and the reader-specific lists below are then
         /// assigned on top of it.
         /// </summary>
-        protected override void parseList(string serverKey, JSONArray array)
+        protected override void parseList(string serverKey, JArray array)
         {
             base.parseList(serverKey, array);
 
@@ -332,7 +332,7 @@ namespace com.cyrodor.Access.Models
         /// Writes the reader's lists as JSON arrays. A null list breaks out of the switch, so the
         /// base class decides what to emit for that key.
         /// </summary>
-        protected override JSONArray toJsonArray(string key)
+        protected override JArray toJsonArray(string key)
         {
             switch (key)
             {
@@ -340,7 +340,7 @@ namespace com.cyrodor.Access.Models
                     {
                         if(FirmwaresKeyToUpdate != null)
                         {
-                            var jsonArray = new JSONArray();
+                            var jsonArray = new JArray();
                             foreach (var item in FirmwaresKeyToUpdate)
                             {
                                 jsonArray.Add(item);
@@ -353,7 +353,7 @@ namespace com.cyrodor.Access.Models
                     {
                         if (InLineIotModuleOutput != null)
                         {
-                            var jsonArray = new JSONArray();
+                            var jsonArray = new JArray();
                             foreach (var item in InLineIotModuleOutput)
                             {
                                 jsonArray.Add(item);

@@ -73,7 +73,7 @@ namespace com.cyrodor.Access.Models
             if (serverKey == DATA_API)
             {
                 // Each data entry is kept as its JSON text form.
-                JSONArray arr = jObj[serverKey] as JSONArray;
+                JArray arr = jObj[serverKey] as JArray;
                 this.Datas = new List<string>();
                 for (int i = 0; i < arr.Count; i++)
                 {
@@ -85,7 +85,7 @@ namespace com.cyrodor.Access.Models
                 // The list is replaced on each parse, so warnings never build up across calls. An
                 // empty array gives an empty list.
                 CheckConfigWarnings = new List<CHECK_CONFIG_WARNING>();
-                JSONArray warningCodeArr = jObj[serverKey] as JSONArray;
+                JArray warningCodeArr = jObj[serverKey] as JArray;
                 for (int i = 0; i < warningCodeArr.Count; i++)
                 {
                     string key = warningCodeArr[i].ToString();
@@ -98,7 +98,7 @@ namespace com.cyrodor.Access.Models
             else if (serverKey == EXTENSION_CONFIGS_API)
             {
                 Extensions = new List<ReaderExtensionConfig>();
-                var arr = jObj[serverKey] as JSONArray;
+                var arr = jObj[serverKey] as JArray;
                 for (int i = 0; i < arr.Count; i++)
                 {
                     // Each element is taken as a JSON object and given to the

@@ -36,12 +36,12 @@ namespace com.cyrodor.Access.Models
             // The step list is rebuilt each time the key appears, so a repeated key keeps only the
             // last array.
             int iter;
-            jk valueJArray;
+            JArray valueJArray;
             if (serverKey == this.EXTENSION_STEPS_API)
             {
-                // Falls back to default(jk) when the key is missing, so the loop below needs a
+                // Falls back to default(JArray) when the key is missing, so the loop below needs a
                 // non-null value.
-                valueJArray = jObj.a(serverKey, default(jk));
+                valueJArray = jObj.a(serverKey, default(JArray));
                 this.ExtensionSteps = new List<string>();
                 for (iter = 0; iter < valueJArray.a(); iter++)
                 {

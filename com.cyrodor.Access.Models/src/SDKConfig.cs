@@ -53,7 +53,7 @@ namespace com.cyrodor.Access.Models {
 		/// The base handles shared list keys first; LEASHING_CONFIG arrays are then parsed into
 		/// LeashingConfig items, replacing any earlier list.
 		/// </summary>
-		protected override void parseList (string serverKey, jk array) {
+		protected override void parseList (string serverKey, JArray array) {
 			base.parseList(serverKey, array);
 			if (string.Equals(serverKey, LEASHING_CONFIG_API)) {
 				LeashingConfigs = genericParse<LeashingConfig>(array);

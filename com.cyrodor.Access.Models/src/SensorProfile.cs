@@ -282,7 +282,7 @@ namespace com.cyrodor.Access.Models
                     // object.
                     if (buildingSystem.ContainsKey(SDK_CONFIG_API))
                     {
-                        JsonBaseArray jArray = buildingSystem.GetValue(SDK_CONFIG_API, (JsonBaseArray)null);
+                        JArray jArray = buildingSystem.GetValue(SDK_CONFIG_API, (JArray)null);
                         SDKConfigurations = this.genericParse<SDKConfig>(jArray);
                     }
 

@@ -708,7 +708,7 @@ namespace com.cyrodor.Access.Models
             }
             return base.parseCustom(serverKey, jObj);
         }
-        protected override void parseList(string serverKey, JsonArray array)
+        protected override void parseList(string serverKey, JArray array)
         {
             // The base parser runs first for every key, so the assignments below replace whatever
             // it may have set for these keys.
@@ -736,13 +736,13 @@ namespace com.cyrodor.Access.Models
                     break;
             }
         }
-        protected override JsonArray toJsonArray(string key)
+        protected override JArray toJsonArray(string key)
         {
             // Tags are written as a plain array of strings; a null Tags list falls back to the
             // base serialisation.
             if (Tags != null && string.Equals(key, TAGS_API))
             {
-                var array = new JsonArray();
+                var array = new JArray();
                 using (var tagIt = Tags.GetEnumerator())
                 {
                     while (tagIt.MoveNext())
@@ -820,7 +820,7 @@ namespace com.cyrodor.Access.Models
                     // empty array.
                     if (HashTags == null) return true;
 
-                    var hashTags = new JsonArray();
+                    var hashTags = new JArray();
                     using (var it = HashTags.GetEnumerator())
                     {
                         while (it.MoveNext())

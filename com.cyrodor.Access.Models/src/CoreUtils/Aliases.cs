@@ -1,8 +1,3 @@
-// The one JSON object and array (Newtonsoft, as Model fixes them) under every name the models use.
-global using jk = Newtonsoft.Json.Linq.JArray;
-global using JSONArray = Newtonsoft.Json.Linq.JArray;
-global using JsonArray = Newtonsoft.Json.Linq.JArray;
-global using JsonBaseArray = Newtonsoft.Json.Linq.JArray;
 // One logger behind every logger name.
 global using Log = com.cyrodor.Access.Logger;
 global using Logging = com.cyrodor.Access.Logger;
