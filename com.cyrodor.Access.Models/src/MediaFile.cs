@@ -68,7 +68,7 @@ namespace com.cyrodor.Access.Models
             if ((pos = Path.IndexOf("/cyrodor_access/")) > 0)
             {
                 RelativePath = Path.Substring(pos + 1);
-                Logging.i("MediaFile", "Patch = " + Path + ", Relative Path =  " + RelativePath);
+                Logger.i("MediaFile", "Patch = " + Path + ", Relative Path =  " + RelativePath);
 
                 return DeviceCacher.ContentFolder(ContentFolderType.Access, RelativePath);
             }
@@ -125,7 +125,7 @@ namespace com.cyrodor.Access.Models
                 }
                 catch (Exception ex)
                 {
-                    Logging.f("Media", $"Got exception {ex}");
+                    Logger.f("Media", $"Got exception {ex}");
                     try
                     {
                         // Any read failure also deletes the file; a failing delete is swallowed so

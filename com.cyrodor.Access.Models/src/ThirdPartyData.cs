@@ -44,7 +44,7 @@ namespace com.cyrodor.Access.Models
             {
                 // The exception is logged and not rethrown, so callers cannot tell a partial read
                 // from a full one.
-                ConsoleLogger.Error(nameof(FromJsonObject), "Got Exception", e);
+                AppLogger.Error(nameof(FromJsonObject), "Got Exception", e);
             }
         } //End of Method FromJsonObject
     }

@@ -1,7 +1,5 @@
 // One logger behind every logger name.
 global using Log = com.cyrodor.Access.Logger;
-global using Logging = com.cyrodor.Access.Logger;
-global using ConsoleLogger = com.cyrodor.Access.AppLogger;
 // One null-or-empty test.
 global using TextUtility = com.cyrodor.Access.StringUtils;
 global using Utils = com.cyrodor.Access.StringUtils;
