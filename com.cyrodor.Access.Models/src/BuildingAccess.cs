@@ -172,7 +172,7 @@ namespace com.cyrodor.Access.Models
             {
                 // The "FF205600" sequence is removed wherever it appears in the value, not only as
                 // a prefix. Null and empty values are stored unchanged.
-                if (!Utils.IsNullOrEmpty(value))
+                if (!StringUtils.IsNullOrEmpty(value))
                 {
                     value = value.Replace("FF205600", string.Empty);
                 }
@@ -213,22 +213,22 @@ namespace com.cyrodor.Access.Models
         {
             get
             {
-                if (!Utils.IsNullOrEmpty(CardURL))
+                if (!StringUtils.IsNullOrEmpty(CardURL))
                 {
                     return CardURL;
                 }
-                if (CardSystem != null && !Utils.IsNullOrEmpty(CardSystem.CardURL))
+                if (CardSystem != null && !StringUtils.IsNullOrEmpty(CardSystem.CardURL))
                 {
                     return CardSystem.CardURL;
                 }
                 // Each fallback is tried only when the previous URL is null or empty. Returns an
                 // empty string, never null, when nothing is set.
-                if (CardSystem?.CardFormat != null && !Utils.IsNullOrEmpty(CardSystem.CardFormat.CardURL))
+                if (CardSystem?.CardFormat != null && !StringUtils.IsNullOrEmpty(CardSystem.CardFormat.CardURL))
                 {
                     return CardSystem.CardFormat.CardURL;
                 }
                 // CardType is dereferenced without a null check once CardFormat is present.
-                if (CardSystem?.CardFormat != null && !Utils.IsNullOrEmpty(CardSystem.CardFormat.CardType.CardURL))
+                if (CardSystem?.CardFormat != null && !StringUtils.IsNullOrEmpty(CardSystem.CardFormat.CardType.CardURL))
                 {
                     return CardSystem.CardFormat.CardType.CardURL;
                 }
@@ -378,7 +378,7 @@ namespace com.cyrodor.Access.Models
                     {
                         cardTypeName = CardSystem.CardFormat.Name;
                     }
-                    if (!Utils.IsNullOrEmpty(cardTypeName))
+                    if (!StringUtils.IsNullOrEmpty(cardTypeName))
                     {
                         // Matching is case-insensitive substring matching, tried in the order
                         // farpointe, pki, indala. A name containing more than one of these takes
@@ -721,7 +721,7 @@ namespace com.cyrodor.Access.Models
                 .Put(ACTIVATION_DISTANCE_API, ActivationDistance)
                 .Put(BUILDING_ACCESS_KEY_API, ID);
 
-            if (!Utils.IsNullOrEmpty(CustomCardWiegand))
+            if (!StringUtils.IsNullOrEmpty(CustomCardWiegand))
             {
                 ia.Put(CUSTOM_CARD_WIEGAND_API, CustomCardWiegand);
             }

@@ -37,7 +37,7 @@ namespace com.cyrodor.Access.Models
 				this.iSerial = value;
 				// An empty or null serial resets both derived ids to -1 instead of leaving stale
 				// values from a previous serial.
-				if (!TextUtility.IsEmpty(iSerial))
+				if (!StringUtils.IsEmpty(iSerial))
 				{
 					// The site id comes from the parsed beacon major and the reader id from the
 					// beacon minor; both are refreshed on every assignment so they always match

@@ -1,8 +1,5 @@
 // One logger behind every logger name.
 global using Log = com.cyrodor.Access.Logger;
-// One null-or-empty test.
-global using TextUtility = com.cyrodor.Access.StringUtils;
-global using Utils = com.cyrodor.Access.StringUtils;
 
 // Namespaces the models import that hold nothing they use.
 namespace com.cyrodor.Access.Sessions { }

@@ -8,7 +8,7 @@ using System.Security.Cryptography;
 namespace com.cyrodor.Access
 {
     /// <summary>
-    /// The string tests the models call, also as TextUtility and Utils.
+    /// The string tests the models call.
     /// </summary>
     public static class StringUtils
     {
