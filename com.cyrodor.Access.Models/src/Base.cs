@@ -176,11 +176,11 @@ namespace com.cyrodor.Access.Models
                     else if (typeInfo.IsEnum)
                     {
                         var c = jObj.a(key);
-                        if (j7.q(c)) continue;
+                        if (TextTests.IsEmpty(c)) continue;
                         // Enum member names cannot start with a digit, so such values are declared
                         // with a leading underscore, e.g. "5" parses as "_5". toJson strips it
                         // again.
-                        if (j7.n(c[0].ToString()))
+                        if (TextTests.IsNumeric(c[0].ToString()))
                         {
                             c = "_" + c;
                         }
@@ -207,7 +207,7 @@ namespace com.cyrodor.Access.Models
                             }
                             else
                             {
-                                property.SetValue(this, j7.i(value.ToString()));
+                                property.SetValue(this, TextTests.IsTrue(value.ToString()));
                             }
                         }
                         else if (type.Equals(typeof(double)))
@@ -352,7 +352,7 @@ namespace com.cyrodor.Access.Models
         protected JObject toJson(string tag)
         {
 
-            if (j7.q(tag)) throw new ArgumentNullException("tag");
+            if (TextTests.IsEmpty(tag)) throw new ArgumentNullException("tag");
 
             string map = appendType(tag);
 
@@ -372,7 +372,7 @@ namespace com.cyrodor.Access.Models
             {
 
                 var key = keys[i];
-                if (j7.q(key)) continue;
+                if (TextTests.IsEmpty(key)) continue;
 
                 if (toJsonCustom(key, json)) continue;
 

@@ -52,7 +52,7 @@ namespace com.cyrodor.Access
         public static bool Opt(this JObject o, string key, bool def)
         {
             var v = o.a(key, (object)null);
-            return v == null ? def : v is bool x ? x : j7.i(v.ToString());
+            return v == null ? def : v is bool x ? x : TextTests.IsTrue(v.ToString());
         }
         public static bool GetBoolean(this JObject o, string key, bool def) => o.Opt(key, def);
         public static bool GetBool(this JObject o, string key, bool def) => o.Opt(key, def);

@@ -7,13 +7,13 @@ using System.Reflection;
 /// <summary>
 /// Text tests used by Base: empty, numeric, and the "T"/"F" booleans it writes.
 /// </summary>
-public static class j7
+public static class TextTests
 {
-    public static bool q(string s) => string.IsNullOrEmpty(s);
+    public static bool IsEmpty(string s) => string.IsNullOrEmpty(s);
 
-    public static bool n(string s) => !string.IsNullOrEmpty(s) && s.All(char.IsDigit);
+    public static bool IsNumeric(string s) => !string.IsNullOrEmpty(s) && s.All(char.IsDigit);
 
-    public static bool i(string s) => s != null && (s.Equals("T", StringComparison.OrdinalIgnoreCase) || s.Equals("true", StringComparison.OrdinalIgnoreCase) || s == "1");
+    public static bool IsTrue(string s) => s != null && (s.Equals("T", StringComparison.OrdinalIgnoreCase) || s.Equals("true", StringComparison.OrdinalIgnoreCase) || s == "1");
 }
 
 /// <summary>
