@@ -220,7 +220,7 @@ namespace com.cyrodor.Access.Models
                         }
                         else if (type.Equals(typeof(DateTime)))
                         {
-                            property.SetValue(this, jz.a(jObj.a(key, 0L)));
+                            property.SetValue(this, ServerDate.FromMilliseconds(jObj.a(key, 0L)));
                         }
                         else
                         {
@@ -410,7 +410,7 @@ namespace com.cyrodor.Access.Models
                     {
                         // DateTime.MinValue counts as unset and is left out.
                         if (value.Equals(DateTime.MinValue)) continue;
-                        var time = jz.a((DateTime)value);
+                        var time = ServerDate.ToMilliseconds((DateTime)value);
                         json.b(key, (object)time);
                     }
                     else if (value is bool)

@@ -19,11 +19,11 @@ public static class TextTests
 /// <summary>
 /// Server dates: epoch milliseconds, UTC; 0 is the unset DateTime.MinValue.
 /// </summary>
-public static class jz
+public static class ServerDate
 {
-    public static DateTime a(long ms) => ms == 0 ? DateTime.MinValue : DateTimeOffset.FromUnixTimeMilliseconds(ms).UtcDateTime;
+    public static DateTime FromMilliseconds(long ms) => ms == 0 ? DateTime.MinValue : DateTimeOffset.FromUnixTimeMilliseconds(ms).UtcDateTime;
 
-    public static long a(DateTime d) => new DateTimeOffset(d.Kind == DateTimeKind.Local ? d.ToUniversalTime() : DateTime.SpecifyKind(d, DateTimeKind.Utc)).ToUnixTimeMilliseconds();
+    public static long ToMilliseconds(DateTime d) => new DateTimeOffset(d.Kind == DateTimeKind.Local ? d.ToUniversalTime() : DateTime.SpecifyKind(d, DateTimeKind.Utc)).ToUnixTimeMilliseconds();
 }
 
 /// <summary>
