@@ -438,7 +438,7 @@ namespace com.cyrodor.Access.Models
                     }
 
                 }
-                else if (j9.a(typeInfo))
+                else if (TypeTests.IsCollection(typeInfo))
                 {
                     // These properties are written only through toJsonArray. The default returns
                     // null, so the key is omitted.

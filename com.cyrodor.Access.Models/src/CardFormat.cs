@@ -161,7 +161,7 @@ namespace com.cyrodor.Access.Models
                         }
                         catch (Exception)
                         {
-                                L.g(nameof(CardFormatExtension),
+                                InfoLog.Write(nameof(CardFormatExtension),
                                         "ToCredentialCommandFormat() - the new card format '" + cardFormat.Type +
                                         "' from server. Need to map on App. Fallback to 'Unknow' format");
                         }

@@ -86,7 +86,7 @@ namespace com.cyrodor.Access.Models
 
         public string WifiMacAddress { get => acb; set => acb = value; }
 
-        public ag WifiFirmware { get => acd; set => acd = value; }
+        public WifiFirmware WifiFirmware { get => acd; set => acd = value; }
 
         public string WifiVersion { get => ace; set => ace = value; }
 

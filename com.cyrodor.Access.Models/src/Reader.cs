@@ -479,7 +479,7 @@ namespace com.cyrodor.Access.Models {
 		private SensorType sensorType;
 		private int abx;
 		private string aca;
-		private ag acd;
+		private WifiFirmware acd;
 		private string ace;
 		private int acf;
 		private long acg;

@@ -3,7 +3,7 @@ using System;
 namespace com.cyrodor.Access
 {
     /// <summary>
-    /// The one logger behind Logger, Log, AppLogger, Util.Log and L.g; it
+    /// The one logger behind Logger, Log, AppLogger, Util.Log and InfoLog.Write; it
     /// writes through Cyteno.Core's logger, so the messages reach the SDK's log.
     /// </summary>
     public class Logger

@@ -29,17 +29,17 @@ public static class ServerDate
 /// <summary>
 /// True for the collection types (lists, arrays) that Base writes only through toJsonArray.
 /// </summary>
-public static class j9
+public static class TypeTests
 {
-    public static bool a(TypeInfo t) => t.ImplementedInterfaces.Any(p => p.IsGenericType && p.GetGenericTypeDefinition() == typeof(ICollection<>));
+    public static bool IsCollection(TypeInfo t) => t.ImplementedInterfaces.Any(p => p.IsGenericType && p.GetGenericTypeDefinition() == typeof(ICollection<>));
 }
 
-public static class L
+public static class InfoLog
 {
-    public static void g(string tag, string msg) => com.cyrodor.Access.Logger.Instance.Info(tag, msg);
+    public static void Write(string tag, string msg) => com.cyrodor.Access.Logger.Instance.Info(tag, msg);
 }
 
 /// <summary>
 /// A reader's Wi-Fi firmware; no member of it is read.
 /// </summary>
-public class ag { }
+public class WifiFirmware { }
