@@ -153,7 +153,7 @@ namespace com.cyrodor.Access.Models
 					return;
 					}
 					
-					i = array.a();
+					i = array.Length();
 					// A fresh list replaces any earlier methods, so parsing the same key twice
 					// does not append duplicates. An empty array leaves an empty list rather than
 					// null.

@@ -155,7 +155,7 @@ namespace com.cyrodor.Access.Models
                 var key = keys[i];
                 try
                 {
-                    if (!jObj.b(key)) continue;
+                    if (!jObj.Has(key)) continue;
 
                     // Hooks get the first chance; returning true skips the typed conversion below.
                     if (parseCustom(key, jObj)) continue;
@@ -171,11 +171,11 @@ namespace com.cyrodor.Access.Models
 
                     if (type.Equals(typeof(string)))
                     {
-                        property.SetValue(this, jObj.a(key));
+                        property.SetValue(this, jObj.OptString(key));
                     }
                     else if (typeInfo.IsEnum)
                     {
-                        var c = jObj.a(key);
+                        var c = jObj.OptString(key);
                         if (TextTests.IsEmpty(c)) continue;
                         // Enum member names cannot start with a digit, so such values are declared
                         // with a leading underscore, e.g. "5" parses as "_5". toJson strips it
@@ -192,15 +192,15 @@ namespace com.cyrodor.Access.Models
                     {
                         if (type.Equals(typeof(long)))
                         {
-                            property.SetValue(this, Convert.ToInt64(jObj.a(key, (object)null)));
+                            property.SetValue(this, Convert.ToInt64(jObj.Opt(key, (object)null)));
                         }
                         else if (type.Equals(typeof(int)))
                         {
-                            property.SetValue(this, Convert.ToInt32(jObj.a(key, (object)null)));
+                            property.SetValue(this, Convert.ToInt32(jObj.Opt(key, (object)null)));
                         }
                         else if (type.Equals(typeof(bool)))
                         {
-                            var value = jObj.a(key, (object)null);
+                            var value = jObj.Opt(key, (object)null);
                             if (value.GetType().Equals(typeof(bool)))
                             {
                                 property.SetValue(this, (bool)value);
@@ -212,15 +212,15 @@ namespace com.cyrodor.Access.Models
                         }
                         else if (type.Equals(typeof(double)))
                         {
-                            property.SetValue(this, Convert.ToDouble(jObj.a(key, (object)null), CultureInfo.InvariantCulture));
+                            property.SetValue(this, Convert.ToDouble(jObj.Opt(key, (object)null), CultureInfo.InvariantCulture));
                         }
                         else if (type.Equals(typeof(decimal)))
                         {
-                            property.SetValue(this, Convert.ToDecimal(jObj.a(key, (object)null), CultureInfo.InvariantCulture));
+                            property.SetValue(this, Convert.ToDecimal(jObj.Opt(key, (object)null), CultureInfo.InvariantCulture));
                         }
                         else if (type.Equals(typeof(DateTime)))
                         {
-                            property.SetValue(this, ServerDate.FromMilliseconds(jObj.a(key, 0L)));
+                            property.SetValue(this, ServerDate.FromMilliseconds(jObj.OptLong(key, 0L)));
                         }
                         else
                         {
@@ -229,12 +229,12 @@ namespace com.cyrodor.Access.Models
                     }
                     else if (typeInfo.IsGenericType && typeInfo.ImplementedInterfaces.Any(p => p.GetTypeInfo().IsGenericType && p.GetGenericTypeDefinition() == typeof(ICollection<>)))
                     {
-                        var data = jObj.a(key, (JArray)null);
-                        if (data != null && data.a() > 0) parseList(key, data);
+                        var data = jObj.OptJSONArray(key, (JArray)null);
+                        if (data != null && data.Length() > 0) parseList(key, data);
                     }
                     else if (typeInfo.IsClass)
                     {
-                        var d = jObj.a(key, (JObject)null);
+                        var d = jObj.OptJSONObject(key, (JObject)null);
                         if (d == null)
                         {
                             // A present key with no object value fails the parse instead of
@@ -279,11 +279,11 @@ namespace com.cyrodor.Access.Models
         protected IList<T> genericParse<T>(JArray itemArray) where T : Model, new()
         {
             // A null array yields an empty list.
-            var size = itemArray == null ? 0 : itemArray.a();
+            var size = itemArray == null ? 0 : itemArray.Length();
             var rs = new List<T>();
             for (var i = 0; i < size; i++)
             {
-                var json = itemArray.e(i);
+                var json = itemArray.OptJSONObject(i);
                 var item = new T();
                 item.Parse(json);
                 rs.Add(item);
@@ -293,11 +293,11 @@ namespace com.cyrodor.Access.Models
 
         protected IList<T> genericParse<T>(JArray itemArray, Func<Object, T> convert) where T : class
         {
-            var size = itemArray == null ? 0 : itemArray.a();
+            var size = itemArray == null ? 0 : itemArray.Length();
             var rs = new List<T>();
             for (var i = 0; i < size; i++)
             {
-                var json = itemArray.a(i);
+                var json = itemArray.Opt(i);
                 var item = convert(json);
                 rs.Add(item);
             }
@@ -391,7 +391,7 @@ namespace com.cyrodor.Access.Models
                 if (type.Equals(typeof(string)))
                 {
                     // Strings are written even when null.
-                    json.b(key, property.GetValue(this));
+                    json.Put(key, property.GetValue(this));
                 }
                 else if (typeInfo.IsEnum)
                 {
@@ -401,7 +401,7 @@ namespace com.cyrodor.Access.Models
                         // Mirrors Parse: "_5" is sent as "5".
                         name = name.Substring(1, name.Length - 1);
                     }
-                    json.b(key, (object)name);
+                    json.Put(key, (object)name);
                 }
                 else if (typeInfo.IsValueType)
                 {
@@ -411,30 +411,30 @@ namespace com.cyrodor.Access.Models
                         // DateTime.MinValue counts as unset and is left out.
                         if (value.Equals(DateTime.MinValue)) continue;
                         var time = ServerDate.ToMilliseconds((DateTime)value);
-                        json.b(key, (object)time);
+                        json.Put(key, (object)time);
                     }
                     else if (value is bool)
                     {
                         if (property.GetCustomAttribute(typeof(JsonBooleanAttribute), false) != null)
                         {
-                            json.b(key, (object)(bool)value);
+                            json.Put(key, (object)(bool)value);
                         }
                         else
                         {
                             // Booleans go out as "T"/"F" unless the property carries
                             // JsonBooleanAttribute. Parse accepts both forms.
-                            json.b(key, (object)((bool)value ? "T" : "F"));
+                            json.Put(key, (object)((bool)value ? "T" : "F"));
                         }
                     }
                     else if (value is double)
                     {
                         // A fixed culture keeps "." as the decimal separator, e.g. 1.5 gives
                         // "1.5", never "1,5".
-                        json.b(key, (object)((double)value).ToString(new CultureInfo("en-US")));
+                        json.Put(key, (object)((double)value).ToString(new CultureInfo("en-US")));
                     }
                     else
                     {
-                        json.b(key, (object)value.ToString());
+                        json.Put(key, (object)value.ToString());
                     }
 
                 }
@@ -443,14 +443,14 @@ namespace com.cyrodor.Access.Models
                     // These properties are written only through toJsonArray. The default returns
                     // null, so the key is omitted.
                     var array = toJsonArray(key);
-                    if (array != null && array.a() > 0) json.b(key, (object)array);
+                    if (array != null && array.Length() > 0) json.Put(key, (object)array);
                 }
                 else if (typeInfo.IsClass)
                 {
                     var reference = toJsonRef(key);
                     if (reference != null)
                     {
-                        json.b(key, (object)reference);
+                        json.Put(key, (object)reference);
                         continue;
                     }
 
@@ -462,7 +462,7 @@ namespace com.cyrodor.Access.Models
                     {
                         // The nested model is written with the same tag, so its type must define
                         // that tag or toJson throws.
-                        json.b(key, (Object)b.toJson(tag));
+                        json.Put(key, (Object)b.toJson(tag));
                     }
                     else
                     {

@@ -144,11 +144,11 @@ namespace com.cyrodor.Access.Models
                 // A fresh list is made on every parse, so formats from an earlier parse are
                 // dropped rather than merged.
                 CardFormats = new List<CardFormat>();
-                var array = jObj.a(CARD_FORMATS_API, new JArray());
-                for (int i = 0; i < array.a(); i++)
+                var array = jObj.OptJSONArray(CARD_FORMATS_API, new JArray());
+                for (int i = 0; i < array.Length(); i++)
                 {
                     var cardFormat = new CardFormat();
-                    var cardFormatJson = array.e(i);
+                    var cardFormatJson = array.OptJSONObject(i);
                     // Null entries in the array are skipped, so CardFormats can hold fewer items
                     // than the server array.
                     if (cardFormatJson != null)
@@ -164,7 +164,7 @@ namespace com.cyrodor.Access.Models
             {
                 // The server sends the type as a display string; it is turned into the enum here
                 // rather than through the generic field mapping.
-                var type = jObj.a(serverKey);
+                var type = jObj.OptString(serverKey);
                 Type = parseCardTypes(type);
                 return true;
             }

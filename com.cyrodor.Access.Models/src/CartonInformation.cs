@@ -170,13 +170,13 @@ namespace com.cyrodor.Access.Models
             {
                 // A null array is treated as empty. The property then ends up as an empty list,
                 // not as the previous list and not as null.
-                int length = (array == null) ? 0 : array.a();
+                int length = (array == null) ? 0 : array.Length();
                 // A fresh list replaces the old one on every parse, so entries are never appended
                 // across parses. Code holding the old list reference keeps the stale contents.
                 ShippingNotificationEmail = new List<string>();
                 for (int i = 0; i < length; i++)
                 {
-                    object value = array.a(i);
+                    object value = array.Opt(i);
                     // Each element is stored as its ToString() text. Non-string entries are
                     // therefore kept as text rather than rejected.
                     ShippingNotificationEmail.Add(value.ToString());

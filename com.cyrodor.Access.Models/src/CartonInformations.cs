@@ -68,12 +68,12 @@ namespace com.cyrodor.Access.Models
                 // A null DATA array gives an empty Cartons list instead of failing.
                 if (array != null)
                 {
-                    count = array.a();
+                    count = array.Length();
                 }
                 Cartons = new List<CartonInformation>();
                 for (int i = 0; i < count; i++)
                 {
-                    object item = array.a(i);
+                    object item = array.Opt(i);
                     // Items that are not objects are passed as null to CartonInformation.
                     Cartons.Add(new CartonInformation(item as JObject));
                 }

@@ -64,23 +64,23 @@ namespace com.cyrodor.Access.Models
             {
                 case TYPE_API:
                     // Comparison is ordinal and case-sensitive, so "boundary" would give Circle.
-                    if (string.Equals(jObj.a(TYPE_API), TYPE_BOUNDARY)) { Type = GeoFencingType.Boundary; } else { Type = GeoFencingType.Circle; }
+                    if (string.Equals(jObj.OptString(TYPE_API), TYPE_BOUNDARY)) { Type = GeoFencingType.Boundary; } else { Type = GeoFencingType.Circle; }
                     return true;
 
                 case BOUNDARY_POINS_API:
-                    { JArray points = jObj.a(BOUNDARY_POINS_API, (JArray)null);
+                    { JArray points = jObj.OptJSONArray(BOUNDARY_POINS_API, (JArray)null);
                         // A missing or empty point list leaves the existing points untouched
                         // rather than clearing them.
-                        if (points != null && points.a() > 0)
+                        if (points != null && points.Length() > 0)
                         {
-                            int size = points.a();
+                            int size = points.Length();
                             // Cleared first so a second parse replaces the polygon instead of
                             // appending to it.
                             BoundaryPoints.Clear();
                             for (int i = 0; i < size; i++)
                             {
                                 LatLng temp = new LatLng();
-                                JObject point = points.e(i);
+                                JObject point = points.OptJSONObject(i);
                                 temp.Parse(point);
                                 BoundaryPoints.Add(temp);
                             }

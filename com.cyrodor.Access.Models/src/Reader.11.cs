@@ -23,16 +23,16 @@ namespace com.cyrodor.Access.Models
                     // X=0, Y=5) is left out of the record. The value is "X;Y", for example
                     // "12;40".
                     if (CoOrdinateX != 0 && CoOrdinateY != 0)
-                        json.b(CO_ORDINATE_API, FormattableString.Invariant($"{CoOrdinateX};{CoOrdinateY}"));
+                        json.Put(CO_ORDINATE_API, FormattableString.Invariant($"{CoOrdinateX};{CoOrdinateY}"));
                     break;
                 case LAST_SEE_WHERE_API: 
-                    json.b(LAST_SEE_WHERE_API, GetLastSeeLocation());
+                    json.Put(LAST_SEE_WHERE_API, GetLastSeeLocation());
                     break;
                 case LOCATION_API: 
-                    json.b(LOCATION_API, GetLocation());
+                    json.Put(LOCATION_API, GetLocation());
                     break;
                 case LOCATION_INSTALLED_API: 
-                    json.b(LOCATION_INSTALLED_API, GetInstalledLocation());
+                    json.Put(LOCATION_INSTALLED_API, GetInstalledLocation());
                     break;
                 case PRIMARY_CONTACT_KEY_API:
                     // A contact ID of 0 means no contact, so the key is skipped and true is still
@@ -50,10 +50,10 @@ namespace com.cyrodor.Access.Models
                     var status = "T";
                     if (ReaderStatus != default(ReaderStatus))
                         status = ReaderStatus == ReaderStatus.Pending ? "P" : "F";
-                    json.b(STATUS_API, status);
+                    json.Put(STATUS_API, status);
                     break;
                 case WIEGAND_OUTPUT_API:
-                    json.b(key, WiegandOutput.ToString());
+                    json.Put(key, WiegandOutput.ToString());
                     break;
                 // The relay state is never written, but the key still counts as handled.
                 case RELAY_STATE_API:
@@ -62,17 +62,17 @@ namespace com.cyrodor.Access.Models
                     // The no-value sentinel sends an empty string. Otherwise the value and unit
                     // are joined by a space, for example "20 dBm".
                     var power = TxPower == TX_POWER_NO_VALUE ? "" : $"{TxPower} {TxPowerUnit}";
-                    json.b(key, power);
+                    json.Put(key, power);
                     break;
                 case TYPE_API:
-                    json.b(key, ReaderTypeConverter.To(Type));
+                    json.Put(key, ReaderTypeConverter.To(Type));
                     break;
                 case BUILDING_SYSTEM_KEY_API:
                     if (BuildingSystemId > 0)
-                        json.b(key, BuildingSystemId);
+                        json.Put(key, BuildingSystemId);
                     break;
                 case AUTO_DISCONNECT_API:
-                    json.b(key, AutoDisconnect.ToString());
+                    json.Put(key, AutoDisconnect.ToString());
                     break;
                 case CONFIGURATIONS_API:
                     // The protobuf-net bytes of the config object are sent as Base64 text, because
@@ -80,30 +80,30 @@ namespace com.cyrodor.Access.Models
                     var configurationData = new System.IO.MemoryStream();
                     Serializer.Serialize(configurationData, OneConfigData);
                     var bytes = configurationData.ToArray();
-                    json.b(key, Convert.ToBase64String(bytes));
+                    json.Put(key, Convert.ToBase64String(bytes));
                     break;
                 case WIFI_CONFIGURATIONS_API:
                     var wifiConfigurationData = new System.IO.MemoryStream();
                     Serializer.Serialize(wifiConfigurationData, WifiOneConfigData);
                     var wifiBytes = wifiConfigurationData.ToArray();
-                    json.b(key, Convert.ToBase64String(wifiBytes));
+                    json.Put(key, Convert.ToBase64String(wifiBytes));
                     break;
                 case SENSOR_PROFILE_KEY_API:
                     if (SensorProfileKey > 0)
-                        json.b(key , SensorProfileKey);
+                        json.Put(key , SensorProfileKey);
                     break;
                 case SENSOR_CONF_TEMPLATE_KEY_API:
                     if (SensorConfTemplateKey > 0)
-                        json.b(key, SensorConfTemplateKey);
+                        json.Put(key, SensorConfTemplateKey);
                     break;
                 case ALLOW_SEND_DEVICE_NUMBER_API:
-                    json.b(key, AllowSendDeviceNumber);
+                    json.Put(key, AllowSendDeviceNumber);
                     break;
                 case DEVICE_NUMBER_API:
                     // Unlike the other keys, a device number of 0 is still written; only negative
                     // values are left out.
                     if (DeviceNumber >= 0)
-                        json.b(key, DeviceNumber);
+                        json.Put(key, DeviceNumber);
                     break;
                 default: return base.toJsonCustom(key, json);
             }

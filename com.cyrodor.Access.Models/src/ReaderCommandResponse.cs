@@ -54,13 +54,13 @@ namespace com.cyrodor.Access.Models
             // A missing or empty DATA_ENC value marks the reader as not having answered.
             if (serverKey == this.DATA_ENC_API)
             {
-                this.ResultCode = string.IsNullOrEmpty(jObj.a(this.DATA_ENC_API)) ? ConfigResultCode.BlueDidNotRespond : ConfigResultCode.Success;
+                this.ResultCode = string.IsNullOrEmpty(jObj.OptString(this.DATA_ENC_API)) ? ConfigResultCode.BlueDidNotRespond : ConfigResultCode.Success;
             }
             if (serverKey == this.ACTION_CODE_API)
             {
                 // Enum.Parse is case-sensitive here and throws on a name not in SabreActionCode,
                 // or on a null value.
-                this.ActionCode = (SabreActionCode)Enum.Parse(typeof(SabreActionCode), jObj.a(serverKey));
+                this.ActionCode = (SabreActionCode)Enum.Parse(typeof(SabreActionCode), jObj.OptString(serverKey));
             }
             // Custom handling still falls through to the base parser for every key.
             return base.parseCustom(serverKey, jObj);

@@ -41,12 +41,12 @@ namespace com.cyrodor.Access.Models
             {
                 // Falls back to default(JArray) when the key is missing, so the loop below needs a
                 // non-null value.
-                valueJArray = jObj.a(serverKey, default(JArray));
+                valueJArray = jObj.OptJSONArray(serverKey, default(JArray));
                 this.ExtensionSteps = new List<string>();
-                for (iter = 0; iter < valueJArray.a(); iter++)
+                for (iter = 0; iter < valueJArray.Length(); iter++)
                 {
                     // Each array element is kept as its string form, whatever its JSON type.
-                    this.ExtensionSteps.Add(valueJArray.a(iter).ToString());
+                    this.ExtensionSteps.Add(valueJArray.Opt(iter).ToString());
                 }
             }
             // Base parsing also runs for EXTENSION_STEPS, so the field map entry may assign
