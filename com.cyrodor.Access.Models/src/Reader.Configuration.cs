@@ -8,27 +8,27 @@ namespace com.cyrodor.Access.Models
 {
     public partial class Reader : BaseIdentity, IEquatable<Reader>, HasParent
     {
-        public RelayStatus RelayStatus { get => adt; set => adt = value; }
-        public IList<Firmware> FirmwaresToUpdate { get => adu; set => adu = value; }
-        public IList<long> FirmwaresKeyToUpdate { get => adv; set => adv = value; }
-        public bool IsCasiOutput { get => adw; set => adw = value; }
+        public RelayStatus RelayStatus { get => iRelayStatus; set => iRelayStatus = value; }
+        public IList<Firmware> FirmwaresToUpdate { get => iFirmwaresToUpdate; set => iFirmwaresToUpdate = value; }
+        public IList<long> FirmwaresKeyToUpdate { get => iFirmwaresKeyToUpdate; set => iFirmwaresKeyToUpdate = value; }
+        public bool IsCasiOutput { get => iIsCasiOutput; set => iIsCasiOutput = value; }
 
         [DataMember(Name = "PRIMARY_CONTACT")]
-        public User PrimaryContact { get => adx; set => adx = value; }
+        public User PrimaryContact { get => iPrimaryContact; set => iPrimaryContact = value; }
 
         [DataMember(Name = "SECONDARY_CONTACT")]
-        public User SecondaryContact { get => ady; set => ady = value; }
+        public User SecondaryContact { get => iSecondaryContact; set => iSecondaryContact = value; }
 
-        public ConfigSupportTags ConfigSupportTag { get => adz; set => adz = value; }
+        public ConfigSupportTags ConfigSupportTag { get => iConfigSupportTag; set => iConfigSupportTag = value; }
 
-        public Configuration OneConfigData { get => aea; set => aea = value; }
-        public ConfigSupportTags WifiConfigSupportTag { get => aeb; set => aeb = value; }
-        public WifiAppConfig WifiOneConfigData { get => aec; set => aec = value; }
+        public Configuration OneConfigData { get => iOneConfigData; set => iOneConfigData = value; }
+        public ConfigSupportTags WifiConfigSupportTag { get => iWifiConfigSupportTag; set => iWifiConfigSupportTag = value; }
+        public WifiAppConfig WifiOneConfigData { get => iWifiOneConfigData; set => iWifiOneConfigData = value; }
         /// <summary>
         /// Decoded Wi-Fi details are held in memory only and are not written by Newtonsoft.Json.
         /// </summary>
         [JsonIgnore]
-        public DecodedWifiInfo WifiInfoData { get => aed; set => aed = value; }
+        public DecodedWifiInfo WifiInfoData { get => iWifiInfoData; set => iWifiInfoData = value; }
         public ReaderStatus ReaderStatus
         { get => readerStatus;
             set
@@ -51,41 +51,41 @@ namespace com.cyrodor.Access.Models
 
             }
         }
-        public long SensorProfileKey { get => aee; set => aee = value; }
-        public long SensorConfTemplateKey { get => aef; set => aef = value; }
-        public bool AllowSendDeviceNumber { get => aeg; set => aeg = value; }
-        public long DeviceNumber { get => aeh; set => aeh = value; }
-        public string ConfigProcessUuid { get => aei; set => aei = value; }
+        public long SensorProfileKey { get => iSensorProfileKey; set => iSensorProfileKey = value; }
+        public long SensorConfTemplateKey { get => iSensorConfTemplateKey; set => iSensorConfTemplateKey = value; }
+        public bool AllowSendDeviceNumber { get => iAllowSendDeviceNumber; set => iAllowSendDeviceNumber = value; }
+        public long DeviceNumber { get => iDeviceNumber; set => iDeviceNumber = value; }
+        public string ConfigProcessUuid { get => iConfigProcessUuid; set => iConfigProcessUuid = value; }
         /// <summary>
         /// The hardware, secure-module, factory, Wi-Fi profile and LED members below are also
         /// excluded from JSON, so they must be filled again after deserialization.
         /// </summary>
         [JsonIgnore]
-        public HardwareInfoResponse HardwareInfo { get => aej; set => aej = value; }
+        public HardwareInfoResponse HardwareInfo { get => iHardwareInfo; set => iHardwareInfo = value; }
         [JsonIgnore]
-        public string CustomOSDP { get => aek; set => aek = value; }
+        public string CustomOSDP { get => iCustomOSDP; set => iCustomOSDP = value; }
         [JsonIgnore]
-        public SensorVersion SensorVersion { get => ael; set => ael = value; }
+        public SensorVersion SensorVersion { get => iSensorVersion; set => iSensorVersion = value; }
         [JsonIgnore]
-        public SamDetail SamDetail { get => aem; set => aem = value; }
+        public SamDetail SamDetail { get => iSamDetail; set => iSamDetail = value; }
         [JsonIgnore]
-        public FactoryConfig FactoryConfig { get => aen; set => aen = value; }
+        public FactoryConfig FactoryConfig { get => iFactoryConfig; set => iFactoryConfig = value; }
         [JsonIgnore]
-        public IList<WifiProfileModel> WifiProfiles { get => aeo; set => aeo = value; }
+        public IList<WifiProfileModel> WifiProfiles { get => iWifiProfiles; set => iWifiProfiles = value; }
         [JsonIgnore]
-        public bool IsUpdateLED { get => aep; set => aep = value; }
+        public bool IsUpdateLED { get => iIsUpdateLED; set => iIsUpdateLED = value; }
         [JsonIgnore]
-        public bool IsEnableLED { get => aeq; set => aeq = value; }
+        public bool IsEnableLED { get => iIsEnableLED; set => iIsEnableLED = value; }
         [JsonIgnore]
-        public string ConnectedLEDState { get => aer; set => aer = value; }
+        public string ConnectedLEDState { get => iConnectedLEDState; set => iConnectedLEDState = value; }
         [JsonIgnore]
-        public string PowerLEDState { get => aes; set => aes = value; }
+        public string PowerLEDState { get => iPowerLEDState; set => iPowerLEDState = value; }
         [JsonIgnore]
-        public bool IsWifiEnterpriseChanged { get => aet; set => aet = value; }
+        public bool IsWifiEnterpriseChanged { get => iIsWifiEnterpriseChanged; set => iIsWifiEnterpriseChanged = value; }
         /// <summary>
         /// The client certificate text stays out of JSON output.
         /// </summary>
         [JsonIgnore]
-        public string ClientCertString { get => aeu; set => aeu = value; }
+        public string ClientCertString { get => iClientCertString; set => iClientCertString = value; }
     }
 }

@@ -98,17 +98,17 @@ namespace com.cyrodor.Access.Models
 
 		private int iKey = -1;
 
-		private Cyrodor.SafeAccess.CardSimLib.Proto.ResponseUIType aab =
+		private Cyrodor.SafeAccess.CardSimLib.Proto.ResponseUIType iResponseMode =
 			Cyrodor.SafeAccess.CardSimLib.Proto.ResponseUIType.ISecureAuthenticationResult;
 
 		private string iFriendlyName = string.Empty;
 		private DateTime iLastChange = DateTime.MinValue;
 		private long iLocationKey = -1;
-		private DateTime aau = DateTime.MinValue;
+		private DateTime iReadNameTime = DateTime.MinValue;
 
-		private List<RssiInfo> aaw = new List<RssiInfo>();
+		private List<RssiInfo> iRecentBleRssi = new List<RssiInfo>();
 
-		private List<RssiInfo> aav =
+		private List<RssiInfo> iRecentBeaconRssi =
 			new List<RssiInfo>();
 
 		private string iRSSIImage = "RSSI1.png";
@@ -119,10 +119,10 @@ namespace com.cyrodor.Access.Models
 		private string iWiegand26HexString = string.Empty;
 		private string iWhereLastSee = string.Empty;
 		private string iLastSeeByWhichMobile = string.Empty;
-		private long aeh = -1;
+		private long iDeviceNumber = -1;
 		private int baudrate = 115200;
 		private int iHidRModuleOutput = 2;
-		private WiegandOutput abp = WiegandOutput.READER_WIEGAND_LINES;
+		private WiegandOutput iWiegandOutput = WiegandOutput.READER_WIEGAND_LINES;
 		private bool wiegandOutputStatusForCASI = true;
 		/// <summary>
 		/// int.MinValue marks that no Wiegand 26 value has been set.
@@ -137,7 +137,7 @@ namespace com.cyrodor.Access.Models
 		private int radiusToSkipJitterFilterRange = 1;
 		private string otpPin = string.Empty;
 
-		private StmChipType acj = StmChipType.UNKNOWN_STM_CHIP;
+		private StmChipType iStmChipType = StmChipType.UNKNOWN_STM_CHIP;
 
 		private int secondChipBootLoaderVersion = -1;
 		private string otpSerial = string.Empty;
@@ -147,8 +147,8 @@ namespace com.cyrodor.Access.Models
 		private long updateFirmwareStartTime = -1;
 		private string deviceName = string.Empty;
 		private long updateFirmwareEndTime = -1;
-		private Configuration aea = new Configuration();
-		private WifiAppConfig aec = new WifiAppConfig();
+		private Configuration iOneConfigData = new Configuration();
+		private WifiAppConfig iWifiOneConfigData = new WifiAppConfig();
 		private Ver communicationVersion = new Ver();
 		private bool isSupportStf = true;
 		private long lastPollingTime = -1;

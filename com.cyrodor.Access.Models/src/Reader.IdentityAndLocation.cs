@@ -17,8 +17,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public string Identifier
         {
-            get => zu;
-            set => zu = value;
+            get => iIdentifier;
+            set => iIdentifier = value;
         }
 
         /// <summary>
@@ -26,8 +26,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public string HelperIdentifier
         {
-            get => zv;
-            set => zv = value;
+            get => iHelperIdentifier;
+            set => iHelperIdentifier = value;
         }
 
         /// <summary>
@@ -35,8 +35,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public string ExtenderReaderData
         {
-            get => zw;
-            set => zw = value;
+            get => iExtenderReaderData;
+            set => iExtenderReaderData = value;
         }
 
         /// <summary>
@@ -50,8 +50,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public DateTime LastChange
         {
-            get => zx;
-            set => zx = value;
+            get => lastChange;
+            set => lastChange = value;
         }
 
         /// <summary>
@@ -59,8 +59,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public long LastConfigTime
         {
-            get => zy;
-            set => zy = value;
+            get => iLastConfigTime;
+            set => iLastConfigTime = value;
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public long OldConfigTime
         {
-            get => zz;
-            set => zz = value;
+            get => iOldConfigTime;
+            set => iOldConfigTime = value;
         }
 
         /// <summary>
@@ -78,8 +78,8 @@ namespace com.cyrodor.Access.Models
         [JsonIgnore]
         public int PeripheralId
         {
-            get => aaa;
-            set => aaa = value;
+            get => iPeripheralId;
+            set => iPeripheralId = value;
         }
 
         /// <summary>
@@ -90,8 +90,8 @@ namespace com.cyrodor.Access.Models
         { 
             // Read access is private so callers go through GetResponseUiType, which picks between
             // this mode and the helper's.
-            private get => aab; 
-            set => aab = value; 
+            private get => iResponseMode; 
+            set => iResponseMode = value; 
         }
 
         /// <summary>
@@ -100,8 +100,8 @@ namespace com.cyrodor.Access.Models
         [JsonIgnore]
         public ResponseUIType HelperResponseMode
         {
-            get => aac;
-            set => aac = value;
+            get => iHelperResponseMode;
+            set => iHelperResponseMode = value;
         }
 
         /// <summary>
@@ -109,8 +109,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public long LastSeeByWhichMobile
         {
-            get => aad;
-            set => aad = value;
+            get => lastSeeByWhichMobile;
+            set => lastSeeByWhichMobile = value;
         }
 
         /// <summary>
@@ -118,8 +118,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LastSeeLatitude
         {
-            get => aae;
-            set => aae = value;
+            get => iLastSeeLatitude;
+            set => iLastSeeLatitude = value;
         }
 
         /// <summary>
@@ -127,8 +127,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LastSeeLongtitude
         {
-            get => aaf;
-            set => aaf = value;
+            get => iLastSeeLongtitude;
+            set => iLastSeeLongtitude = value;
         }
 
         /// <summary>
@@ -136,8 +136,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LastSeeAltitude
         {
-            get => aag;
-            set => aag = value;
+            get => iLastSeeAltitude;
+            set => iLastSeeAltitude = value;
         }
         
         /// <summary>
@@ -145,8 +145,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public DateTime LastSeeTime
         {
-            get => aah;
-            set => aah = value;
+            get => iLastSeeTime;
+            set => iLastSeeTime = value;
         }
 
         /// <summary>
@@ -154,8 +154,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LocationInstalledLatitude
         {
-            get => aai;
-            set => aai = value;
+            get => iLocationInstalledLatitude;
+            set => iLocationInstalledLatitude = value;
         }
 
         /// <summary>
@@ -163,8 +163,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LocationInstalledLongtitude
         {
-            get => aaj;
-            set => aaj = value;
+            get => iLocationInstalledLongtitude;
+            set => iLocationInstalledLongtitude = value;
         }
 
         /// <summary>
@@ -172,8 +172,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LocationInstalledAltitude
         {
-            get => aak;
-            set => aak = value;
+            get => iLocationInstalledAltitude;
+            set => iLocationInstalledAltitude = value;
         }
 
         /// <summary>
@@ -181,8 +181,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LocationLatitude
         {
-            get => aal;
-            set => aal = value;
+            get => iLocationLatitude;
+            set => iLocationLatitude = value;
         }
 
         /// <summary>
@@ -190,8 +190,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LocationLongtitude
         {
-            get => aam;
-            set => aam = value;
+            get => iLocationLongtitude;
+            set => iLocationLongtitude = value;
         }
 
         /// <summary>
@@ -199,8 +199,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public double LocationAltitude
         {
-            get => aan;
-            set => aan = value;
+            get => iLocationAltitude;
+            set => iLocationAltitude = value;
         }
 
         /// <summary>
@@ -208,8 +208,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public string LTEImei
         {
-            get => aao;
-            set => aao = value;
+            get => iLTEImei;
+            set => iLTEImei = value;
         }
 
         /// <summary>
@@ -217,8 +217,8 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public string LTEVersion
         {
-            get => aap;
-            set => aap = value;
+            get => iLTEVersion;
+            set => iLTEVersion = value;
         }
 
         /// <summary>
@@ -341,8 +341,8 @@ namespace com.cyrodor.Access.Models
         [JsonIgnore]
         public DateTime LastAntipassbackTime
         {
-            get => aaq;
-            set => aaq = value;
+            get => iLastAntipassbackTime;
+            set => iLastAntipassbackTime = value;
         }
 
         #endregion

@@ -9,15 +9,15 @@ namespace com.cyrodor.Access.Models
 {
     public partial class Reader : BaseIdentity, IEquatable<Reader>, HasParent
     {
-        public string HidRouterVersion { get => acq; set => acq = value; }
-        public string HidSamVersion { get => acr; set => acr = value; }
-        public long BuildingSystemId { get => acs; set => acs = value; }
+        public string HidRouterVersion { get => iHidRouterVersion; set => iHidRouterVersion = value; }
+        public string HidSamVersion { get => iHidSamVersion; set => iHidSamVersion = value; }
+        public long BuildingSystemId { get => iBuildingSystemId; set => iBuildingSystemId = value; }
         public OSDPConf OsdpConfiguration
         {
-            get => act;
+            get => iOsdpConfiguration;
             set
             {
-                act = value;
+                iOsdpConfiguration = value;
             }
         }
 
@@ -27,7 +27,7 @@ namespace com.cyrodor.Access.Models
         /// Kept out of the JSON form, so this flag is lost on every round trip.
         /// </summary>
         [JsonIgnore]
-        public bool isOsdpInstallMode { get => acu; set => acu = value; }
+        public bool isOsdpInstallMode { get => iIsOsdpInstallMode; set => iIsOsdpInstallMode = value; }
 
         /// <summary>
         /// Excluded from JSON and from equality comparison, unlike VirtualWalletEncryptionKey
@@ -37,26 +37,26 @@ namespace com.cyrodor.Access.Models
         [IgnoreComparisionAttribute]
         public string VirtualWalletCredentials
         {
-            get => acv;
+            get => iVirtualWalletCredentials;
             set
             {
-                acv = value;
+                iVirtualWalletCredentials = value;
             }
         }
         public string VirtualWalletEncryptionKey
         {
-            get => acw;
+            get => iVirtualWalletEncryptionKey;
             set
             {
-                acw = value;
+                iVirtualWalletEncryptionKey = value;
             }
         }
 
 
-        public long PhoneAuthenticationTimestamp { get => acx; set => acx = value; }
-        public IList<TransformationAlgorithm> TransformationAlgorithms { get => acy; set => acy = value; }
+        public long PhoneAuthenticationTimestamp { get => iPhoneAuthenticationTimestamp; set => iPhoneAuthenticationTimestamp = value; }
+        public IList<TransformationAlgorithm> TransformationAlgorithms { get => iTransformationAlgorithms; set => iTransformationAlgorithms = value; }
 
-        public bool EnableBitTransform { get => acz; set => acz = value; }
+        public bool EnableBitTransform { get => iEnableBitTransform; set => iEnableBitTransform = value; }
 
         public string MqttConnectionStatus
         {
@@ -77,17 +77,17 @@ namespace com.cyrodor.Access.Models
                 ConnectionStatusOfMqtt = (MqttConnectionStatus)Enum.Parse(typeof(MqttConnectionStatus), mqttConnectionStatus);
             }
         }
-        public MqttConnectionStatus ConnectionStatusOfMqtt { get => ada; set => ada = value; }
-        public string ReaderUpdateConfigStatus { get => adb; set => adb = value; }
+        public MqttConnectionStatus ConnectionStatusOfMqtt { get => iConnectionStatusOfMqtt; set => iConnectionStatusOfMqtt = value; }
+        public string ReaderUpdateConfigStatus { get => iReaderUpdateConfigStatus; set => iReaderUpdateConfigStatus = value; }
 
-        public string OsdpScbk { get => adc; set => adc = value; }
+        public string OsdpScbk { get => iOsdpScbk; set => iOsdpScbk = value; }
 
-        public string ServerConfigApi { get => ade; set => ade = value; }
+        public string ServerConfigApi { get => iServerConfigApi; set => iServerConfigApi = value; }
 
-        public DateTime StartTimeUpdateFirmware { get => adf; set => adf = value; }
-        public string DeviceName { get => adg; set => adg = value; }
+        public DateTime StartTimeUpdateFirmware { get => iStartTimeUpdateFirmware; set => iStartTimeUpdateFirmware = value; }
+        public string DeviceName { get => iDeviceName; set => iDeviceName = value; }
 
-        public bool OsdpSecureChannel { get => adh; set => adh = value; }
+        public bool OsdpSecureChannel { get => iOsdpSecureChannel; set => iOsdpSecureChannel = value; }
 
         public string PollingType
         {
@@ -104,20 +104,20 @@ namespace com.cyrodor.Access.Models
             }
         }
 
-        public string DeviceUdid { get => adi; set => adi = value; }
+        public string DeviceUdid { get => iDeviceUdid; set => iDeviceUdid = value; }
 
 
-        public DateTime EndTimeUpdateFirmware { get => adj; set => adj = value; }
-        public DateTime EnrollmentTime { get => adk; set => adk = value; }
-        public DateTime LastPollingTime { get => adl; set => adl = value; }
-        public long OsdpDeviceId { get => adm; set => adm = value; }
+        public DateTime EndTimeUpdateFirmware { get => iEndTimeUpdateFirmware; set => iEndTimeUpdateFirmware = value; }
+        public DateTime EnrollmentTime { get => iEnrollmentTime; set => iEnrollmentTime = value; }
+        public DateTime LastPollingTime { get => iLastPollingTime; set => iLastPollingTime = value; }
+        public long OsdpDeviceId { get => iOsdpDeviceId; set => iOsdpDeviceId = value; }
 
         /// <summary>
         /// The LOGO_USED name applies only to serializers that read DataMember; Newtonsoft.Json
         /// honours it only when the class carries DataContract.
         /// </summary>
         [DataMember(Name = "LOGO_USED")]
-        public bool LogoUsed { get => adn; set => adn = value; }
+        public bool LogoUsed { get => iLogoUsed; set => iLogoUsed = value; }
 
 
         /// <summary>
@@ -125,12 +125,12 @@ namespace com.cyrodor.Access.Models
         /// diverge.
         /// </summary>
         public ReaderPollingType ReaderPollingType { get => readerPollingType; set => readerPollingType = value; }
-        public string IdleColor { get => ado; set => ado = value; }
-        public string CardReadColor { get => adp; set => adp = value; }
-        public string HostControlledColor { get => adq; set => adq = value; }
+        public string IdleColor { get => iIdleColor; set => iIdleColor = value; }
+        public string CardReadColor { get => iCardReadColor; set => iCardReadColor = value; }
+        public string HostControlledColor { get => iHostControlledColor; set => iHostControlledColor = value; }
 
-        public bool IsSupportSTF { get => adr; set => adr = value; }
+        public bool IsSupportSTF { get => iIsSupportSTF; set => iIsSupportSTF = value; }
 
-        public bool IsSWDKConfigured { get => ads; set => ads = value; }
+        public bool IsSWDKConfigured { get => iIsSWDKConfigured; set => iIsSWDKConfigured = value; }
     }
 }

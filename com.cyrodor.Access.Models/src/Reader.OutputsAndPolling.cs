@@ -21,24 +21,24 @@ namespace com.cyrodor.Access.Models
 
         public WiegandOutput WiegandOutput
         {
-            set => this.abp = value;
-            get => this.abp;
+            set => this.iWiegandOutput = value;
+            get => this.iWiegandOutput;
         }
 
         public bool Status
         {
-            set => this.abq = value;
-            get => this.abq;
+            set => this.iStatus = value;
+            get => this.iStatus;
         }
 
-        public int TxPower { get => abr; set => abr = value; }
-        public sbyte AutoDisconnect { get => abs; set => abs = value; }
+        public int TxPower { get => iTxPower; set => iTxPower = value; }
+        public sbyte AutoDisconnect { get => iAutoDisconnect; set => iAutoDisconnect = value; }
 
         [JsonIgnore]
         public string TxPowerText => TxPower != TX_POWER_NO_VALUE ? TxPower.ToString() : string.Empty;
 
-        public TxPowerUnit TxPowerUnit { get => abt; set => abt = value; }
-        public bool LeashingEnable { get => abu; set => abu = value; }
+        public TxPowerUnit TxPowerUnit { get => iTxPowerUnit; set => iTxPowerUnit = value; }
+        public bool LeashingEnable { get => iLeashingEnable; set => iLeashingEnable = value; }
         public int TapInOutDistance
         {
             get => iTapInOutDistance;
@@ -48,9 +48,9 @@ namespace com.cyrodor.Access.Models
         }
 
         [IgnoreComparision]
-        public int KeypadFormatType { get => abv; set => abv = value; }
+        public int KeypadFormatType { get => iKeypadFormatType; set => iKeypadFormatType = value; }
 
-        public ReaderType Type { get => abw; set => abw = value; }
+        public ReaderType Type { get => iType; set => iType = value; }
         public SensorType SensorType
         {
             // A zero enum value reads back as DOOR, so a default-initialised or zero-deserialised
@@ -61,7 +61,7 @@ namespace com.cyrodor.Access.Models
             set => sensorType = value != 0 ? value : SensorType.DOOR;
         }
         [JsonIgnore]
-        public int ReadInfoFailedAttempt { get => abx; set => abx = value; }
+        public int ReadInfoFailedAttempt { get => iReadInfoFailedAttempt; set => iReadInfoFailedAttempt = value; }
         public Version Version
         {
             get => iVersion;
@@ -79,39 +79,39 @@ namespace com.cyrodor.Access.Models
             }
         }
 
-        public long JitterFilterRange { get => aby; set => aby = value; }
-        public int JitterFilterSample { get => abz; set => abz = value; }
+        public long JitterFilterRange { get => iJitterFilterRange; set => iJitterFilterRange = value; }
+        public int JitterFilterSample { get => iJitterFilterSample; set => iJitterFilterSample = value; }
 
-        public string WiegandReaderType { get => aca; set => aca = value; }
+        public string WiegandReaderType { get => iWiegandReaderType; set => iWiegandReaderType = value; }
 
-        public string WifiMacAddress { get => acb; set => acb = value; }
+        public string WifiMacAddress { get => iWifiMacAddress; set => iWifiMacAddress = value; }
 
-        public WifiFirmware WifiFirmware { get => acd; set => acd = value; }
+        public WifiFirmware WifiFirmware { get => iWifiFirmware; set => iWifiFirmware = value; }
 
-        public string WifiVersion { get => ace; set => ace = value; }
+        public string WifiVersion { get => iWifiVersion; set => iWifiVersion = value; }
 
-        public int PinMaxDaysStore { get => acf; set => acf = value; }
+        public int PinMaxDaysStore { get => iPinMaxDaysStore; set => iPinMaxDaysStore = value; }
 
         [IgnoreComparision]
-        public long OtpPin { get => acg; set => acg = value; }
+        public long OtpPin { get => iOtpPin; set => iOtpPin = value; }
 
-        public bool AllowEmergencyKeypadAccess { get => ach; set => ach = value; }
+        public bool AllowEmergencyKeypadAccess { get => iAllowEmergencyKeypadAccess; set => iAllowEmergencyKeypadAccess = value; }
 
-        public IList<long> ExtenderConfiguration { get => aci; set => aci = value; }
+        public IList<long> ExtenderConfiguration { get => iExtenderConfiguration; set => iExtenderConfiguration = value; }
 
-        public StmChipType StmChipType { get => acj; set => acj = value; }
+        public StmChipType StmChipType { get => iStmChipType; set => iStmChipType = value; }
 
-        public int MifareSectorsToRead { get => ack; set => ack = value; }
+        public int MifareSectorsToRead { get => iMifareSectorsToRead; set => iMifareSectorsToRead = value; }
 
-        public string ServerHost { get => acl; set => acl = value; }
+        public string ServerHost { get => iServerHost; set => iServerHost = value; }
 
-        public string AuthenToken { get => acm; set => acm = value; }
+        public string AuthenToken { get => iAuthenToken; set => iAuthenToken = value; }
 
-        public string PollingApi { get => acn; set => acn = value; }
+        public string PollingApi { get => iPollingApi; set => iPollingApi = value; }
 
-        public int PollingInterval { get => aco; set => aco = value; }
+        public int PollingInterval { get => iPollingInterval; set => iPollingInterval = value; }
 
         [JsonIgnore]
-        public string DeviceId { get => acp; set => acp = value; }
+        public string DeviceId { get => iDeviceId; set => iDeviceId = value; }
     }
 }

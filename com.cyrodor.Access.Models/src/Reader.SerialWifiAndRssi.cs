@@ -18,11 +18,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aar;
+				return iIsReset;
 			}
 			set
 			{
-				aar = value;
+				iIsReset = value;
 			}
 		}
 
@@ -61,11 +61,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aas;
+				return iPowerSource;
 			}
 			set
 			{
-				aas = value;
+				iPowerSource = value;
 			}
 		}
 
@@ -73,11 +73,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aax;
+				return iRequestAccessDomain;
 			}
 			set
 			{
-				aax = value;
+				iRequestAccessDomain = value;
 			}
 		}
 
@@ -85,11 +85,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aay;
+				return iRFIDVersion;
 			}
 			set
 			{
-				aay = value;
+				iRFIDVersion = value;
 			}
 		}
 
@@ -97,11 +97,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aaz;
+				return iSABRID;
 			}
 			set
 			{
-				aaz = value;
+				iSABRID = value;
 			}
 		}
 
@@ -109,11 +109,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aat;
+				return iPrimaryContactID;
 			}
 			set
 			{
-				aat = value;
+				iPrimaryContactID = value;
 			}
 		}
 
@@ -121,11 +121,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aba;
+				return iSecondaryContactID;
 			}
 			set
 			{
-				aba = value;
+				iSecondaryContactID = value;
 			}
 		}
 
@@ -133,11 +133,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abd;
+				return iAllowSelfUpdate;
 			}
 			set
 			{
-				abd = value;
+				iAllowSelfUpdate = value;
 			}
 		}
 
@@ -145,11 +145,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aau;
+				return iReadNameTime;
 			}
 			set
 			{
-				aau = value;
+				iReadNameTime = value;
 			}
 		}
 
@@ -157,11 +157,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abb;
+				return iSecondChipBootLoaderVersion;
 			}
 			set
 			{
-				abb = value;
+				iSecondChipBootLoaderVersion = value;
 			}
 		}
 
@@ -169,11 +169,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abc;
+				return iSecondChipVersion;
 			}
 			set
 			{
-				abc = value;
+				iSecondChipVersion = value;
 			}
 		}
 
@@ -182,11 +182,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aaw;
+				return iRecentBleRssi;
 			}
 			set
 			{
-				aaw = value;
+				iRecentBleRssi = value;
 			}
 		}
 
@@ -195,11 +195,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return aav;
+				return iRecentBeaconRssi;
 			}
 			set
 			{
-				aav = value;
+				iRecentBeaconRssi = value;
 			}
 		}
 
@@ -208,11 +208,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abe;
+				return iEnableWifiConfig;
 			}
 			set
 			{
-				abe = value;
+				iEnableWifiConfig = value;
 			}
 		}
 
@@ -237,11 +237,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abf;
+				return iWifiPassword;
 			}
 			set
 			{
-				abf = value;
+				iWifiPassword = value;
 			}
 		}
 
@@ -250,11 +250,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abg;
+				return iConfigWifiPassword;
 			}
 			set
 			{
-				abg = value;
+				iConfigWifiPassword = value;
 			}
 		}
 
@@ -263,11 +263,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abh;
+				return iWifiRootCert;
 			}
 			set
 			{
-				abh = value;
+				iWifiRootCert = value;
 			}
 		}
 
@@ -276,11 +276,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abi;
+				return iWifiClientP12;
 			}
 			set
 			{
-				abi = value;
+				iWifiClientP12 = value;
 			}
 		}
 
@@ -289,11 +289,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abj;
+				return iWifiClientP12Password;
 			}
 			set
 			{
-				abj = value;
+				iWifiClientP12Password = value;
 			}
 		}
 
@@ -302,11 +302,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abk;
+				return iWifiClientP12Alias;
 			}
 			set
 			{
-				abk = value;
+				iWifiClientP12Alias = value;
 			}
 		}
 
@@ -315,11 +315,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abl;
+				return iWifiType;
 			}
 			set
 			{
-				abl = value;
+				iWifiType = value;
 			}
 		}
 
@@ -328,11 +328,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abm;
+				return iWifiSSIDs;
 			}
 			set
 			{
-				abm = value;
+				iWifiSSIDs = value;
 			}
 		}
 
@@ -341,11 +341,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abn;
+				return iWifiProfileID;
 			}
 			set
 			{
-				abn = value;
+				iWifiProfileID = value;
 			}
 		}
 
@@ -353,11 +353,11 @@ namespace com.cyrodor.Access.Models
 		{
 			get
 			{
-				return abo;
+				return iUseWifiExternalAntenna;
 			}
 			set
 			{
-				abo = value;
+				iUseWifiExternalAntenna = value;
 			}
 		}
 
