@@ -134,7 +134,7 @@ namespace com.cyrodor.Access.Models
                     // A missing or null nested object sets EventProperties to null, so readers
                     // must check it before use.
                     this.EventProperties = jProperties != null
-                            ? new AppEventProperties(jProperties as JObject)
+                            ? new AppEventProperties(jProperties)
                             : null;
                     // Returning true stops the base parser from handling PROPERTIES again.
                     return true;

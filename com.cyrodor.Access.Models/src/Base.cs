@@ -192,15 +192,15 @@ namespace com.cyrodor.Access.Models
                     {
                         if (type.Equals(typeof(long)))
                         {
-                            property.SetValue(this, Convert.ToInt64(jObj.Opt(key, (object)null)));
+                            property.SetValue(this, Convert.ToInt64(jObj.Opt(key, null)));
                         }
                         else if (type.Equals(typeof(int)))
                         {
-                            property.SetValue(this, Convert.ToInt32(jObj.Opt(key, (object)null)));
+                            property.SetValue(this, Convert.ToInt32(jObj.Opt(key, null)));
                         }
                         else if (type.Equals(typeof(bool)))
                         {
-                            var value = jObj.Opt(key, (object)null);
+                            var value = jObj.Opt(key, null);
                             if (value.GetType().Equals(typeof(bool)))
                             {
                                 property.SetValue(this, (bool)value);
@@ -212,11 +212,11 @@ namespace com.cyrodor.Access.Models
                         }
                         else if (type.Equals(typeof(double)))
                         {
-                            property.SetValue(this, Convert.ToDouble(jObj.Opt(key, (object)null), CultureInfo.InvariantCulture));
+                            property.SetValue(this, Convert.ToDouble(jObj.Opt(key, null), CultureInfo.InvariantCulture));
                         }
                         else if (type.Equals(typeof(decimal)))
                         {
-                            property.SetValue(this, Convert.ToDecimal(jObj.Opt(key, (object)null), CultureInfo.InvariantCulture));
+                            property.SetValue(this, Convert.ToDecimal(jObj.Opt(key, null), CultureInfo.InvariantCulture));
                         }
                         else if (type.Equals(typeof(DateTime)))
                         {
@@ -229,12 +229,12 @@ namespace com.cyrodor.Access.Models
                     }
                     else if (typeInfo.IsGenericType && typeInfo.ImplementedInterfaces.Any(p => p.GetTypeInfo().IsGenericType && p.GetGenericTypeDefinition() == typeof(ICollection<>)))
                     {
-                        var data = jObj.OptJSONArray(key, (JArray)null);
+                        var data = jObj.OptJSONArray(key, null);
                         if (data != null && data.Length() > 0) parseList(key, data);
                     }
                     else if (typeInfo.IsClass)
                     {
-                        var d = jObj.OptJSONObject(key, (JObject)null);
+                        var d = jObj.OptJSONObject(key, null);
                         if (d == null)
                         {
                             // A present key with no object value fails the parse instead of
@@ -401,7 +401,7 @@ namespace com.cyrodor.Access.Models
                         // Mirrors Parse: "_5" is sent as "5".
                         name = name.Substring(1, name.Length - 1);
                     }
-                    json.Put(key, (object)name);
+                    json.Put(key, name);
                 }
                 else if (typeInfo.IsValueType)
                 {
@@ -411,30 +411,30 @@ namespace com.cyrodor.Access.Models
                         // DateTime.MinValue counts as unset and is left out.
                         if (value.Equals(DateTime.MinValue)) continue;
                         var time = ServerDate.ToMilliseconds((DateTime)value);
-                        json.Put(key, (object)time);
+                        json.Put(key, time);
                     }
                     else if (value is bool)
                     {
                         if (property.GetCustomAttribute(typeof(JsonBooleanAttribute), false) != null)
                         {
-                            json.Put(key, (object)(bool)value);
+                            json.Put(key, (bool)value);
                         }
                         else
                         {
                             // Booleans go out as "T"/"F" unless the property carries
                             // JsonBooleanAttribute. Parse accepts both forms.
-                            json.Put(key, (object)((bool)value ? "T" : "F"));
+                            json.Put(key, (bool)value ? "T" : "F");
                         }
                     }
                     else if (value is double)
                     {
                         // A fixed culture keeps "." as the decimal separator, e.g. 1.5 gives
                         // "1.5", never "1,5".
-                        json.Put(key, (object)((double)value).ToString(new CultureInfo("en-US")));
+                        json.Put(key, ((double)value).ToString(new CultureInfo("en-US")));
                     }
                     else
                     {
-                        json.Put(key, (object)value.ToString());
+                        json.Put(key, value.ToString());
                     }
 
                 }
@@ -443,14 +443,14 @@ namespace com.cyrodor.Access.Models
                     // These properties are written only through toJsonArray. The default returns
                     // null, so the key is omitted.
                     var array = toJsonArray(key);
-                    if (array != null && array.Length() > 0) json.Put(key, (object)array);
+                    if (array != null && array.Length() > 0) json.Put(key, array);
                 }
                 else if (typeInfo.IsClass)
                 {
                     var reference = toJsonRef(key);
                     if (reference != null)
                     {
-                        json.Put(key, (object)reference);
+                        json.Put(key, reference);
                         continue;
                     }
 
@@ -462,7 +462,7 @@ namespace com.cyrodor.Access.Models
                     {
                         // The nested model is written with the same tag, so its type must define
                         // that tag or toJson throws.
-                        json.Put(key, (Object)b.toJson(tag));
+                        json.Put(key, b.toJson(tag));
                     }
                     else
                     {

@@ -68,7 +68,7 @@ namespace com.cyrodor.Access.Models
                     return true;
 
                 case BOUNDARY_POINS_API:
-                    { JArray points = jObj.OptJSONArray(BOUNDARY_POINS_API, (JArray)null);
+                    { JArray points = jObj.OptJSONArray(BOUNDARY_POINS_API, null);
                         // A missing or empty point list leaves the existing points untouched
                         // rather than clearing them.
                         if (points != null && points.Length() > 0)

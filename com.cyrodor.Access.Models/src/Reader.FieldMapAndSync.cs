@@ -131,7 +131,7 @@ namespace com.cyrodor.Access.Models
 		/// <summary>
 		/// -120 fits sbyte's range of -128 to 127, so the cast is exact.
 		/// </summary>
-		private sbyte rssiOffsetForCASI = (sbyte) -120;
+		private sbyte rssiOffsetForCASI = -120;
 		private bool recordLocationEnable = true;
 		private long speedThresholdToRecordUserLocation = 60;
 		private int radiusToSkipJitterFilterRange = 1;

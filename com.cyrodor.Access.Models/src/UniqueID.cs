@@ -10,7 +10,7 @@ namespace com.cyrodor.Access.Models
 			if (str == null)
 				return 0;
 			for (int i = 0; i < str.Length; ++i)
-				hash = ((uint)(str[i]) ^ hash) * 16777619;
+				hash = (str[i] ^ hash) * 16777619;
 			return hash;
 		}
 	}

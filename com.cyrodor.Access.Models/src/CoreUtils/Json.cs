@@ -40,7 +40,7 @@ namespace com.cyrodor.Access
         // optLong
         public static long OptLong(this JObject o, string key, long def)
         {
-            var v = o.Opt(key, (object)null);
+            var v = o.Opt(key, null);
             if (v == null) return def;
             try { return Convert.ToInt64(v, CultureInfo.InvariantCulture); }
             catch (Exception) { return def; }
@@ -49,7 +49,7 @@ namespace com.cyrodor.Access
         // optBoolean: JSON booleans and "T"/"F" or "true"/"false" text
         public static bool Opt(this JObject o, string key, bool def)
         {
-            var v = o.Opt(key, (object)null);
+            var v = o.Opt(key, null);
             return v == null ? def : v is bool x ? x : TextTests.IsTrue(v.ToString());
         }
         public static bool GetBoolean(this JObject o, string key, bool def) => o.Opt(key, def);
@@ -66,10 +66,10 @@ namespace com.cyrodor.Access
 
         // optJSONArray / optJSONObject
         public static JArray OptJSONArray(this JObject o, string key, JArray def) => o[key] as JArray ?? def;
-        public static JArray GetJSONArray(this JObject o, string key) => o.OptJSONArray(key, (JArray)null);
+        public static JArray GetJSONArray(this JObject o, string key) => o.OptJSONArray(key, null);
         public static JObject OptJSONObject(this JObject o, string key, JObject def) => o[key] as JObject ?? def;
         public static JObject GetObject(this JObject o, string key, JObject def) => o.OptJSONObject(key, def);
-        public static JObject GetJSONObject(this JObject o, string key) => o.OptJSONObject(key, (JObject)null);
+        public static JObject GetJSONObject(this JObject o, string key) => o.OptJSONObject(key, null);
         public static T GetValue<T>(this JObject o, string key, T def) where T : JContainer => o[key] as T ?? def;
 
         // put
