@@ -27,8 +27,7 @@ namespace com.cyrodor.Access.Models
             if(TypeMapping.Values.Contains(value))
             {
                 // Display names are unique, so the first match is the only match.
-                var result = TypeMapping.Where(item => string.Equals(item.Value, value)).FirstOrDefault();
-                return result.Key;
+                return TypeMapping.Where(item => string.Equals(item.Value, value)).FirstOrDefault().Key;
             }
             throw new System.NotSupportedException("Not support method: " + value);
         }

@@ -48,8 +48,7 @@ namespace com.cyrodor.Access.Models
                 var index = tokens.IndexOf(token) + 2;
                 // ElementAt throws if the key is among the last two tokens; quotes are stripped
                 // from string literals.
-                var value = tokens.ElementAt(index).Value.ToString().Replace("\"", "");
-                return value;
+                return tokens.ElementAt(index).Value.ToString().Replace("\"", "");
             }       
             // A missing key gives an empty string, never null.
             return string.Empty;

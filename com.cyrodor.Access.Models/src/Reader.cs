@@ -254,8 +254,7 @@ namespace com.cyrodor.Access.Models {
         /// </summary>
         public override string CacheId()
 		{
-			long num = generateReaderID(this.CardSystemIdFromSerial, this.ReaderIdFromSerial);
-			return num.ToString();
+			return generateReaderID(this.CardSystemIdFromSerial, this.ReaderIdFromSerial).ToString();
 		}
 
 		/// <summary>
