@@ -42,7 +42,7 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public byte[] BuildInfo()
         {
-            if (SensorAntiPassbackTime == 0xFF00)
+            if (SensorAntiPassbackTime == Reader.USER_MANAGE_ANTI_PASS_BACK)
             {
                 var result = new byte[4];
                 // The values are truncated to Int32 and only 2 bytes are kept, so values above

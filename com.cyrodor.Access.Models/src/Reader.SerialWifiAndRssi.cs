@@ -392,7 +392,7 @@ namespace com.cyrodor.Access.Models
 					return TxPower.ToString();
 				}
 
-				return (-68).ToString();
+				return STICKER.DEFAULT_TXPOWER.ToString();
 			}
 		}
 

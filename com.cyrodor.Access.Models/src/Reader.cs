@@ -411,12 +411,12 @@ namespace com.cyrodor.Access.Models {
 					{
 						// 65280 is the single stored value for every rejected input, so readers
 						// cannot tell which bad value was supplied.
-						this.iAntiPassBack = 65280d;
+						this.iAntiPassBack = USER_MANAGE_ANTI_PASS_BACK;
 					}
 				}
 				else
 				{
-					this.iAntiPassBack = 65280d;
+					this.iAntiPassBack = USER_MANAGE_ANTI_PASS_BACK;
 				}
 			}
 		}
