@@ -306,7 +306,7 @@ namespace com.cyrodor.Access.Models
                 {
                     switch (iFriendlyName)
                     {
-                        case string text1 when !String.IsNullOrEmpty(text1):
+                        case string name when !String.IsNullOrEmpty(name):
                             // The friendly name is written into the reader configuration as
                             // Windows-1252 bytes, one byte per character. Characters outside that
                             // code page cannot round-trip, and on .NET Core based runtimes code

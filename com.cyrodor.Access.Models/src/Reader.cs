@@ -275,9 +275,8 @@ namespace com.cyrodor.Access.Models {
 		/// </summary>
 		public static long generateReaderID(string iSerial)
 		{
-			bool flag = !string.IsNullOrEmpty(iSerial);
 			long result;
-			if (flag)
+			if (!string.IsNullOrEmpty(iSerial))
 			{
 				SerialParser serialParser = new SerialParser(iSerial);
 				// The major and minor are hex text, read as the Serial setter reads them; text that
