@@ -1,4 +1,4 @@
-// One logger behind every logger name.
+// Log is the models' Logger under the name they call it by.
 global using Log = com.cyrodor.Access.Logger;
 
 // Namespaces the models import that hold nothing they use.
