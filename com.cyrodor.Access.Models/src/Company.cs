@@ -59,98 +59,98 @@ namespace com.cyrodor.Access.Models
         /// </summary>
         public const long SYSTEM_COMPANY_ID = -2;
 
-        private IList<string> oo;
+        private IList<string> iApprovedDomains;
         [DataMember(Name = APPROVED_DOMAINS_API)]
         public IList<string> ApprovedDomains
         {
             get
             {
-                return this.oo;
+                return this.iApprovedDomains;
             }
             set
             {
-                this.oo = value;
+                this.iApprovedDomains = value;
             }
         }
 
-        private Address op;
+        private Address iAddress;
         public Address Address
         {
             get
             {
-                return this.op;
+                return this.iAddress;
             }
             set
             {
-                this.op = value;
+                this.iAddress = value;
             }
         }
 
-        private bool oq;
+        private bool iBasicAuthAllowed;
         public bool BasicAuthAllowed
         {
             get
             {
-                return this.oq;
+                return this.iBasicAuthAllowed;
             }
             set
             {
-                this.oq = value;
+                this.iBasicAuthAllowed = value;
             }
         }
 
-        private long os;
+        private long iAllowAllocateLicenses;
         public long AllowAllocateLicenses
         {
             get
             {
-                return this.os;
+                return this.iAllowAllocateLicenses;
             }
             set
             {
-                this.os = value;
+                this.iAllowAllocateLicenses = value;
             }
         }
 
-        private IList<BuildingMap> ot = new List<BuildingMap>();
+        private IList<BuildingMap> iBuildingMaps = new List<BuildingMap>();
         [JsonIgnore]
         public IList<BuildingMap> BuildingMaps
         {
             get
             {
-                return this.ot;
+                return this.iBuildingMaps;
             }
             set
             {
-                this.ot = value;
+                this.iBuildingMaps = value;
             }
         }
 
-        private IList<BuildingSystem> ou = new List<BuildingSystem>();
+        private IList<BuildingSystem> iBuildingSystems = new List<BuildingSystem>();
         [JsonIgnore]
         public IList<BuildingSystem> BuildingSystems
         {
             get
             {
-                return this.ou;
+                return this.iBuildingSystems;
             }
             set
                   {
-                this.ou = value;
+                this.iBuildingSystems = value;
             }
         }
 
-        private IList<CardSystem> ov = new List<CardSystem>();
+        private IList<CardSystem> iCardSystems = new List<CardSystem>();
         [JsonIgnore]
         public IList<CardSystem> CardSystems
         {
             get
             {
-                return this.ov;
+                return this.iCardSystems;
             }
             set
                   {
-                this.ov = value;
+                this.iCardSystems = value;
             }
         }
 
@@ -158,160 +158,160 @@ namespace com.cyrodor.Access.Models
         /// Starts as an empty Range so parsing can fill it in place through FromJsonValue without a
         /// null check.
         /// </summary>
-        private Range ow = new Range();
+        private Range iCardRange = new Range();
         public Range CardRange
         {
             get
             {
-                return this.ow;
+                return this.iCardRange;
             }
             set
             {
-                this.ow = value;
+                this.iCardRange = value;
             }
         }
 
-        private bool ox;
+        private bool iCertAuthAllowed;
         public bool CertAuthAllowed
         {
             get
             {
-                return this.ox;
+                return this.iCertAuthAllowed;
             }
             set
             {
-                this.ox = value;
+                this.iCertAuthAllowed = value;
             }
         }
 
-        private IList<Contact> oy = new List<Contact>();
+        private IList<Contact> iContacts = new List<Contact>();
         [JsonIgnore]
         public IList<Contact> Contacts
         {
             get
             {
-                return this.oy;
+                return this.iContacts;
             }
             set
                   {
-                this.oy = value;
+                this.iContacts = value;
             }
         }
 
-        private CompanyCustom oz;
+        private CompanyCustom iCustom;
         public CompanyCustom Custom
         {
             get
             {
-                return oz;
+                return iCustom;
             }
             set
             {
-                oz = value;
+                iCustom = value;
             }
         }
 
-        bool pa;
+        bool iDeleteAllow;
         public bool DeleteAllow
         {
             get
             {
-                return pa;
+                return iDeleteAllow;
             }
             set
             {
-                this.pa = value;
+                this.iDeleteAllow = value;
             }
         }
 
-        String pb;
+        String iDomain;
         public String Domain
         {
             get
             {
-                return pb;
+                return iDomain;
             }
             set
             {
-                pb = value;
+                iDomain = value;
             }
         }
 
-        String pc;
+        String iDUNS;
         public String DUNS
         {
             get
             {
-                return pc;
+                return iDUNS;
             }
             set
             {
-                this.pc = value;
+                this.iDUNS = value;
             }
         }
 
-        bool pd;
+        bool iGoogleOAuth2Allowed;
         public bool GoogleOAuth2Allowed
         {
             get
             {
-                return pd;
+                return iGoogleOAuth2Allowed;
             }
             set
             {
-                pd = value;
+                iGoogleOAuth2Allowed = value;
             }
         }
 
-        bool pe;
+        bool iSamlOAuth2Allowed;
         public bool SamlOAuth2Allowed
         {
             get
             {
-                return pe;
+                return iSamlOAuth2Allowed;
             }
             set
             {
-                this.pe = value;
+                this.iSamlOAuth2Allowed = value;
             }
         }
 
-        String pf;
+        String iFirmwareUpdateType;
         public String FirmwareUpdateType
         {
             get
             {
-                return pf;
+                return iFirmwareUpdateType;
             }
             set
             {
-                this.pf = value;
+                this.iFirmwareUpdateType = value;
             }
         }
 
-        bool pg;
+        bool iIsVendor;
         public bool IsVendor
         {
             get
             {
-                return pg;
+                return iIsVendor;
             }
             set
             {
-                pg = value;
+                iIsVendor = value;
             }
         }
 
-        String ph;
+        String iLogoUrl;
         public String LogoUrl
         {
             get
             {
-                return ph;
+                return iLogoUrl;
             }
             set
             {
-                this.ph = value;
+                this.iLogoUrl = value;
             }
         }
 
@@ -329,36 +329,36 @@ namespace com.cyrodor.Access.Models
             }
         }
 
-        long pi;
+        long iPrimaryContactID;
         public long PrimaryContactID
         {
             get
             {
-                return pi;
+                return iPrimaryContactID;
             }
             set
             {
-                pi = value;
+                iPrimaryContactID = value;
             }
         }
 
-        String pj;
+        String iStatus;
         public String Status
         {
             get
             {
-                return pj;
+                return iStatus;
             }
             set
             {
-                pj = value;
+                iStatus = value;
             }
         }
 
         /// <summary>
         /// This field backs Type, not NameEncoded.
         /// </summary>
-        String pk;
+        String iNameEncoded;
         public String NameEncoded
         {
             get
@@ -375,27 +375,27 @@ namespace com.cyrodor.Access.Models
         {
             get
             {
-                return pk;
+                return iNameEncoded;
             }
             set
             {
-                pk = value;
+                iNameEncoded = value;
             }
         }
 
         /// <summary>
         /// Defaults to "1.0" until a value is assigned.
         /// </summary>
-        String pl = "1.0";
+        String iVersion = "1.0";
         public String Version
         {
             get
             {
-                return this.pl;
+                return this.iVersion;
             }
             set
             {
-                this.pl = value;
+                this.iVersion = value;
             }
         }
 
@@ -452,17 +452,17 @@ namespace com.cyrodor.Access.Models
             }
         }
 
-        UserRole pm;
+        UserRole iUserRoles;
         [DataMember(Name = "USER_ROLES")]
         public UserRole UserRoles
         {
             get
             {
-                return pm;
+                return iUserRoles;
             }
             set
             {
-                this.pm = value;
+                this.iUserRoles = value;
             }
         }
 
@@ -482,29 +482,29 @@ namespace com.cyrodor.Access.Models
             }
         }
 
-        private UserDeviceStatus pn;
+        private UserDeviceStatus iUserDeviceStatus;
         public UserDeviceStatus UserDeviceStatus
         {
             get
             {
-                return this.pn;
+                return this.iUserDeviceStatus;
             }
             set
             {
-                this.pn = value;
+                this.iUserDeviceStatus = value;
             }
         }
 
-        bool po;
+        bool iIsSupportVirtualWallet;
         public bool IsSupportVirtualWallet
         {
             get
             {
-                return po;
+                return iIsSupportVirtualWallet;
             }
             set
             {
-                po = value;
+                iIsSupportVirtualWallet = value;
             }
         }
 
